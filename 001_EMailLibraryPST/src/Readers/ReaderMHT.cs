@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using EMailLibrary.PST.Messaging;
+using MimeKit;
+using MimeKit.IO;
+
+namespace EMailLibrary.PST.Readers;
+
+/// <summary>
+/// Handles single-message MIME files such as EML and MHT. The whole stream is one message, and the
+/// EntryID is ignored.
+/// </summary>
+internal class ReaderMHT : ReaderMBOX
+{
+    #region Overrides from BaseReader
+    public override Folder RootFolder
+    {
+        get
+        {
+            return _rootFolder;
+        }
+    }
+    #endregion
+    #region instance 
+    /// <summary>
+    /// Hides the base class root folder, so messages point at this folder with a count of one.
+    /// </summary>
+    Folder _rootFolder = new Folder() { Name = "Root", EntryID = "-1", Path = "/", ItemsCount = 1 };
+    #endregion
+    #region Constructors
+    internal ReaderMHT(Stream fin) : base(fin)
+    {
+    }
+    #endregion
+    #region Implementation of abstarct methods from BaseReader    
+    public override void ReadMessage(Messaging.Message msg)
+    {
+        msg = ReadMessage(string.Empty);
+    }
+    public override Messaging.Message ReadMessage(string EntryID)
+    {
+        long position = InputStream.Position;
+        // Throws on an empty stream instead of letting MimeKit fail on it.
+        if(InputStream.Length <= 0)
+        {
+            throw new InvalidOperationException("The InputStream length is 0. Possibly an empty file.");
+        }
+        // Rewinds so repeated reads always parse from the first byte.
+        if(position > 0 && InputStream.CanSeek) InputStream.Seek(0, SeekOrigin.Begin);
+        MimeMessage iMessage = MimeMessage.Load(InputStream);
+        Messaging.Message message = MimeKitHelper.FromMimeMessage(iMessage, 0, (int)InputStream.Length, this);
+        message.Parent = _rootFolder;
+        return message;
+    }
+    public override IEnumerable<Messaging.Message> ReadMessages(Folder folder, bool includeSubfolders = false)
+    {
+        yield return ReadMessage(string.Empty);
+    }
+    public override IEnumerable<Messaging.Message> ReadMessages(string folderEntryID)
+    {
+        return ReadMessages(null, false);
+    }
+    public override void WriteAttachment(Attachment att, Stream outStream)
+    {
+        var msg = att.Parent as Message;
+        using(var file = new FileStream(((InputStream as FileStream).Name), FileMode.Open, FileAccess.Read, FileShare.Read))
+        {
+            using(var stream = new BoundStream(file, msg.Position, msg.Position + msg.Size, false))
+            {
+                var parser = CreateEntityParser(stream);
+                // Uses MimeKit's Attachments list, so AttachmentIndex must have come from that
+                // same ordering. Position and Size must hold the whole file, which ReadMessage
+                // sets to 0 and the full length.
+                var iAttach = parser.ParseMessage().Attachments.ToList();
+                var attach = iAttach[att.AttachmentIndex];
+
+                if(attach is MessagePart)
+                {
+                    (attach as MessagePart).Message.WriteTo(outStream);
+                }
+                else
+                {
+                    (attach as MimePart).Content.DecodeTo(outStream);
+                }
+                file.Flush();
+                file.Close();
+            }
+        }
+    }
+    #endregion
+}

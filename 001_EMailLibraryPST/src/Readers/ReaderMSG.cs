@@ -1,0 +1,234 @@
+using System;
+using EMailLibrary.PST.Messaging;
+using EMailLibrary.PST.LTP.Structs;
+using MsgReader.Outlook;
+using System.IO;
+using System.Text;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace EMailLibrary.PST.Readers;
+
+/// <summary>
+/// Reads a single Outlook .msg file through MsgReader. Each call builds a new message with a fresh
+/// random EntryID.
+/// </summary>
+internal class ReaderMSG : BaseMSFormatsReader
+{
+    public override Folder RootFolder
+    {
+        get
+        {
+            return _rootFolder;
+        }
+    }
+    private Folder _rootFolder = new Folder() { Name = "Root", EntryID = "-1", Path = "/", ItemsCount = 1 };
+
+    public ReaderMSG(Stream inputStream) : base(inputStream)
+    {
+    }
+
+    public override Folder GetFolder(string folderPath)
+    {
+        return _rootFolder;
+
+    }
+    public override void ReadMessage(Messaging.Message msg)
+    {
+        msg = ReadMessage(string.Empty);
+    }
+    #region Implementation of abstarct methods from BaseReader
+
+    /// <summary>
+    /// Note: this method discards any message identification
+    /// </summary>
+    public override Messaging.Message ReadMessage(string EntryID)
+    {
+        ReopenStreamIfNeeded();
+        Messaging.Message msg = null;
+
+        using var incommingMessage = new Storage.Message(InputStream, FileAccess.Read);
+        msg = new Messaging.Message();
+        // The sender email is copied to both the email and SMTP address fields.
+        msg.FromEmailAddress = msg.FromSMTPAddress = incommingMessage.Sender.Email;
+        msg.FromName = incommingMessage.Sender.DisplayName;
+        msg.SubmittedTime = incommingMessage.SentOn ?? DateTime.MinValue;
+        msg.EntryID = Guid.NewGuid().ToString();
+        msg.Parent = RootFolder;
+
+        foreach(var r in incommingMessage.Recipients)
+        {
+            Recipient msgResipient = null;
+            if(msg.Recipients is null) msg.Recipients = new List<Recipient>();
+            msgResipient = new Recipient()
+            {
+                DisplayName = r.DisplayName
+                ,
+                EmailAddress = r.Email
+                ,
+                SmtpAddress = r.Email
+                ,
+                RecipientType = r.Type switch
+                {
+                    null or MsgReader.Outlook.RecipientType.To => Messaging.RecipientType.To,
+                    MsgReader.Outlook.RecipientType.Cc => Messaging.RecipientType.Cc,
+                    MsgReader.Outlook.RecipientType.Bcc => Messaging.RecipientType.Bcc,
+                    _ => Messaging.RecipientType.Others
+                }
+            };
+            msg.Recipients.Add(msgResipient);
+
+            MessagingObject recipientObject = msgResipient;
+            processProps(ref recipientObject, r);
+        }
+
+        // Falls back to the file length when the message has no stored size.
+        msg.Size = incommingMessage.Size ?? (int)InputStream.Length;
+
+        // Sets 0x10 in MessageFlags only when there is at least one attachment.
+        msg.MessageFlags = incommingMessage.Attachments is not null && incommingMessage.Attachments.Count > 0 ? 0x00000010 : 0x00000000;
+
+        int attachmentIndex = 0;
+        // AttachmentIndex counts every attachment, even kinds that add no entry, so it matches the
+        // position WriteAttachment walks to.
+        foreach(var iAttach in incommingMessage.Attachments)
+        {
+            Attachment msgAttachment = null;
+            if(msg.Attachments is null) msg.Attachments = new List<Attachment>();
+
+            if(iAttach is Storage.Attachment)
+            {
+                Storage.Attachment iMsgAttachment = (iAttach as Storage.Attachment);
+                msgAttachment = new Attachment()
+                {
+                    AttachFilename = iMsgAttachment.FileName
+                    ,
+                    AttachFilenameW = iMsgAttachment.FileName
+                    ,
+                    AttachLongFilename = iMsgAttachment.FileName
+                    ,
+                    AttachExtension = Path.GetExtension(iMsgAttachment.FileName)
+                    ,
+                    AttachmentIndex = attachmentIndex
+                    ,
+                    AttachMethodValue = 0x00000001
+                    ,
+                    ContentID = iMsgAttachment.ContentId
+                };
+                msg.Attachments.Add(msgAttachment);
+                MessagingObject attachmentObject = msgAttachment;
+                processProps(ref attachmentObject, iMsgAttachment);
+            }
+            else if(iAttach is Storage.Message)
+            {
+                Storage.Message iMsgMessage = (iAttach as Storage.Message);
+                msgAttachment = new Attachment()
+                {
+                    DisplayName = iMsgMessage.SubjectNormalized
+                    ,
+                    AttachExtension = Path.GetExtension(".msg")
+                    ,
+                    AttachmentIndex = attachmentIndex
+                    ,
+                    AttachMethodValue = 0x00000005
+                };
+                msg.Attachments.Add(msgAttachment);
+                MessagingObject attachmentObject = msgAttachment;
+                processProps(ref attachmentObject, iMsgMessage);
+            }
+            attachmentIndex++;
+        }
+        msg.Subject = incommingMessage.Subject;
+        // Body reads can throw on damaged content. The error is printed and the remaining body
+        // fields stay unset.
+        try
+        {
+            msg.HTMLBody = incommingMessage.BodyHtml;
+
+            msg.RtfBody = incommingMessage.BodyRtf;
+
+            msg.Body = incommingMessage.BodyText;
+        }
+        catch(Exception ex)
+        {
+            Console.WriteLine(ex.Message);
+        }
+        msg.InternetCodePage = ((Storage)incommingMessage).InternetCodePage.CodePage;
+        msg.Encoding = Encoding.GetEncoding(msg.InternetCodePage);
+
+        msg.TransportMessageHeaders = incommingMessage.TransportMessageHeaders;
+
+        var mo = msg as MessagingObject;
+        processProps(ref mo, incommingMessage);
+
+        return msg;
+    }
+    private void processProps(ref MessagingObject mo, Storage msgReaderSotrage)
+    {
+        // Asks for every known PropertyID by its four-digit hex tag. Only values that are present
+        // are kept, and the first value stored for a key wins.
+        foreach(int v in Enum.GetValues(typeof(PropertyID)))
+        {
+            string verHex = ((int)v).ToString("X4");
+            object obj = msgReaderSotrage.GetMapiProperty(verHex);
+
+            if(obj is not null)
+            {
+                if(mo.Properties is null) mo.Properties = new Dictionary<PropertyID, object>();
+                PropertyID key = (PropertyID)v;
+                if(!mo.Properties.Any(x => x.Key == key))
+                    mo.Properties.Add(key, obj);
+            }
+        }
+    }
+    public override IEnumerable<Messaging.Message> ReadMessages(Folder folder, bool includeSubfolders = false)
+    {
+        yield return ReadMessage(string.Empty);
+    }
+    public override IEnumerable<Messaging.Message> ReadMessages(string folderEntryID)
+    {
+        yield return ReadMessage(string.Empty);
+    }
+    #endregion
+    private void ReopenStreamIfNeeded()
+    {
+        if(IsDisposed) throw new ObjectDisposedException(this.GetType().Name);
+        // Reopens from FilePath only when the stream can neither read nor seek. FilePath must be
+        // set for this to work.
+        if(!InputStream.CanRead && !InputStream.CanSeek)
+            InputStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
+    }
+    public override void WriteAttachment(Attachment att, Stream outStream)
+    {
+        ReopenStreamIfNeeded();
+
+        using(var msg = new Storage.Message(InputStream, FileAccess.Read))
+        {
+            int attachmentIndex = 0;
+            foreach(var iAttach in msg.Attachments)
+            {
+                // Skips ahead until the position matches the index given out by ReadMessage.
+                if(att.AttachmentIndex != attachmentIndex)
+                {
+                    attachmentIndex++;
+                    continue;
+                }
+                if(iAttach is Storage.Attachment)
+                {
+                    var attachment = iAttach as Storage.Attachment;
+                    outStream.Write(attachment.Data, 0, attachment.Data.Length);
+                    outStream.Flush();
+                }
+                else if(iAttach is Storage.Message)
+                {
+                    (iAttach as Storage.Message).Save(outStream);
+                }
+
+                break;
+            }
+        }
+    }
+    public override void SaveMessage(Messaging.Message msg, string path)
+    {
+    }
+}

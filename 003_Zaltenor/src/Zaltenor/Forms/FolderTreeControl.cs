@@ -6,7 +6,6 @@ using DevExpress.XtraBars;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.Utils;
-using DevExpress.Utils.Menu;
 
 using ShellDll;
 using Zaltenor.Toys;
@@ -222,9 +221,9 @@ namespace Zaltenor.Forms
                 result = string.Empty;
             else
             {
-                // The root node reports the desktop directory on disk, while
+                // The desktop root node reports the desktop directory on disk, while
                 // FolderTreeNodeItem.Path for the desktop item uses the Desktop special folder.
-                if (_rootNode == node)
+                if (_rootNode == node && TreeControl.GetNodeItem(node) is FolderTreeNodeItem)
                     result = System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory);
                 else
                     result = (TreeControl.GetNodeItem(node) as IFolderTreeNodeItem).Path;

@@ -1,5 +1,3 @@
-using DevExpress.XtraEditors;
-
 namespace Zaltenor.Forms
 {
     /// <summary>

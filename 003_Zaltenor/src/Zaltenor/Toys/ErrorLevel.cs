@@ -1,0 +1,11 @@
+namespace Zaltenor.Toys
+{
+    /// <summary>
+    /// How serious a traced exception is.
+    /// </summary>
+    public enum ErrorLevel
+    {
+        Warning,
+        Error
+    }
+}

@@ -52,7 +52,7 @@ namespace EMailLibrary.PST.Util
         /// <param name="structIndex">the structure index</param>
         /// <param name="offset">The offset(ommiting size in buffer that will be devoted for preceeding structures.)</param>
         /// <returns>returns array of structures from bytes</returns>
-        public static T ByteArrayToStructFromStructIndex<T>(byte[] buffer, int structIndex = 0, int offset = 0) where T : new()
+        public static T ByteArrayToStructFromStructIndex<T>(this byte[] buffer, int structIndex = 0, int offset = 0) where T : new()
         {
             int len = Marshal.SizeOf<T>(New<T>.Instance());
             return ByteArrayToStructFromOffset<T>(buffer, structIndex * len + offset);
@@ -83,7 +83,7 @@ namespace EMailLibrary.PST.Util
             }
         }
 
-        public static IEnumerable<T> ByteArrayToStructArrayFromOffset<T>(byte[] buffer, int offset) where T: new()
+        public static IEnumerable<T> ByteArrayToStructArrayFromOffset<T>(this byte[] buffer, int offset) where T: new()
         {
             int itemSize = Marshal.SizeOf(typeof(T));
             int structCount = buffer.Length / itemSize;
@@ -99,7 +99,7 @@ namespace EMailLibrary.PST.Util
             }
         }
 
-        public static byte[] GetBufferPart(byte[] source, long offset, int length)
+        public static byte[] GetBufferPart(this byte[] source, long offset, int length)
         {
             byte[] result = new byte[length];
             Array.Copy(source, offset, result, 0, length);

@@ -16,6 +16,6 @@ namespace EMailLibrary.PST.NDB.Structs
 		DLISTPAGEENT[] rgDListPageEnt;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 12)]
 		byte[] rgPadding;
-		PageTrailerUnicode pageTrailer;
+		PAGETRAILERUnicode pageTrailer;
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using EMailLibrary.PST.Util;
 
 namespace EMailLibrary.PST.NDB.Structs
 {
@@ -114,5 +115,44 @@ namespace EMailLibrary.PST.NDB.Structs
 		/// Identifies the Recipient Table template.
 		/// </summary>
 		NID_RECIPIENT_TABLE = 0x692
+	}
+	/// <summary>
+	/// Node id [MS-PST 2.2.2.1]: nidType in bits 0-4, nidIndex in bits 5-31.
+	/// </summary>
+	internal struct NodeID
+	{
+		private uint _value;
+
+		internal NodeID(uint value)
+		{
+			_value = value;
+		}
+
+		internal NodeID(NidType nidType, uint nid)
+		{
+			_value = (nid & ~0x1Fu) | (uint)nidType;
+		}
+
+		internal NodeID(NidType nidType, NodeID nid) : this(nidType, nid.Value)
+		{
+		}
+
+		internal uint Value
+		{
+			get { return _value; }
+		}
+
+		internal NidType nidType
+		{
+			get { return (NidType)(_value & 0x1F); }
+		}
+
+		/// <summary>
+		/// Takes the node id back out of an entry ID made by EntryID.Create (at byte 20).
+		/// </summary>
+		internal static NodeID FromEntryID(string entryID)
+		{
+			return new NodeID(BitConverter.ToUInt32(HexDataHelper.HexStringToByteArray(entryID), 20));
+		}
 	}
 }

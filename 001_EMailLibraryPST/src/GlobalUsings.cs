@@ -1,0 +1,1 @@
+global using static EMailLibrary.PST.NDB.Structs.HeaderConstants;

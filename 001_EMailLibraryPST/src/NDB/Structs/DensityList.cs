@@ -1,0 +1,9 @@
+namespace EMailLibrary.PST.NDB.Structs
+{
+	/// <summary>
+	/// Marks the density list forms.
+	/// </summary>
+	internal interface DensityList
+	{
+	}
+}

@@ -8,5 +8,15 @@ namespace EMailLibrary.PST.LTP
     {
         internal string Name { get; set; }
         internal Guid Guid { get; set; }
+
+        /// <summary>
+        /// The set's GUID under the name the named-property lookup uses.
+        /// </summary>
+        internal Guid SetGUID { get { return Guid; } set { Guid = value; } }
+
+        /// <summary>
+        /// Numeric ID (LID) of a named property in this set.
+        /// </summary>
+        internal uint ID { get; set; }
     }
 }

@@ -360,8 +360,8 @@ namespace EMailLibrary.PST.Readers
                         }
                         //Attachment Table
                         var bbtEntry = _ndb.FindBBTNode(attachmentTableNode.BIDData);
-                        var heapOnNode = _ltp.ReadHeapOnNode(bbtEntry);
-                        var properties = heapOnNode.ReadProperties<Attachment>(subnodeBTree, _ndb.GetNIDData);
+                        var attHeapOnNode = _ltp.ReadHeapOnNode(bbtEntry);
+                        var properties = attHeapOnNode.ReadProperties<Attachment>(subnodeBTree, _ndb.GetNIDData);
                         attachment.LoadProperties(properties);
                     }
 

@@ -101,7 +101,7 @@ namespace EMailLibrary.PST.Readers
                         ContentID = attachment.ContentId,
                     };
 
-                    if (attachment.ContentType.MediaType == "message" && string.IsNullOrEmpty(a.AttachLongFilename))
+                    if (attachment.ContentType.MediaType == "message" && String.IsNullOrWhiteSpace(attachmentFileName))
                     {
                         a.AttachLongFilename = "ForwardedMessage.eml";
                     }

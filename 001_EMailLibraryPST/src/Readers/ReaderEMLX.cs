@@ -35,24 +35,15 @@ internal class ReaderEMLX : ReaderMHT
         }
         string line;
         StreamReader reader = new StreamReader(InputStream);
-        // The first line must parse as a number, or this throws. Its value is only checked and
-        // then dropped; the message bounds come from the reader position instead.
-        long.Parse((line = reader.ReadLine()).Trim());
+        // The first line must parse as a number, or this throws: the byte count of the message
+        // that starts after it.
+        long count = long.Parse((line = reader.ReadLine()).Trim());
         long start = reader.ActualPosition();
-        long end = 0;
-        // Reading stops at the first line that does not start with the XML prolog, so end is set
-        // only when that prolog comes right after the line read at start.
-        while(((line = reader.ReadLine()) != null) && line.StartsWith("<?xml")) {
-            end = reader.ActualPosition();
-        }
-        // When no XML trailer was found, the message is taken to run to the end of the file.
-        if(end == 0) {
-            end = InputStream.Length;
-        }
+        long end = start + count;
         // BoundStream limits MimeKit to the message bytes, so the plist trailer is not parsed as
         // MIME.
         MimeMessage iMessage = MimeMessage.Load(new BoundStream(InputStream, start, end, leaveOpen: true));
-        Messaging.Message message = MimeKitHelper.FromMimeMessage(iMessage, start, (int)InputStream.Length, this);
+        Messaging.Message message = MimeKitHelper.FromMimeMessage(iMessage, start, (int)count, this);
         message.Parent = RootFolder;
         message.Position = start;
         message.Size = (int)(end - start);
@@ -98,7 +89,7 @@ internal class ReaderEMLX : ReaderMHT
         using(var file = new FileStream(((InputStream as FileStream).Name), FileMode.Open, FileAccess.Read, FileShare.Read)) {
             using(var stream = new BoundStream(file, msg.Position, msg.Position + msg.Size, false)) {
                 var parser = CreateEntityParser(stream);
-                var iAttach = parser.ParseMessage().Attachments.ToList();
+                var iAttach = parser.ParseMessage().BodyParts.Where(x => x.IsAttachment || (x.ContentDisposition is not null && !string.IsNullOrEmpty(x.ContentDisposition.FileName) && x.ContentDisposition.Disposition == "inline")).ToList();
                 var attach = iAttach[att.AttachmentIndex];
 
                 if(attach is MessagePart) {

@@ -70,10 +70,9 @@ internal class ReaderMHT : ReaderMBOX
             using(var stream = new BoundStream(file, msg.Position, msg.Position + msg.Size, false))
             {
                 var parser = CreateEntityParser(stream);
-                // Uses MimeKit's Attachments list, so AttachmentIndex must have come from that
-                // same ordering. Position and Size must hold the whole file, which ReadMessage
-                // sets to 0 and the full length.
-                var iAttach = parser.ParseMessage().Attachments.ToList();
+                // Uses the filter MimeKitHelper assigned AttachmentIndex over. Position and Size
+                // must hold the whole file, which ReadMessage sets to 0 and the full length.
+                var iAttach = parser.ParseMessage().BodyParts.Where(x => x.IsAttachment || (x.ContentDisposition is not null && !string.IsNullOrEmpty(x.ContentDisposition.FileName) && x.ContentDisposition.Disposition == "inline")).ToList();
                 var attach = iAttach[att.AttachmentIndex];
 
                 if(attach is MessagePart)

@@ -52,7 +52,7 @@ internal class ReaderMSG : BaseMSFormatsReader
         // The sender email is copied to both the email and SMTP address fields.
         msg.FromEmailAddress = msg.FromSMTPAddress = incommingMessage.Sender.Email;
         msg.FromName = incommingMessage.Sender.DisplayName;
-        msg.SubmittedTime = incommingMessage.SentOn ?? DateTime.MinValue;
+        msg.SubmittedTime = incommingMessage.SentOn?.LocalDateTime ?? DateTime.MinValue;
         msg.EntryID = Guid.NewGuid().ToString();
         msg.Parent = RootFolder;
 
@@ -227,8 +227,5 @@ internal class ReaderMSG : BaseMSFormatsReader
                 break;
             }
         }
-    }
-    public override void SaveMessage(Messaging.Message msg, string path)
-    {
     }
 }

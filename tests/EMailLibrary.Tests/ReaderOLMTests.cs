@@ -78,7 +78,7 @@ namespace EMailLibrary.Tests
                 + Addresses("OPFMessageCopyToAddresses", "Me", "me@example.com"));
             string path = MakeOlm((Inbox + "message_00000.xml", first), (Inbox + "Projects/message_00001.xml", second));
 
-            using (IReader reader = new ReaderOLM(File.OpenRead(path)))
+            using (IReader reader = ReaderFactory.GetReader(path))
             {
                 var account = Assert.Single(reader.RootFolder.SubFolders);
                 Assert.Equal("me@example.com", account.Name);
@@ -135,7 +135,7 @@ namespace EMailLibrary.Tests
             string path = MakeOlm((Inbox + "message_00000.xml", "<emails><email><OPFMessageCopySubject>"),
                 (Inbox + "message_00001.xml", MessageXml("Fine", "")));
 
-            using (IReader reader = new ReaderOLM(File.OpenRead(path)))
+            using (IReader reader = ReaderFactory.GetReader(path))
             {
                 var messages = reader.ReadMessages(reader.GetFolder("me@example.com/Inbox")).ToList();
                 Assert.Equal(2, messages.Count);

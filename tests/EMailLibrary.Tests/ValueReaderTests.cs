@@ -49,7 +49,7 @@ namespace EMailLibrary.Tests
         [Theory]
         [InlineData(0x3602, 0x0003, 7u, "", "7")]                                   // 4 bytes: inline
         [InlineData(0x360A, 0x000B, 1u, "", "True")]
-        [InlineData(0x0037, 0x001F, 0x20u, "48006900", "Hi")]                       // string in the heap
+        [InlineData(0x0037, 0x001F, 0x20u, "480069000000", "Hi")]                   // string in the heap, terminator dropped
         [InlineData(0x0037, 0x001F, 0u, "", "")]                                     // HID 0: empty
         [InlineData(0x0E06, 0x0040, 0x20u, "0010841D2B5BC101", "2001-10-22T18:55:28")] // 8 bytes: in the heap
         [InlineData(0x8001, 0x101F, 0x20u, "020000000C0000000E00000061006200", "a|b")] // multi-valued string

@@ -84,7 +84,7 @@ namespace EMailLibrary.PST.Util
             init.Append("{\\rtf1\\ansi\\mac\\deff0\\deftab720{\\fonttbl;}");
             init.Append("{\\f0\\fnil \\froman \\fswiss \\fmodern \\fscript ");
             init.Append("\\fdecor MS Sans SerifSymbolArialTimes New RomanCourier");
-            init.Append("{\\colortbl\\red0\\green0\\blue0\n\r\\par ");
+            init.Append("{\\colortbl\\red0\\green0\\blue0\r\n\\par ");
             init.Append("\\pard\\plain\\f0\\fs20\\b\\i\\u\\tab\\tx");
 
             string initial = init.ToString();

@@ -117,8 +117,9 @@ namespace EMailLibrary.PST.LTP.Higher
                 case PtypTime: return new Property<DateTime> { ID = id, Value = DateTime.FromFileTimeUtc(BitConverter.ToInt64(data, 0)) };
                 case PtypBoolean: return new Property<bool> { ID = id, Value = data[0] != 0 };
                 case PtypGuid: return new Property<Guid> { ID = id, Value = new Guid(DataHelper.GetBufferPart(data, 0, 16)) };
-                case PtypString: return new Property<string> { ID = id, Value = Encoding.Unicode.GetString(data) };
-                case PtypString8: return new Property<string> { ID = id, Value = Encoding.Default.GetString(data) };
+                // Strings may be stored with their terminating null ([MS-OXCDATA] 2.11.1), which is not part of the value.
+                case PtypString: return new Property<string> { ID = id, Value = Encoding.Unicode.GetString(data).TrimEnd('\0') };
+                case PtypString8: return new Property<string> { ID = id, Value = Encoding.Default.GetString(data).TrimEnd('\0') };
                 case PtypObjectType: return new Property<PtypObject> { ID = id, Value = DataHelper.ByteArrayToStructFromOffset<PtypObject>(data, 0) };
             }
             if ((type & MultipleValues) != 0)

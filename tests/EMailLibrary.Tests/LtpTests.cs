@@ -1,3 +1,4 @@
+using EMailLibrary.PST.LTP;
 using EMailLibrary.PST.LTP.Structs;
 using EMailLibrary.PST.Messaging;
 using EMailLibrary.PST.NDB.Structs;
@@ -20,11 +21,6 @@ namespace EMailLibrary.Tests
     /// </summary>
     public class LtpTests
     {
-        private static Stream Sample(string name)
-        {
-            return File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../testdata/package/example/testdata", name));
-        }
-
         private static Folder Child(Func<NodeID, IEnumerable<Folder>> readTable, uint parentNID, string name)
         {
             return readTable(new NodeID(NidType.NID_TYPE_HIERARCHY_TABLE, parentNID)).Single(f => f.Name == name);
@@ -33,7 +29,7 @@ namespace EMailLibrary.Tests
         [Fact]
         public void EnronStoreFoldersAndMessage()
         {
-            using (var stream = Sample("enron.pst"))
+            using (var stream = File.OpenRead(Samples.Path("enron.pst")))
             {
                 var ndb = new Ndb(stream, 8192);
                 ndb.Initialize();
@@ -81,7 +77,7 @@ namespace EMailLibrary.Tests
         [Fact]
         public void Ost2013RtfBody()
         {
-            using (var stream = Sample("pstextractortest@outlook.com.ost"))
+            using (var stream = File.OpenRead(Samples.Path("pstextractortest@outlook.com.ost")))
             {
                 var ndb = new Ndb2013(stream, 65536);
                 ndb.Initialize();
@@ -105,6 +101,19 @@ namespace EMailLibrary.Tests
                 Assert.Contains("Symbol;}}\r\n{\\colortbl;", message.RtfBody);
                 Assert.DoesNotContain("\n\r", message.RtfBody);
             }
+        }
+
+        [Fact]
+        public void HtmlBodyBytesUseTheMessageCodePage()
+        {
+            // In a property context PidTagBodyHtml (0x1013) comes before PidTagInternetCodepage (0x3FDE).
+            var message = new Message();
+            message.LoadProperties(new BaseProperty[]
+            {
+                new Property<byte[]> { ID = PropertyID.PidTagBodyHtml, Value = new byte[] { 0x3C, 0x62, 0x3E, 0xE9 } },
+                new Property<int> { ID = PropertyID.PidTagInternetCodepage, Value = 1252 },
+            });
+            Assert.Equal("<b>\u00E9", message.HTMLBody);
         }
     }
 }

@@ -148,10 +148,7 @@ namespace EMailLibrary.PST.Messaging
                         }
                         else if (props.SingleOrDefault(x => x.ID == PropertyID.PidTagInternetCodepage) != null)
                         {
-                            // InternetCodePage is set by this same loop, so it is only correct
-                            // here if that property came before the HTML body in the list;
-                            // otherwise it is still 0.
-                            Encoding = Encoding.GetEncoding(message.InternetCodePage);
+                            Encoding = Encoding.GetEncoding((int)props.Single(x => x.ID == PropertyID.PidTagInternetCodepage).ValueObj);
                         }
                         // With no content type and no code page, HTMLBody stays unset and only
                         // HTMLBodyRawData holds the body.

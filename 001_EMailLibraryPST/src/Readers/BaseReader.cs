@@ -77,7 +77,7 @@ namespace EMailLibrary.PST.Readers
 
         private Folder GetSubfolderByName(string folderName, Folder folder)
         {
-            if (folder.SubFolders == null)
+            if (folder?.SubFolders == null)
                 return null;
             // Names match case-insensitively, ignoring surrounding spaces. The first match wins.
             foreach (Folder s in folder.SubFolders)

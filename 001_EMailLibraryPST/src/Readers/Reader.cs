@@ -361,7 +361,7 @@ namespace EMailLibrary.PST.Readers
                         //Attachment Table
                         var bbtEntry = _ndb.FindBBTNode(attachmentTableNode.BIDData);
                         var attHeapOnNode = _ltp.ReadHeapOnNode(bbtEntry);
-                        var properties = attHeapOnNode.ReadProperties<Attachment>(subnodeBTree, _ndb.GetNIDData);
+                        var properties = attHeapOnNode.ReadProperties<Attachment>(attachment.SubnodeBTree, _ndb.GetNIDData);
                         attachment.LoadProperties(properties);
                     }
 

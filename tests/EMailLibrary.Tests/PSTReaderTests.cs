@@ -106,6 +106,19 @@ namespace EMailLibrary.Tests
         }
 
         [Fact]
+        public void ByReferenceAttachmentIsCopiedFromItsFile()
+        {
+            using var reader = ReaderFactory.GetReader(Samples.Path(Ost));
+            string linked = Directory.GetFiles(Path.Combine(Path.GetDirectoryName(Samples.Path(Ost)), "attachments"), "*.txt").Single();
+            var att = new Attachment { AttachMethodValue = (int)AttachMethod.ATTACH_BY_REFERENCE, AttachLongPathname = linked };
+            var ms = new MemoryStream();
+            reader.WriteAttachment(att, ms);
+            Assert.Equal(File.ReadAllBytes(linked), ms.ToArray());
+            att.AttachLongPathname = linked + ".missing";
+            Assert.Throws<ArgumentException>(() => reader.WriteAttachment(att, new MemoryStream()));
+        }
+
+        [Fact]
         public void MailReaderManagerGivesTheSameFolderAndMessagesByPath()
         {
             string path = Samples.Path(Ost);

@@ -11,6 +11,7 @@ namespace Zaltenor.Mail
 	using Hashing;
 	
 	using Toys;
+	using Path = System.IO.Path;
 
 	/// <summary>
 	/// 
@@ -19,6 +20,19 @@ namespace Zaltenor.Mail
 	public static class MailHTMLHeader
 	{
 		public static string DefaultHtmlFileName = @"message.html";
+
+		// Placeholders of the message page templates (MV/Mail/Messaging/MSG). A header value of
+		// key k fills TAG_PREFIX + k + TAG_POSTFIX.
+		public const string TAG_PREFIX = "%%";
+		public const string TAG_POSTFIX = "%%";
+		public const string TAG_PREFIX_IMAGE = "%%IMG%%";
+		public const string TAG_CSS_BODY = "%%CSS_BODY%%";
+		public const string TAG_CSS_HEADER = "%%CSS_HEADER%%";
+		public const string TAG_CONTENT = "%%CONTENT%%";
+		public const string TAG_BODY = "%%BODY%%";
+		public const string TAG_PAGE_TITLE = "%%PAGE_TITLE%%";
+		public const string TAG_CSS_GENERIC = "%%FONT%%";
+		public const string TAG_FROM_ATTACHMENTS = "ATTACHMENTS";
 
 		/// <summary>
 		/// Save message as HTML conformal file.

@@ -7,6 +7,7 @@ using System.Web;
 
 using Zaltenor.Mail;
 using Zaltenor.Toys;
+using Path = System.IO.Path;
 
 namespace Zaltenor.MV.Mail
 {

@@ -6,6 +6,7 @@ using System.Text;
 using System.Web;
 using Zaltenor.Mail;
 using Zaltenor.Toys;
+using Path = System.IO.Path;
 using log4net;
 using EMailLibrary.PST.Messaging;
 using EMailLibrary.Util;

@@ -1,0 +1,11 @@
+namespace Zaltenor.Toys
+{
+	public static class NativeIcon
+	{
+		public enum IconSize
+		{
+			Small,
+			Large
+		}
+	}
+}

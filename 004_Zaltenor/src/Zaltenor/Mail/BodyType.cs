@@ -1,0 +1,10 @@
+namespace Zaltenor.Mail
+{
+	public enum BodyType
+	{
+		Text,
+		HTML,
+		RTF,
+		Html = HTML
+	}
+}

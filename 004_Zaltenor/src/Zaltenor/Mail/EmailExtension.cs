@@ -1,0 +1,7 @@
+namespace Zaltenor.Mail
+{
+	public static class EmailExtension
+	{
+		public const string Html = ".html";
+	}
+}

@@ -1,0 +1,8 @@
+namespace Zaltenor.Mail
+{
+	public enum MailAddressType
+	{
+		SMTP,
+		OTHER
+	}
+}

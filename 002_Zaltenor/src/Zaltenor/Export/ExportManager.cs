@@ -5,7 +5,6 @@ using System.Linq;
 using System.Drawing.Imaging;
 using Enum = System.Enum;
 using Zaltenor.Export.Repositories;
-using OwXmlManifest;
 using Zaltenor.SmartFormats;
 using Zaltenor.Mail;
 using System.Windows.Forms;

@@ -1,0 +1,9 @@
+using Zaltenor.Mail;
+
+namespace Zaltenor.Export
+{
+    public class AccumulatorTempFileInfo
+    {
+        public IMailItem MailItem;
+    }
+}

@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using App.Export.Wrappers;
+using App.Strings;
+using Zaltenor.Export.Exporters;
+using Zaltenor.Mail;
+using Zaltenor.Toys;
+
+namespace Zaltenor.Export.Repositories
+{
+    /// <summary>
+    /// Stores each item as a file under the root folder (the profile's root folder, else the
+    /// output folder), and its attachments in a folder beside it. An existing file is renamed
+    /// around, skipped or replaced as the profile's on-existing-file rule says.
+    /// </summary>
+    public class FolderRepository : IRepository
+    {
+        /// <summary>
+        /// Choosing a free name and creating the file happen under this lock, so parallel items
+        /// never get the same name.
+        /// </summary>
+        static readonly object nameLocker = new object();
+
+        protected readonly ExportProfile profile;
+        protected readonly ExportManager manager;
+        protected string root;
+        /// <summary>
+        /// The files written for the current item, removed again by Revert.
+        /// </summary>
+        protected List<string> storedFiles = new List<string>();
+        protected List<FileData> attachments = new List<FileData>();
+
+        public FolderRepository(ExportProfile profile)
+            : this(profile, null)
+        {
+        }
+
+        public FolderRepository(ExportProfile profile, ExportManager manager)
+        {
+            this.profile = profile;
+            this.manager = manager;
+        }
+
+        public string OutputDir { get; set; }
+
+        public bool ExportStopped { get; set; }
+
+        public virtual bool Init()
+        {
+            Property rootFolder = profile.StoreProperties[StringTable.GetString81()];
+            root = rootFolder != null && !string.IsNullOrEmpty(rootFolder.Value) ? rootFolder.Value : OutputDir;
+            if (string.IsNullOrEmpty(root))
+            {
+                return false;
+            }
+            Directory.CreateDirectory(root);
+            return true;
+        }
+
+        public virtual string PreStore(string place)
+        {
+            string path = Path.Combine(root, place ?? string.Empty);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            return path;
+        }
+
+        public virtual string Store(string path, IExportData data, bool processAttachment, IExporter iexp)
+        {
+            storedFiles.Clear();
+            attachments.Clear();
+
+            ExportData exportData = data as ExportData;
+            if (exportData == null)
+            {
+                return path;
+            }
+
+            string fileName = path + exportData.Extension;
+            new SimpleExporterHelper().assertLongPath(fileName);
+            lock (nameLocker)
+            {
+                if (File.Exists(fileName))
+                {
+                    Property onExisting = profile.MiscProperties[StringTable.GetString89()];
+                    string rule = onExisting == null ? StringTable.GetString90() : onExisting.Value;
+                    if (rule == StringTable.GetString91())
+                    {
+                        return fileName;
+                    }
+                    if (rule != StringTable.GetString75())
+                    {
+                        fileName = Path.Combine(Path.GetDirectoryName(fileName), new ExportHelper().AddSuffixToFilename(Path.GetDirectoryName(fileName), Path.GetFileName(fileName), StringTable.GetString34()));
+                    }
+                }
+                File.Create(fileName).Dispose();
+            }
+            storedFiles.Add(fileName);
+            exportData.Write(fileName);
+            return fileName;
+        }
+
+        /// <summary>
+        /// Saves the item's attached files (not embedded messages or objects) into path, each
+        /// under its file name, or its display name when it has none.
+        /// </summary>
+        public virtual void StoreAttachments(string path, IExportData data, bool processAttachment, List<FileData> attachmentFiles, ref DateTime maxExportTime)
+        {
+            IMailItem item = data == null ? null : data.Item;
+            if (item == null)
+            {
+                return;
+            }
+
+            ExportHelper helper = new ExportHelper();
+            for (int i = 0; i < item.AttachmentCount; i++)
+            {
+                if (item.GetAttachmentType(i) != AttachmentType.Attachment)
+                {
+                    continue;
+                }
+
+                string name = item.GetAttachmentFileName(i);
+                if (string.IsNullOrEmpty(name))
+                {
+                    name = item.GetAttachmentName(i);
+                }
+                if (string.IsNullOrEmpty(name))
+                {
+                    name = "attachment" + (i + 1);
+                }
+                foreach (char c in Path.GetInvalidFileNameChars())
+                {
+                    name = name.Replace(c, '_');
+                }
+
+                Directory.CreateDirectory(path);
+                string fileName;
+                lock (nameLocker)
+                {
+                    fileName = Path.Combine(path, helper.AddSuffixToFilename(path, name, StringTable.GetString34()));
+                    new SimpleExporterHelper().assertLongPath(fileName);
+                    File.Create(fileName).Dispose();
+                }
+                storedFiles.Add(fileName);
+                item.SaveAttachment(i, fileName);
+                attachments.Add(helper.CreateFileInfoFromName(fileName, name));
+            }
+        }
+
+        public virtual void Commit(bool processAttachment, List<FileData> attachmentFiles, ref DateTime maxExportTime, bool commitAll, int timeout)
+        {
+        }
+
+        public virtual List<FileData> GetStoredFilesList()
+        {
+            return attachments.Count > 0 ? new List<FileData>(attachments) : null;
+        }
+
+        public virtual void Revert()
+        {
+            foreach (string file in storedFiles)
+            {
+                if (File.Exists(file))
+                {
+                    File.Delete(file);
+                }
+            }
+            storedFiles.Clear();
+            attachments.Clear();
+        }
+
+        public virtual void Finish()
+        {
+        }
+
+        /// <summary>
+        /// The copy shares the root and profile but keeps its own lists of stored files.
+        /// </summary>
+        public virtual object Clone()
+        {
+            FolderRepository copy = (FolderRepository)MemberwiseClone();
+            copy.storedFiles = new List<string>();
+            copy.attachments = new List<FileData>();
+            return copy;
+        }
+    }
+}

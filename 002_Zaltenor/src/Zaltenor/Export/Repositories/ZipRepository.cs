@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using App.Strings;
+using Zaltenor.Toys;
+
+namespace Zaltenor.Export.Repositories
+{
+    /// <summary>
+    /// Stores items as a folder repository does, in a temporary folder, and adds each item's
+    /// files to one zip file when the item is committed. The zip file is the profile's zip file,
+    /// else Export.zip in the output folder; it is closed, and the temporary folder removed, by
+    /// Finish. A zip password is not supported.
+    /// </summary>
+    public class ZipRepository : FolderRepository
+    {
+        class Archive
+        {
+            public ZipArchive Zip;
+            public string TempRoot;
+        }
+
+        Archive archive;
+        CompressionLevel level;
+
+        public ZipRepository(ExportProfile profile, ExportManager manager)
+            : base(profile, manager)
+        {
+        }
+
+        public override bool Init()
+        {
+            Property zipFile = profile.StoreProperties[StringTable.GetString82()];
+            string zipPath = zipFile != null && !string.IsNullOrEmpty(zipFile.Value) ? zipFile.Value : string.IsNullOrEmpty(OutputDir) ? null : Path.Combine(OutputDir, "Export.zip");
+            if (zipPath == null)
+            {
+                return false;
+            }
+
+            Property zipLevel = profile.StoreProperties[StringTable.GetString83()];
+            string levelName = zipLevel == null ? null : zipLevel.Value;
+            level = levelName == StringTable.GetString84() ? CompressionLevel.NoCompression : levelName == StringTable.GetString85() ? CompressionLevel.Fastest : CompressionLevel.Optimal;
+
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(zipPath)));
+            archive = new Archive
+            {
+                Zip = new ZipArchive(new FileStream(zipPath, FileMode.Create, FileAccess.ReadWrite), ZipArchiveMode.Create),
+                TempRoot = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())
+            };
+            root = archive.TempRoot;
+            Directory.CreateDirectory(root);
+            return true;
+        }
+
+        public override void Commit(bool processAttachment, List<FileData> attachmentFiles, ref DateTime maxExportTime, bool commitAll, int timeout)
+        {
+            lock (archive)
+            {
+                foreach (string file in storedFiles)
+                {
+                    string entryName = file.Substring(root.Length).TrimStart(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '/');
+                    using (Stream entry = archive.Zip.CreateEntry(entryName, level).Open())
+                    using (Stream source = File.OpenRead(file))
+                    {
+                        source.CopyTo(entry);
+                    }
+                }
+            }
+            // Committed files stay in the temporary folder until Finish, so later items still
+            // see their names as taken.
+            storedFiles.Clear();
+        }
+
+        public override void Finish()
+        {
+            lock (archive)
+            {
+                if (archive.Zip != null)
+                {
+                    archive.Zip.Dispose();
+                    archive.Zip = null;
+                    Directory.Delete(archive.TempRoot, true);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Zaltenor.SmartFormats
+{
+    public interface IConvData : IDisposable
+    {
+        ConvDataStatus Status { get; }
+
+        string FileName { get; }
+    }
+}

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Path = System.IO.Path;
 using log4net;
 
 using App.Export.Wrappers;

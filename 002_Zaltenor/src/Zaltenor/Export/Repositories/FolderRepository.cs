@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Path = System.IO.Path;
 using App.Export.Wrappers;
 using App.Strings;
 using Zaltenor.Export.Exporters;
@@ -96,7 +97,7 @@ namespace Zaltenor.Export.Repositories
                 File.Create(fileName).Dispose();
             }
             storedFiles.Add(fileName);
-            exportData.Write(fileName);
+            Write(fileName, () => exportData.Write(fileName));
             return fileName;
         }
 
@@ -143,8 +144,30 @@ namespace Zaltenor.Export.Repositories
                     File.Create(fileName).Dispose();
                 }
                 storedFiles.Add(fileName);
-                item.SaveAttachment(i, fileName);
+                int index = i;
+                Write(fileName, () => item.SaveAttachment(index, fileName));
                 attachments.Add(helper.CreateFileInfoFromName(fileName, name));
+            }
+        }
+
+        /// <summary>
+        /// A failed write becomes an ExportItemException, so the item goes to the fail log and
+        /// the export goes on; the unfinished file is removed.
+        /// </summary>
+        protected void Write(string fileName, Action write)
+        {
+            try
+            {
+                write();
+            }
+            catch (Exception ex) when (!(ex is ExportItemException))
+            {
+                if (File.Exists(fileName))
+                {
+                    File.Delete(fileName);
+                }
+                storedFiles.Remove(fileName);
+                throw new ExportItemException(Localizer.Folder_ErrorCantCommitFile + fileName, ex);
             }
         }
 

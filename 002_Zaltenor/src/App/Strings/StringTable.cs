@@ -119,6 +119,6 @@ namespace App.Strings
         internal static string GetString777() { return "The converter gave no output."; }
         internal static string GetString778() { return ".pdf"; }
         internal static string GetString779() { return "The item failed at step {0}."; }
-        internal static string GetString780() { return "{0}: {1}{2}"; }
+        internal static string GetString780() { return "{0} {1}{2}"; }
     }
 }

@@ -1,4 +1,5 @@
-using System;
+using System.IO;
+using System.Xml.Serialization;
 
 namespace Zaltenor.Export
 {
@@ -7,19 +8,30 @@ namespace Zaltenor.Export
     /// </summary>
     public class AttachmentFileTypesSerializator
     {
+        readonly XmlSerializer serializer = new XmlSerializer(typeof(AttachmentFileTypes));
+
         public void Load(string path, out AttachmentFileTypes types)
         {
-            throw new NotImplementedException();
+            using (Stream stream = File.OpenRead(path))
+            {
+                types = (AttachmentFileTypes)serializer.Deserialize(stream);
+            }
         }
 
         public void LoadString(string xml, out AttachmentFileTypes types)
         {
-            throw new NotImplementedException();
+            using (TextReader reader = new StringReader(xml))
+            {
+                types = (AttachmentFileTypes)serializer.Deserialize(reader);
+            }
         }
 
         public void Save(string path, AttachmentFileTypes types)
         {
-            throw new NotImplementedException();
+            using (Stream stream = File.Create(path))
+            {
+                serializer.Serialize(stream, types);
+            }
         }
     }
 }

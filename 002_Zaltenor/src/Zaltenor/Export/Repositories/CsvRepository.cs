@@ -1,15 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace Zaltenor.Export.Repositories
 {
-    public class CsvRepository : FolderRepository
+    public class CsvRepository : SingleFileRepository
     {
         public CsvRepository(ExportProfile profile, ExportManager manager)
-            : base(profile, manager)
+            : base(profile, manager, ".csv")
         {
-            throw new NotImplementedException();
         }
-
     }
 }

@@ -39,9 +39,7 @@ namespace Zaltenor.Export.Repositories
                 return false;
             }
 
-            Property zipLevel = profile.StoreProperties[StringTable.GetString83()];
-            string levelName = zipLevel == null ? null : zipLevel.Value;
-            level = levelName == StringTable.GetString84() ? CompressionLevel.NoCompression : levelName == StringTable.GetString85() ? CompressionLevel.Fastest : CompressionLevel.Optimal;
+            level = Level(profile.StoreProperties);
 
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(zipPath)));
             archive = new Archive
@@ -60,17 +58,31 @@ namespace Zaltenor.Export.Repositories
             {
                 foreach (string file in storedFiles)
                 {
-                    string entryName = file.Substring(root.Length).TrimStart(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '/');
-                    using (Stream entry = archive.Zip.CreateEntry(entryName, level).Open())
-                    using (Stream source = File.OpenRead(file))
-                    {
-                        source.CopyTo(entry);
-                    }
+                    Add(archive.Zip, file, file.Substring(root.Length).TrimStart(Path.DirectorySeparatorChar), level);
                 }
             }
             // Committed files stay in the temporary folder until Finish, so later items still
             // see their names as taken.
             storedFiles.Clear();
+        }
+
+        /// <summary>
+        /// The compression level a property set names: none, fastest, else the best.
+        /// </summary>
+        internal static CompressionLevel Level(PropertyStorage properties)
+        {
+            Property zipLevel = properties[StringTable.GetString83()];
+            string levelName = zipLevel == null ? null : zipLevel.Value;
+            return levelName == StringTable.GetString84() ? CompressionLevel.NoCompression : levelName == StringTable.GetString85() ? CompressionLevel.Fastest : CompressionLevel.Optimal;
+        }
+
+        internal static void Add(ZipArchive zip, string file, string entryName, CompressionLevel level)
+        {
+            using (Stream entry = zip.CreateEntry(entryName.Replace(Path.DirectorySeparatorChar, '/'), level).Open())
+            using (Stream source = File.OpenRead(file))
+            {
+                source.CopyTo(entry);
+            }
         }
 
         public override void Finish()

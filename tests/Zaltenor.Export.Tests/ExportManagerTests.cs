@@ -29,7 +29,7 @@ namespace Zaltenor.Export.Tests
             Directory.Delete(dir, true);
         }
 
-        static List<IMailItem> Items(int count)
+        internal static List<IMailItem> Items(int count)
         {
             var root = MailReaderManager.Instance.GetFolder(Pst, "/");
             return MailReaderManager.Instance.ReadMessages(Pst, root, true).Take(count).Select(m => (IMailItem)new MessageMailItem(m, Pst)).ToList();

@@ -68,9 +68,12 @@ namespace Zaltenor.Export.Tests
             }
         }
 
+        /// <summary>
+        /// The item's folder in the mail file, with spaces replaced as the default profile says.
+        /// </summary>
         static string GroupingFolder(IMailItem item)
         {
-            return Path.Combine(item.Header.InternalPath.Split('/').Where(s => s.Length > 0).ToArray());
+            return Path.Combine(item.Header.InternalPath.Replace(' ', '_').Split('/').Where(s => s.Length > 0).ToArray());
         }
 
         [Theory]

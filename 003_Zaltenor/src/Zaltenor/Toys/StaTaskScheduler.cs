@@ -11,9 +11,9 @@ namespace Zaltenor.Toys
     /// Runs tasks on a fixed number of background threads that ask for the single-threaded
     /// apartment (where the platform has none, as under Mono on Linux, they run without it).
     /// </summary>
-    public sealed class StaTaskScheduler : TaskScheduler, IDisposable
+    public sealed class StaTaskScheduler : TaskScheduler
     {
-        BlockingCollection<Task> tasks = new BlockingCollection<Task>();
+        readonly BlockingCollection<Task> tasks = new BlockingCollection<Task>();
         readonly List<Thread> threads;
 
         public StaTaskScheduler(int numberOfThreads)
@@ -58,20 +58,6 @@ namespace Zaltenor.Toys
         public override int MaximumConcurrencyLevel
         {
             get { return threads.Count; }
-        }
-
-        public void Dispose()
-        {
-            if (tasks != null)
-            {
-                tasks.CompleteAdding();
-                foreach (var thread in threads)
-                {
-                    thread.Join();
-                }
-                tasks.Dispose();
-                tasks = null;
-            }
         }
     }
 }

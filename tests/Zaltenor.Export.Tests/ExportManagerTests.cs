@@ -141,5 +141,21 @@ namespace Zaltenor.Export.Tests
 
             Assert.Equal(2, Exported(ExportProfile.epStore.Folder).Count);
         }
+
+        [Fact]
+        public void MainWindowExportsTheMessagesOfTheSelectedMailFile()
+        {
+            using (var form = new MainForm(null))
+            {
+                form.HadleOpeningFilesFromWindows(new[] { Pst });
+                var items = form.SelectedMessages();
+                using (var dialog = new MainForm.ExportDialog(items))
+                {
+                    dialog.Show();
+                    dialog.Export(output, "TXT");
+                }
+                Assert.Equal(items.Count, Directory.GetFiles(output, "*.txt", SearchOption.AllDirectories).Length);
+            }
+        }
     }
 }

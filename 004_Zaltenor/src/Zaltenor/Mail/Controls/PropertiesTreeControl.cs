@@ -62,6 +62,9 @@ namespace Zaltenor.Mail.Controls
             if ( item.Properties == null )
                 return;
 
+            // The previous message's properties are dropped first.
+            propertyTreeControl.ClearNodes();
+
             // mailItem is set only while Deploy runs, because PrepareNodeTree reads it to find
             // children. Once it is cleared, nodes expanded later add no children.
             mailItem = item;

@@ -5,7 +5,7 @@ using Zaltenor.Mail;
 namespace App.Export.Wrappers
 {
     /// <summary>
-    /// The item in its source format: a message of a PST, OST or MSG file becomes an MSG file, an
+    /// The item in its source format: a message of a PST, OST, MSG or OLM file becomes an MSG file, an
     /// E3DB or MBOX message an EML file; a message that is a file of its own is copied.
     /// </summary>
     public class MailItemExportData : ExportData
@@ -24,6 +24,7 @@ namespace App.Export.Wrappers
                     case MailFileFormat.PST1:
                     case MailFileFormat.PST2:
                     case MailFileFormat.MSG:
+                    case MailFileFormat.OLM:
                         return StringTable.GetString32();
                     case MailFileFormat.E3DB:
                     case MailFileFormat.MBOX:

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Path = System.IO.Path;
+using System.IO.Compression;
+using App.Strings;
+using Zaltenor.Toys;
+
+namespace Zaltenor.Export.Repositories
+{
+    /// <summary>
+    /// Stores items as a folder repository does, in a temporary folder, and adds each item's
+    /// files to one zip file when the item is committed. The zip file is the profile's zip file,
+    /// else Export.zip in the output folder; it is closed, and the temporary folder removed, by
+    /// Finish. A zip password is not supported.
+    /// </summary>
+    public class ZipRepository : FolderRepository
+    {
+        class Archive
+        {
+            public ZipArchive Zip;
+            public string TempRoot;
+        }
+
+        Archive archive;
+        CompressionLevel level;
+
+        public ZipRepository(ExportProfile profile, ExportManager manager)
+            : base(profile, manager)
+        {
+        }
+
+        public override bool Init()
+        {
+            Property zipFile = profile.StoreProperties[StringTable.GetString82()];
+            string zipPath = zipFile != null && !string.IsNullOrEmpty(zipFile.Value) ? zipFile.Value : string.IsNullOrEmpty(OutputDir) ? null : Path.Combine(OutputDir, "Export.zip");
+            if (zipPath == null)
+            {
+                return false;
+            }
+
+            level = Level(profile.StoreProperties);
+
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(zipPath)));
+            archive = new Archive
+            {
+                Zip = new ZipArchive(new FileStream(zipPath, FileMode.Create, FileAccess.ReadWrite), ZipArchiveMode.Create),
+                TempRoot = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())
+            };
+            root = archive.TempRoot;
+            Directory.CreateDirectory(root);
+            return true;
+        }
+
+        public override void Commit(bool processAttachment, List<FileData> attachmentFiles, ref DateTime maxExportTime, bool commitAll, int timeout)
+        {
+            lock (archive)
+            {
+                foreach (string file in storedFiles)
+                {
+                    Add(archive.Zip, file, file.Substring(root.Length).TrimStart(Path.DirectorySeparatorChar), level);
+                }
+            }
+            // Committed files stay in the temporary folder until Finish, so later items still
+            // see their names as taken.
+            storedFiles.Clear();
+        }
+
+        /// <summary>
+        /// The compression level a property set names: none, fastest, else the best.
+        /// </summary>
+        internal static CompressionLevel Level(PropertyStorage properties)
+        {
+            Property zipLevel = properties[StringTable.GetString83()];
+            string levelName = zipLevel == null ? null : zipLevel.Value;
+            return levelName == StringTable.GetString84() ? CompressionLevel.NoCompression : levelName == StringTable.GetString85() ? CompressionLevel.Fastest : CompressionLevel.Optimal;
+        }
+
+        internal static void Add(ZipArchive zip, string file, string entryName, CompressionLevel level)
+        {
+            using (Stream entry = zip.CreateEntry(entryName.Replace(Path.DirectorySeparatorChar, '/'), level).Open())
+            using (Stream source = File.OpenRead(file))
+            {
+                source.CopyTo(entry);
+            }
+        }
+
+        public override void Finish()
+        {
+            lock (archive)
+            {
+                if (archive.Zip != null)
+                {
+                    archive.Zip.Dispose();
+                    archive.Zip = null;
+                    Directory.Delete(archive.TempRoot, true);
+                }
+            }
+        }
+    }
+}

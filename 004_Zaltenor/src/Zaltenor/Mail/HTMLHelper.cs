@@ -90,7 +90,7 @@ namespace Zaltenor.Mail
 									try
 									{
 										string attCID = mailItem.GetAttachmentCID(j);
-										if (attCID != null && attCID.Equals(reference.Groups[2].Value))
+										if (attCID != null && attCID.Equals(reference.Groups[2].Value) && body.Contains(reference.Groups[1].Value))
 										{
 
 											string fileName = mailItem.GetAttachmentFileName(j);
@@ -116,7 +116,7 @@ namespace Zaltenor.Mail
 											// occurrence of that reference in the body points at
 											// the saved file. Backslashes become slashes for use
 											// in a URL.
-											body = body.Replace(reference.Groups[1].Value, attachmentPath.Replace('\\', '/'));
+											body = body.Replace(reference.Groups[1].Value, "src=\"" + attachmentPath.Replace('\\', '/') + "\"");
 										}
 									}
 									catch

@@ -25,7 +25,7 @@ namespace Zaltenor.Mail
 		// key k fills TAG_PREFIX + k + TAG_POSTFIX.
 		public const string TAG_PREFIX = "%%";
 		public const string TAG_POSTFIX = "%%";
-		public const string TAG_PREFIX_IMAGE = "%%IMG%%";
+		public const string TAG_PREFIX_IMAGE = "##";
 		public const string TAG_CSS_BODY = "%%CSS_BODY%%";
 		public const string TAG_CSS_HEADER = "%%CSS_HEADER%%";
 		public const string TAG_CONTENT = "%%CONTENT%%";

@@ -159,10 +159,6 @@ namespace Zaltenor.MV.Mail
                     // recips
                     if (message.Recipients != null)
                         Populate(message.Recipients, 0x0C000000, "Call MessagingObjecteipients", ref props);
-                    if (message.BCC != null)
-                        Populate(message.BCC, 0x0C000000, "Call MessagingObjecteipients", ref props);
-                    if (message.CC != null)
-                        Populate(message.CC, 0x0C000000, "Call MessagingObjecteipients", ref props);
 
                     // attachments
                     if (message.Attachments != null)

@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using EMailLibrary.License;
+using EMailLibrary.Util;
+using MimeKit;
+using Xunit;
+using Zaltenor.Mail;
+using Zaltenor.MV.Mail;
+
+namespace Zaltenor.Mail.Tests
+{
+    public class MailViewTests : IDisposable
+    {
+        const string Enron = "enron.pst", Ost = "pstextractortest@outlook.com.ost", OstPdf = "pstextractortestpdf@outlook.com.ost";
+        const string Personal = "/Top of Personal Folders/lokay-m/MLOKAY (Non-Privileged)/Personal";
+        const string Jpg = "primoz-roglic-of-slovenia-and-team-jumbo-visma-red-leader-news-photo-1628610563.jpg";
+        readonly string dir = Path.Combine(Path.GetTempPath(), "mailview-" + Guid.NewGuid().ToString("N"));
+
+        public MailViewTests()
+        {
+            LicenseManager.licensed = true;
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+
+        static string Sample(string name) => Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../testdata/package/example/testdata", name));
+
+        static List<MailHeader> Collect(string path)
+        {
+            var list = new List<MailHeader>();
+            MailManagerReplacementHelper.CollectHeaders(new[] { path }, list);
+            return list;
+        }
+
+        static MessageMailItem Item(string file, string subject) => new MessageMailItem(Collect(Sample(file)).First(h => h.Subject == subject));
+
+        string Out(string name) => Path.Combine(dir, name);
+
+        // An .eml with an HTML body holding an inline image and a PDF attachment.
+        string Eml()
+        {
+            var builder = new BodyBuilder { TextBody = "plain text" };
+            var image = builder.LinkedResources.Add("dot.png", new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2 });
+            image.ContentId = "dot@x";
+            builder.HtmlBody = "<html><body><p>Hello <b>eml</b></p><img src=\"cid:dot@x\"></body></html>";
+            builder.Attachments.Add("report.pdf", new byte[] { 0x25, 0x50, 0x44, 0x46, 0, 9 });
+            var mime = new MimeMessage { Subject = "eml subject", Body = builder.ToMessageBody() };
+            mime.From.Add(new MailboxAddress("Ann Sender", "ann@example.com"));
+            mime.To.Add(new MailboxAddress("Bob", "bob@example.com"));
+            string path = Out("in.eml");
+            mime.WriteTo(path);
+            return path;
+        }
+
+        [Fact]
+        public void CollectHeaders_ListsAFolderAndChosenEntries()
+        {
+            var headers = Collect(Sample(Enron) + MailHelper.FOLDER_MARKER + Personal);
+            var quickie = headers.Single(h => h.Subject == "Quickie");
+            Assert.StartsWith("Jim Lokay", quickie.From.Name);
+            Assert.Equal(new DateTime(2001, 4, 17, 14, 30, 26), quickie.SubmitTime.ToUniversalTime());
+            Assert.All(headers, h => Assert.Equal(Personal, h.InternalPath));
+
+            // Links of one file are grouped and read by entry id.
+            var chosen = new List<MailHeader>();
+            Assert.Equal(2, MailManagerReplacementHelper.CollectHeaders(headers.Take(2).Cast<MailLink>(), chosen));
+            Assert.Equal(headers.Take(2).Select(h => h.Subject), chosen.Select(h => h.Subject));
+        }
+
+        [Fact]
+        public void FormatMessage_HtmlPageWithHeaderAndInlineImages()
+        {
+            var item = Item(OstPdf, "Welcome to your new Outlook.com account");
+            string page = MailHTMLFormatter.FormatMessage(item, false, "yyyy-MM-dd HH:mm", null);
+            string html = File.ReadAllText(page);
+
+            Assert.Contains("Welcome to your new Outlook.com account", html);
+            Assert.Contains("<a href=\"mailto:no-reply@microsoft.com\">", html);
+            Assert.Contains("Outlook.com", html);
+            var images = Directory.GetFiles(Path.Combine(Path.GetDirectoryName(page), "attachments"));
+            // Ten of the eleven images are referenced by the body (landing-winstore.png is not).
+            Assert.Equal(10, images.Length);
+            foreach (string image in images)
+                Assert.Contains("src=\"attachments/" + Path.GetFileName(image) + "\"", html);
+            Assert.DoesNotContain("cid:", html);
+        }
+
+        [Theory]
+        [InlineData(Enron, "Quickie", false, "<pre")]
+        [InlineData(OstPdf, "Thanksgiving Day", false, "</p>")]
+        [InlineData(Ost, "test, no attachment", true, "<pre")]
+        public void FormatMessage_TemplatePage(string file, string subject, bool plain, string body)
+        {
+            var item = Item(file, subject);
+            string html = File.ReadAllText(MailHTMLFormatter.FormatMessage(item, plain, "yyyy-MM-dd", "Verdana"));
+
+            Assert.Contains("<title>" + subject + "</title>", html);
+            Assert.Contains(item.Header.From.Address, html);
+            Assert.Contains(body, html);
+            Assert.Contains("font-family: Verdana", html);
+            Assert.DoesNotContain("%%", html);
+        }
+
+        [Fact]
+        public void HeaderPage_ListsAttachments()
+        {
+            var item = Item(Ost, "text, jpg, pdf attachments");
+            string path = Out("header.html");
+            MailHTMLHeader.Save(item, MailHTMLConfiguration.Printable, path, "yyyy-MM-dd");
+            string printable = File.ReadAllText(path);
+            string visible = MailHTMLHeader.Generate(item, MailHTMLConfiguration.Visible, "yyyy-MM-dd");
+
+            foreach (string name in new[] { "Clinometer Usage.pdf", Jpg, "text.txt" })
+                Assert.Contains(name, printable);
+            Assert.Contains("text, jpg, pdf attachments", printable);
+            Assert.Contains("<a href=\"2\"> <img src=\"", visible);
+            Assert.Contains("mailto:epfromer@gmail.com", visible);
+            Assert.DoesNotContain("%%", printable + visible);
+        }
+
+        [Fact]
+        public void SaveToEML_RebuildsAPstMessage()
+        {
+            var item = Item(Ost, "text, jpg, pdf attachments");
+            item.SaveToEML(Out("out.eml"));
+            var mime = MimeMessage.Load(Out("out.eml"));
+
+            Assert.Equal("text, jpg, pdf attachments", mime.Subject);
+            Assert.Equal("pstextractortest@outlook.com", mime.To.Mailboxes.Single().Address);
+            Assert.Equal(new[] { "Clinometer Usage.pdf", Jpg, "text.txt" }, mime.Attachments.Select(a => a.ContentDisposition.FileName));
+            var jpg = (MimePart)mime.Attachments.ElementAt(1);
+            var bytes = new MemoryStream();
+            jpg.Content.DecodeTo(bytes);
+            Assert.Equal(File.ReadAllBytes(Sample("attachments/" + Jpg)), bytes.ToArray());
+        }
+
+        [Fact]
+        public void SaveToEML_CopiesAnEml()
+        {
+            string eml = Eml();
+            var item = new MessageMailItem(Collect(eml).Single());
+            item.SaveToEML(Out("copy.eml"));
+            Assert.Equal(File.ReadAllBytes(eml), File.ReadAllBytes(Out("copy.eml")));
+        }
+
+        [Fact]
+        public void SaveAttachment_WritesItsBytes()
+        {
+            var item = Item(Ost, "text, jpg, pdf attachments");
+            for (int i = 0; i < item.AttachmentCount; i++)
+            {
+                string name = item.GetAttachmentFileName(i);
+                item.SaveAttachment(i, Out(name));
+                Assert.Equal(File.ReadAllBytes(Sample("attachments/" + name)), File.ReadAllBytes(Out(name)));
+            }
+        }
+
+        [Fact]
+        public void Save_AsMsgReadsBack()
+        {
+            var item = Item(Enron, "RE:FIESTA");
+            item.Save(Out("out.msg"));
+            var back = new MessageMailItem(Collect(Out("out.msg")).Single());
+
+            Assert.Equal("RE:FIESTA", back.Header.Subject);
+            Assert.Equal(MailFileFormat.MSG, back.Header.SourceFormat);
+            Assert.Contains("Bring bathing suits", back.BodyAsPlainText);
+            Assert.Equal(item.GetAttachmentFileName(0), back.GetAttachmentFileName(0));
+        }
+
+        [Fact]
+        public void Properties_OneGroupPerRecipient()
+        {
+            var item = Item(Enron, "GOOD JOB!");
+            var groups = item.Properties.Where(p => p.MAPITag == 0x0C000000).Select(p => p.Id).ToList();
+            var members = item.Properties.Where(p => p.ParentId >= 0x0C000000 && p.ParentId < 0x37000000).Select(p => p.ParentId).Distinct();
+
+            Assert.Equal(new[] { 0x0C000000, 0x0C000001, 0x0C000002, 0x0C000003 }, groups);
+            Assert.Equal(groups, members);
+        }
+
+        [Fact]
+        public void BodyAsPlainText_OfHtmlAndRtf()
+        {
+            var rtfMessage = new EMailLibrary.PST.Messaging.Message { NativeBody = 2, RtfBody = @"{\rtf1\ansi{\fonttbl\f0 Arial;}\f0 Hello \b rtf\b0\par second line}" };
+            string rtf = new MessageMailItem(new MailHeader { Tag = rtfMessage }).BodyAsPlainText;
+            string html = Item(Ost, "test, no attachment").BodyAsPlainText;
+
+            Assert.Matches(@"^\s*Hello rtf\s+second line\s*$", rtf);
+            Assert.Matches(@"^\s*Sent from Mail<https://go.microsoft.com/fwlink/\?LinkId=550986> for Windows\s*$", html);
+        }
+    }
+}

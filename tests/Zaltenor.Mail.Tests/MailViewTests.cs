@@ -161,6 +161,19 @@ namespace Zaltenor.Mail.Tests
             }
         }
 
+        [Theory]
+        [InlineData(Ost, "test, no attachment", "<html")]
+        [InlineData(OstPdf, "Thanksgiving Day", "{\\rtf1")]
+        [InlineData(Enron, "Quickie", null)]
+        public void SaveBody_WritesHtmlOrRtfButNotText(string file, string subject, string start)
+        {
+            Item(file, subject).SaveBody(Out("body"));
+            if (start == null)
+                Assert.False(File.Exists(Out("body")));
+            else
+                Assert.StartsWith(start, File.ReadAllText(Out("body")).TrimStart());
+        }
+
         [Fact]
         public void Save_AsMsgReadsBack()
         {

@@ -148,8 +148,6 @@ namespace EMailLibrary.PST.Messaging
                         }
                         else if (props.SingleOrDefault(x => x.ID == PropertyID.PidTagInternetCodepage) != null)
                         {
-                            // Read from the list: InternetCodePage is set later in this loop, as
-                            // the HTML body comes first in ID order.
                             Encoding = Encoding.GetEncoding((int)props.Single(x => x.ID == PropertyID.PidTagInternetCodepage).ValueObj);
                         }
                         // With no content type and no code page, HTMLBody stays unset and only

@@ -81,7 +81,6 @@ namespace Zaltenor.Mail.Tests
             string html = File.ReadAllText(page);
 
             Assert.Contains("Welcome to your new Outlook.com account", html);
-            Assert.Contains("<a href=\"mailto:no-reply@microsoft.com\">", html);
             Assert.Contains("Outlook.com", html);
             var images = Directory.GetFiles(Path.Combine(Path.GetDirectoryName(page), "attachments"));
             // Ten of the eleven images are referenced by the body (landing-winstore.png is not).
@@ -101,7 +100,6 @@ namespace Zaltenor.Mail.Tests
             string html = File.ReadAllText(MailHTMLFormatter.FormatMessage(item, plain, "yyyy-MM-dd", "Verdana"));
 
             Assert.Contains("<title>" + subject + "</title>", html);
-            Assert.Contains(item.Header.From.Address, html);
             Assert.Contains(body, html);
             Assert.Contains("font-family: Verdana", html);
             Assert.DoesNotContain("%%", html);

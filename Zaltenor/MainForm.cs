@@ -1,18 +1,62 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 
+using EMailLibrary.PST.Messaging;
+using EMailLibrary.PST.Readers;
+using EMailLibrary.Util;
+using HtmlAgilityPack;
 using Zaltenor.Forms;
+using Zaltenor.Mail;
+using Zaltenor.Mail.Controls;
+using Zaltenor.MV.Mail;
+using Zaltenor.Toys;
+using HtmlDocument = HtmlAgilityPack.HtmlDocument;
+using Path = System.IO.Path;
 
 namespace Zaltenor
 {
     /// <summary>
-    /// The main window: the folder tree on the left and the selected path.
+    /// The main window: the folder tree on the left; on the right the messages of the selected mail
+    /// file or folder, then the selected message's header, and its body and MAPI properties in tabs.
     /// </summary>
     public class MainForm : Form, IOpenFileFromWindowsHandler
     {
-        private readonly FolderTreeControl folderTree = new FolderTreeControl();
-        private readonly Label pathLabel = new Label();
+        internal const string DateFormat = "yyyy-MM-dd HH:mm";
+
+        /// <summary>
+        /// A folder inside a mail file; its path is the file, the folder marker and the folder path
+        /// below the root, as MailManagerReplacementHelper reads it.
+        /// </summary>
+        private class MailFolderItem : IFolderTreeNodeItem
+        {
+            internal readonly string File, FolderPath;
+            private readonly string _name;
+            private readonly bool _hasSubfolders;
+
+            public MailFolderItem(string file, string folderPath, string name, bool hasSubfolders)
+            {
+                File = file;
+                FolderPath = folderPath;
+                _name = name;
+                _hasSubfolders = hasSubfolders;
+            }
+
+            public bool IsFolder => true;
+            public bool IsBrowsable => _hasSubfolders;
+            public string Name => _name;
+            public string Path => File + MailHelper.FOLDER_MARKER + FolderPath;
+            public void Refresh() { }
+        }
+
+        internal readonly FolderTreeControl folderTree = new FolderTreeControl();
+        internal readonly ListView messageList = new ListView();
+        internal readonly HeaderInfoControl headerInfo = new HeaderInfoControl(DateFormat);
+        internal readonly TextBox bodyView = new TextBox();
+        internal readonly PropertiesTreeControl propertiesView = new PropertiesTreeControl();
+        private readonly ToolStripMenuItem attachmentsMenu = new ToolStripMenuItem("Save &attachment");
+        private IMailItem currentItem;
 
         public MainForm(string startupPath)
         {
@@ -24,25 +68,249 @@ namespace Zaltenor
             folderTree.Width = 300;
             if (startupPath != null)
                 folderTree.SetStartupPath(startupPath);
-            folderTree.PathSelected += (s, e) => pathLabel.Text = e.Path;
+            // Listed once the window is up, so what the file's reading reports shows over the window.
+            folderTree.PathSelected += (s, e) => BeginInvoke((Action)(() => ListMessages(new[] { e.Path })));
+            folderTree.PrepareUnboundNodes += FolderTree_PrepareUnboundNodes;
 
-            pathLabel.Dock = DockStyle.Top;
-            pathLabel.Height = 24;
+            messageList.Dock = DockStyle.Top;
+            messageList.Height = 220;
+            messageList.View = View.Details;
+            messageList.FullRowSelect = true;
+            messageList.HideSelection = false;
+            messageList.MultiSelect = false;
+            messageList.Columns.Add("Subject", 380);
+            messageList.Columns.Add("From", 220);
+            messageList.Columns.Add("Sent", 120);
+            messageList.Columns.Add("KB", 60, HorizontalAlignment.Right);
+            messageList.SelectedIndexChanged += (s, e) =>
+                ShowMessage(messageList.SelectedItems.Count == 1 ? (MailHeader)messageList.SelectedItems[0].Tag : null);
 
-            Controls.Add(pathLabel);
+            headerInfo.Dock = DockStyle.Top;
+            bodyView.Multiline = true;
+            bodyView.ReadOnly = true;
+            bodyView.ScrollBars = ScrollBars.Both;
+            bodyView.Dock = DockStyle.Fill;
+            propertiesView.Dock = DockStyle.Fill;
+            TabControl tabs = new TabControl { Dock = DockStyle.Fill };
+            tabs.TabPages.Add("Body");
+            tabs.TabPages[0].Controls.Add(bodyView);
+            tabs.TabPages.Add("Properties");
+            tabs.TabPages[1].Controls.Add(propertiesView);
+
+            Panel right = new Panel { Dock = DockStyle.Fill };
+            right.Controls.Add(tabs);
+            right.Controls.Add(headerInfo);
+            right.Controls.Add(new Splitter { Dock = DockStyle.Top });
+            right.Controls.Add(messageList);
+
+            attachmentsMenu.DropDownOpening += AttachmentsMenu_DropDownOpening;
+            attachmentsMenu.DropDownItems.Add("-");
+            ToolStripMenuItem fileMenu = new ToolStripMenuItem("&File");
+            fileMenu.DropDownItems.Add("&Open...", null, (s, e) => OpenWithDialog());
+            fileMenu.DropDownItems.Add("Save as &EML...", null, (s, e) => SaveWithDialog("EML|*.eml", "message.eml", SaveAsEml));
+            fileMenu.DropDownItems.Add("Save as &MSG...", null, (s, e) => SaveWithDialog("MSG|*.msg", "message.msg", SaveAsMsg));
+            fileMenu.DropDownItems.Add(attachmentsMenu);
+            fileMenu.DropDownItems.Add("Save &body...", null, (s, e) => SaveWithDialog("Body|*" + BodyExtension(), "body" + BodyExtension(), SaveBody));
+            fileMenu.DropDownItems.Add("Save &header page...", null, (s, e) => SaveWithDialog("HTML|*.html", "header.html", SaveHeaderPage));
+            MenuStrip menu = new MenuStrip();
+            menu.Items.Add(fileMenu);
+
+            Controls.Add(right);
             Controls.Add(new Splitter { Dock = DockStyle.Left });
             Controls.Add(folderTree);
+            Controls.Add(menu);
+            MainMenuStrip = menu;
         }
-
-        public FolderTreeControl FolderTree => folderTree;
 
         public void HadleOpeningFilesFromWindows(ICollection<string> paths)
         {
-            foreach (string path in paths)
+            // A file in a folder of the tree is selected there, which lists its messages;
+            // otherwise (a mail file root, several files) the files are listed directly.
+            List<string> files = new List<string>(paths);
+            folderTree.SelectedPath = files[0];
+            if (files.Count > 1 || folderTree.SelectedPath != files[0])
+                ListMessages(files);
+        }
+
+        #region Folder tree
+
+        /// <summary>
+        /// A file-system folder gets its mail files as nodes; a mail file or mail folder gets its
+        /// mail folders. A file that cannot be read gets no nodes; selecting it reports why.
+        /// </summary>
+        private void FolderTree_PrepareUnboundNodes(object sender, PrepareExtraNodesArgs e)
+        {
+            IFolderTreeNodeItem item = e.Item as IFolderTreeNodeItem;
+            try
             {
-                folderTree.SelectedPath = Path.GetDirectoryName(path);
-                pathLabel.Text = path;
+                if (item is PstFileItem || item is MailFolderItem)
+                {
+                    MailFolderItem mailFolder = item as MailFolderItem;
+                    string file = mailFolder != null ? mailFolder.File : item.Path;
+                    string folderPath = mailFolder != null ? mailFolder.FolderPath : string.Empty;
+                    Folder folder = MailReaderManager.Instance.GetFolder(file, folderPath);
+                    if (folder.SubFolders != null)
+                        foreach (Folder sub in folder.SubFolders)
+                            folderTree.Tree.AppendTreeNode(e.Node, new MailFolderItem(file, folderPath + "/" + sub.Name, sub.Name, sub.SubFolders != null));
+                }
+                else if (Directory.Exists(item.Path))
+                {
+                    List<string> names = new List<string>(Enum.GetNames(typeof(MailContainerType)));
+                    foreach (string file in Directory.GetFiles(item.Path))
+                        if (names.Contains(Path.GetExtension(file).TrimStart('.').ToUpperInvariant()))
+                            folderTree.Tree.AppendTreeNode(e.Node, new PstFileItem(file));
+                }
+            }
+            catch (Exception ex)
+            {
+                Tracer.TraceException(ex, false, ErrorLevel.Warning);
             }
         }
+
+        #endregion
+
+        #region Messages
+
+        private void ListMessages(IEnumerable<string> paths)
+        {
+            messageList.Items.Clear();
+            ShowMessage(null);
+
+            List<MailHeader> headers = new List<MailHeader>();
+            foreach (string path in paths)
+            {
+                // Only mail files and mail folders hold messages.
+                if (!File.Exists(path) && path.IndexOf(MailHelper.FOLDER_MARKER) <= 0)
+                    continue;
+                try
+                {
+                    MailManagerReplacementHelper.CollectHeaders(new[] { path }, headers);
+                }
+                catch (WarningException ex)
+                {
+                    MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+                catch (Exception ex) when (ex.GetType() == typeof(Exception))
+                {
+                    // The library's licence refusal is a plain Exception carrying its message.
+                    MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+                catch (Exception ex)
+                {
+                    Tracer.TraceException(ex, false, ErrorLevel.Warning);
+                    using (ProblemFileForm form = new ProblemFileForm(path))
+                        form.ShowDialog(this);
+                }
+            }
+
+            messageList.BeginUpdate();
+            foreach (MailHeader header in headers)
+            {
+                messageList.Items.Add(new ListViewItem(new[]
+                {
+                    header.Subject,
+                    header.From != null ? header.From.ToString() : string.Empty,
+                    header.HasSubmitTime ? header.SubmitTime.ToString(DateFormat) : string.Empty,
+                    header.SizeKB.ToString("0")
+                }) { Tag = header });
+            }
+            messageList.EndUpdate();
+        }
+
+        private void ShowMessage(MailHeader header)
+        {
+            currentItem = header != null ? new MessageMailItem(header) : null;
+            headerInfo.Header = header;
+            if (currentItem == null)
+            {
+                bodyView.Text = string.Empty;
+                return;
+            }
+            propertiesView.Deploy(currentItem);
+            bodyView.Text = PageText(MailHTMLFormatter.FormatMessage(currentItem, false, DateFormat, Font.FontFamily.Name));
+        }
+
+        /// <summary>
+        /// Mono's WinForms cannot show HTML (its browser control needs Gecko), so the body view shows
+        /// the text of the message page.
+        /// </summary>
+        private static string PageText(string pagePath)
+        {
+            HtmlDocument page = new HtmlDocument();
+            page.Load(pagePath);
+            HtmlNodeCollection hidden = page.DocumentNode.SelectNodes("//head|//style|//script");
+            if (hidden != null)
+                foreach (HtmlNode node in hidden)
+                    node.Remove();
+            foreach (HtmlNode node in page.DocumentNode.Descendants("br"))
+                node.ParentNode.InsertBefore(page.CreateTextNode("\n"), node);
+            return HtmlEntity.DeEntitize(page.DocumentNode.InnerText).Trim().Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
+        }
+
+        #endregion
+
+        #region Commands
+
+        private void OpenWithDialog()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    HadleOpeningFilesFromWindows(new[] { dialog.FileName });
+        }
+
+        private void SaveWithDialog(string filter, string fileName, Action<string> save)
+        {
+            if (currentItem == null)
+                return;
+            using (SaveFileDialog dialog = new SaveFileDialog { Filter = filter, FileName = fileName })
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+                try
+                {
+                    save(dialog.FileName);
+                }
+                catch (Exception ex)
+                {
+                    Tracer.TraceException(ex, true, ErrorLevel.Error);
+                }
+            }
+        }
+
+        private void AttachmentsMenu_DropDownOpening(object sender, EventArgs e)
+        {
+            attachmentsMenu.DropDownItems.Clear();
+            for (int i = 0; currentItem != null && i < currentItem.AttachmentCount; i++)
+            {
+                int index = i;
+                attachmentsMenu.DropDownItems.Add(currentItem.GetAttachmentName(i), null, (s, a) =>
+                    SaveWithDialog("*.*|*.*", currentItem.GetAttachmentFileName(index),
+                        path => currentItem.SaveAttachment(index, path)));
+            }
+        }
+
+        private string BodyExtension()
+        {
+            return currentItem == null || currentItem.BodyType == BodyType.HTML ? ".html" : currentItem.BodyType == BodyType.RTF ? ".rtf" : ".txt";
+        }
+
+        internal void SaveAsEml(string path) => currentItem.SaveToEML(path);
+
+        internal void SaveAsMsg(string path) => currentItem.Save(path);
+
+        /// <summary>
+        /// SaveBody writes HTML and RTF bodies only, so a text body is written here.
+        /// </summary>
+        internal void SaveBody(string path)
+        {
+            if (currentItem.BodyType == BodyType.Text)
+                File.WriteAllText(path, currentItem.BodyAsPlainText);
+            else
+                currentItem.SaveBody(path);
+        }
+
+        internal void SaveHeaderPage(string path) => MailHTMLHeader.Save(currentItem, MailHTMLConfiguration.Printable, path, DateFormat);
+
+        #endregion
     }
 }

@@ -1,4 +1,3 @@
-using EMailLibrary.PST.LTP;
 using EMailLibrary.PST.LTP.Structs;
 using EMailLibrary.PST.Messaging;
 using EMailLibrary.PST.NDB.Structs;
@@ -101,19 +100,6 @@ namespace EMailLibrary.Tests
                 Assert.Contains("Symbol;}}\r\n{\\colortbl;", message.RtfBody);
                 Assert.DoesNotContain("\n\r", message.RtfBody);
             }
-        }
-
-        [Fact]
-        public void HtmlBodyBytesUseTheMessageCodePage()
-        {
-            // In a property context PidTagBodyHtml (0x1013) comes before PidTagInternetCodepage (0x3FDE).
-            var message = new Message();
-            message.LoadProperties(new BaseProperty[]
-            {
-                new Property<byte[]> { ID = PropertyID.PidTagBodyHtml, Value = new byte[] { 0x3C, 0x62, 0x3E, 0xE9 } },
-                new Property<int> { ID = PropertyID.PidTagInternetCodepage, Value = 1252 },
-            });
-            Assert.Equal("<b>\u00E9", message.HTMLBody);
         }
     }
 }

@@ -242,7 +242,7 @@ namespace Zaltenor
             if (hidden != null)
                 foreach (HtmlNode node in hidden)
                     node.Remove();
-            foreach (HtmlNode node in page.DocumentNode.Descendants("br"))
+            foreach (HtmlNode node in new List<HtmlNode>(page.DocumentNode.Descendants("br")))
                 node.ParentNode.InsertBefore(page.CreateTextNode("\n"), node);
             return HtmlEntity.DeEntitize(page.DocumentNode.InnerText).Trim().Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
         }

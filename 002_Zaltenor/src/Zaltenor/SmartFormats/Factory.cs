@@ -1,0 +1,79 @@
+using System;
+using System.Drawing.Imaging;
+using System.IO;
+
+using Zaltenor.SmartFormats.Converters;
+
+namespace Zaltenor.SmartFormats
+{
+    /// <summary>
+    /// Hands out the converter between two formats, named by their file extensions
+    /// (html, text or txt, mht, pdf, png, jpg or jpeg, bmp, gif, tif or tiff, docx, odt).
+    /// </summary>
+    public class Factory
+    {
+        public IConverter GetConverter(string from, string to)
+        {
+            if (from.ToLowerInvariant() == "html")
+            {
+                switch (to.ToLowerInvariant())
+                {
+                    case "text":
+                    case "txt":
+                        return new HtmlToTextConverter();
+                    case "mht":
+                        return new HtmlToMhtConverter();
+                    case "pdf":
+                        return new ChromiumConverter(null, ".pdf");
+                    case "png":
+                        return new ChromiumConverter(ImageFormat.Png, ".png");
+                    case "jpg":
+                    case "jpeg":
+                        return new ChromiumConverter(ImageFormat.Jpeg, ".jpg");
+                    case "bmp":
+                        return new ChromiumConverter(ImageFormat.Bmp, ".bmp");
+                    case "gif":
+                        return new ChromiumConverter(ImageFormat.Gif, ".gif");
+                    case "tif":
+                    case "tiff":
+                        return new ChromiumConverter(ImageFormat.Tiff, ".tiff");
+                    case "docx":
+                        return new OfficeConverter(".docx", "MS Word 2007 XML");
+                    case "odt":
+                        return new OfficeConverter(".odt", "writer8");
+                }
+            }
+            throw new NotSupportedException(from + " -> " + to);
+        }
+
+        /// <summary>
+        /// Converts text held in memory by passing it through the converter as a temp file.
+        /// </summary>
+        public string ConvertString(string source, string from, string to)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "zaltenor-conv", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string inFile = Path.Combine(dir, "source." + from);
+                File.WriteAllText(inFile, source ?? string.Empty);
+                using (IConverter converter = GetConverter(from, to))
+                using (IConvData input = ConvData.CreateFromFile(inFile, from))
+                using (IConvData output = converter.Convert(input, DateTime.MaxValue))
+                {
+                    if (output == null)
+                    {
+                        return null;
+                    }
+                    string result = File.ReadAllText(output.FileName);
+                    Directory.Delete(Path.GetDirectoryName(output.FileName), true);
+                    return result;
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
+
+namespace Zaltenor.SmartFormats.Mergers
+{
+    /// <summary>
+    /// Joins PDF files, in the given order, into one document (PDFsharp). Stops early, without
+    /// writing, when an export stop was asked for.
+    /// </summary>
+    public static class PdfMerger
+    {
+        public static bool Merge(IEnumerable<string> files, string output)
+        {
+            using (var target = new PdfDocument())
+            {
+                foreach (string file in files)
+                {
+                    if (MergeStatus.stopped)
+                    {
+                        return false;
+                    }
+                    using (PdfDocument source = PdfReader.Open(file, PdfDocumentOpenMode.Import))
+                    {
+                        foreach (PdfPage page in source.Pages)
+                        {
+                            target.AddPage(page);
+                        }
+                    }
+                }
+                if (target.PageCount == 0)
+                {
+                    return false;
+                }
+                target.Save(output);
+                return true;
+            }
+        }
+    }
+}

@@ -7,16 +7,30 @@ using Zaltenor.SmartFormats.Converters;
 namespace Zaltenor.SmartFormats
 {
     /// <summary>
-    /// Hands out the converter between two formats, named by their file extensions
-    /// (html, text or txt, mht, pdf, png, jpg or jpeg, bmp, gif, tif or tiff, docx, odt).
+    /// Hands out the converter between two formats, named by their file extensions: from html
+    /// to text or txt, mht, pdf, png, jpg or jpeg, bmp, gif, tif or tiff, docx, odt; to pdf also
+    /// from the other files a browser shows (text and images). A file already in the target
+    /// format is handed back as it is (COPIED).
     /// </summary>
     public class Factory
     {
+        static readonly string[] PrintableToPdf = { "htm", "txt", "png", "jpg", "jpeg", "gif", "bmp", "svg" };
+
         public IConverter GetConverter(string from, string to)
         {
-            if (from.ToLowerInvariant() == "html")
+            from = from.ToLowerInvariant().TrimStart('.');
+            to = to.ToLowerInvariant().TrimStart('.');
+            if (from == to)
             {
-                switch (to.ToLowerInvariant())
+                return new CopyConverter();
+            }
+            if (to == "pdf" && Array.IndexOf(PrintableToPdf, from) >= 0)
+            {
+                return new ChromiumConverter(null, ".pdf");
+            }
+            if (from == "html")
+            {
+                switch (to)
                 {
                     case "text":
                     case "txt":

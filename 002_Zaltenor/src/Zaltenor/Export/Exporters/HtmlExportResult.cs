@@ -1,6 +1,6 @@
 using System.IO;
 
-using Zaltenor.Mail;
+using App.Export.Wrappers;
 
 namespace Zaltenor.Export.Exporters
 {
@@ -9,7 +9,7 @@ namespace Zaltenor.Export.Exporters
     /// in one folder. Disposing it deletes the folder, except for a page made in an attachment
     /// pass: the parent's repository still reads that one.
     /// </summary>
-    public class HtmlExportResult : IExportData
+    public class HtmlExportResult : ExportData
     {
         private readonly bool _keepFiles;
 
@@ -21,8 +21,6 @@ namespace Zaltenor.Export.Exporters
             _keepFiles = keepFiles;
         }
 
-        public IMailItem Item { get; set; }
-
         public string FullDirectoryPath { get; private set; }
 
         public string MainFileName { get; private set; }
@@ -32,7 +30,38 @@ namespace Zaltenor.Export.Exporters
         /// </summary>
         public string MainFileAttachmentName { get; private set; }
 
-        public void Dispose()
+        public override string Extension
+        {
+            get { return Path.GetExtension(MainFileName); }
+        }
+
+        /// <summary>
+        /// Writes the page to fileName and the rest of the folder (the images it links to
+        /// relatively) beside it.
+        /// </summary>
+        public override void Write(string fileName)
+        {
+            File.Copy(Path.Combine(FullDirectoryPath, MainFileName), fileName, true);
+            CopyFolder(FullDirectoryPath, Path.GetDirectoryName(fileName), MainFileName);
+        }
+
+        private static void CopyFolder(string from, string to, string skip)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+            {
+                if (Path.GetFileName(file) != skip)
+                {
+                    File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+                }
+            }
+            foreach (string dir in Directory.GetDirectories(from))
+            {
+                CopyFolder(dir, Path.Combine(to, Path.GetFileName(dir)), null);
+            }
+        }
+
+        public override void Dispose()
         {
             if (!_keepFiles && Directory.Exists(FullDirectoryPath))
             {

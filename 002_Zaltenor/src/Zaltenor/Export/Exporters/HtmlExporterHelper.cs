@@ -54,7 +54,7 @@ namespace Zaltenor.Export.Exporters
                 {
                     throw new ExportItemException("Conversion to " + to + " failed: " + item.Header.Subject);
                 }
-                return new ConvertedExportData(output, to);
+                return new ConvertedExportData(output, Path.GetExtension(output.FileName));
             }
         }
     }

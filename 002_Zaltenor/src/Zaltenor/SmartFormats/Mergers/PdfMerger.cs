@@ -6,8 +6,8 @@ using PdfSharp.Pdf.IO;
 namespace Zaltenor.SmartFormats.Mergers
 {
     /// <summary>
-    /// Joins PDF files, in the given order, into one document (PDFsharp). Stops early, without
-    /// writing, when an export stop was asked for.
+    /// Joins PDF files, in the given order, into one document, and embeds files into a PDF
+    /// (PDFsharp). Merging stops early, without writing, when an export stop was asked for.
     /// </summary>
     public static class PdfMerger
     {
@@ -35,6 +35,21 @@ namespace Zaltenor.SmartFormats.Mergers
                 }
                 target.Save(output);
                 return true;
+            }
+        }
+
+        /// <summary>
+        /// Embeds files into a PDF as file attachments, each under its file name.
+        /// </summary>
+        public static void Embed(string pdf, IEnumerable<string> files)
+        {
+            using (PdfDocument doc = PdfReader.Open(pdf, PdfDocumentOpenMode.Modify))
+            {
+                foreach (string file in files)
+                {
+                    doc.AddEmbeddedFile(System.IO.Path.GetFileName(file), file);
+                }
+                doc.Save(pdf);
             }
         }
     }

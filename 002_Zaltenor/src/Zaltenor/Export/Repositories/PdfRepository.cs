@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+using App.Strings;
+using Zaltenor.Mail;
+using Zaltenor.SmartFormats;
+using Zaltenor.SmartFormats.Mergers;
+
+namespace Zaltenor.Export.Repositories
+{
+    /// <summary>
+    /// Single-file PDF: each item's PDF is kept in a work folder, and Finish merges them, in the
+    /// order the items were chosen, into one PDF in the root folder. Attachments saved as files
+    /// go beside the item's place, as in the folder repository.
+    /// </summary>
+    public class PdfRepository : FolderRepository
+    {
+        readonly AccumulatorFilesInfo accumulator;
+        /// <summary>
+        /// The PDF of each stored item; shared by the clones the export tasks work with.
+        /// </summary>
+        List<KeyValuePair<IMailItem, string>> itemFiles = new List<KeyValuePair<IMailItem, string>>();
+        protected string workDir;
+        protected string outputFile;
+
+        public PdfRepository(ExportProfile profile, ExportManager manager, AccumulatorFilesInfo accumulator)
+            : base(profile, manager)
+        {
+            this.accumulator = accumulator;
+        }
+
+        protected virtual string Extension
+        {
+            get { return StringTable.GetString778(); }
+        }
+
+        public override bool Init()
+        {
+            if (!base.Init())
+            {
+                return false;
+            }
+            workDir = Path.Combine(Path.GetTempPath(), "zaltenor-single", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(workDir);
+            outputFile = Path.Combine(root, new ExportHelper().AddSuffixToFilename(root, profile.Name + Extension, StringTable.GetString34()));
+            return true;
+        }
+
+        /// <summary>
+        /// Only the attachments use the place, so no folder is made for it here.
+        /// </summary>
+        public override string PreStore(string place)
+        {
+            return Path.Combine(root, place ?? string.Empty);
+        }
+
+        /// <summary>
+        /// Called with nulls it names the single output file. Otherwise the data goes into the
+        /// work folder and the item's place is given back, for its attachments.
+        /// </summary>
+        public override string Store(string path, IExportData data, bool processAttachment, IExporter iexp)
+        {
+            if (path == null && data == null)
+            {
+                return outputFile;
+            }
+            string file = StoreItem(data, processAttachment, iexp);
+            if (file != null)
+            {
+                lock (itemFiles)
+                {
+                    itemFiles.Add(new KeyValuePair<IMailItem, string>(data.Item, file));
+                }
+            }
+            return path;
+        }
+
+        protected virtual string StoreItem(IExportData data, bool processAttachment, IExporter iexp)
+        {
+            string file = base.Store(Path.Combine(workDir, Guid.NewGuid().ToString("N")), data, processAttachment, iexp);
+            itemFile = file;
+            return file;
+        }
+
+        public override void Finish()
+        {
+            try
+            {
+                List<string> files = new List<string>();
+                foreach (AccumulatorTempFileInfo info in accumulator.filesList)
+                {
+                    int i = itemFiles.FindIndex(p => p.Key.Equals(info.MailItem));
+                    if (i >= 0)
+                    {
+                        if (File.Exists(itemFiles[i].Value))
+                        {
+                            files.Add(itemFiles[i].Value);
+                        }
+                        itemFiles.RemoveAt(i);
+                    }
+                }
+                if (!ExportStopped && files.Count > 0)
+                {
+                    Merge(files, outputFile);
+                }
+            }
+            finally
+            {
+                Directory.Delete(workDir, true);
+            }
+        }
+
+        protected virtual void Merge(List<string> files, string output)
+        {
+            PdfMerger.Merge(files, output);
+        }
+
+        /// <summary>
+        /// Includes the item's attachments into its PDF as the attachment policy says: embedded
+        /// as file attachments (Embed), or converted to PDF and appended (ConvertInclude; files
+        /// no converter takes stay as they are). Included files are deleted and taken off the
+        /// list.
+        /// </summary>
+        internal static void IncludeAttachments(ExportProfile profile, string pdfFile, List<FileData> attachments, DateTime maxExportTime)
+        {
+            if (pdfFile == null || attachments == null || attachments.Count == 0)
+            {
+                return;
+            }
+            List<FileData> included = new List<FileData>();
+            if (profile.AttachmentPolicy == ExportAttachmentAction.Embed)
+            {
+                PdfMerger.Embed(pdfFile, attachments.ConvertAll(a => a.name));
+                included.AddRange(attachments);
+            }
+            else if (profile.AttachmentPolicy == ExportAttachmentAction.ConvertInclude)
+            {
+                List<string> parts = new List<string> { pdfFile };
+                List<string> temps = new List<string>();
+                Factory factory = new Factory();
+                foreach (FileData attachment in attachments)
+                {
+                    IConverter converter;
+                    try
+                    {
+                        converter = factory.GetConverter(Path.GetExtension(attachment.name), StringTable.GetString62());
+                    }
+                    catch (NotSupportedException)
+                    {
+                        continue;
+                    }
+                    using (converter)
+                    using (IConvData input = ConvData.CreateFromFile(attachment.name, string.Empty))
+                    {
+                        IConvData output = converter.Convert(input, maxExportTime);
+                        if (output == null)
+                        {
+                            continue;
+                        }
+                        parts.Add(output.FileName);
+                        if ((output.Status & ConvDataStatus.COPIED) == 0)
+                        {
+                            temps.Add(output.FileName);
+                        }
+                        included.Add(attachment);
+                    }
+                }
+                if (parts.Count > 1)
+                {
+                    string merged = pdfFile + ".merged";
+                    PdfMerger.Merge(parts, merged);
+                    File.Copy(merged, pdfFile, true);
+                    File.Delete(merged);
+                }
+                foreach (string temp in temps)
+                {
+                    Directory.Delete(Path.GetDirectoryName(temp), true);
+                }
+            }
+            foreach (FileData attachment in included)
+            {
+                File.Delete(attachment.name);
+                attachments.Remove(attachment);
+            }
+        }
+    }
+}

@@ -65,8 +65,8 @@ namespace Zaltenor.Export.Repositories
             {
                 return outputFile;
             }
-            string file = StoreItem(data, processAttachment, iexp);
-            if (file != null)
+            string file = base.Store(GetWorkPath(), data, processAttachment, iexp);
+            if (data != null)
             {
                 lock (itemFiles)
                 {
@@ -76,11 +76,12 @@ namespace Zaltenor.Export.Repositories
             return path;
         }
 
-        protected virtual string StoreItem(IExportData data, bool processAttachment, IExporter iexp)
+        /// <summary>
+        /// A new path, without extension, in the work folder.
+        /// </summary>
+        protected virtual string GetWorkPath()
         {
-            string file = base.Store(Path.Combine(workDir, Guid.NewGuid().ToString("N")), data, processAttachment, iexp);
-            itemFile = file;
-            return file;
+            return Path.Combine(workDir, Guid.NewGuid().ToString("N"));
         }
 
         public override void Finish()

@@ -30,9 +30,11 @@ namespace Zaltenor.Export.Repositories
         /// <summary>
         /// Each page gets its own folder, so the images beside it keep their relative links.
         /// </summary>
-        protected override string StoreItem(IExportData data, bool processAttachment, IExporter iexp)
+        protected override string GetWorkPath()
         {
-            return base.Store(Path.Combine(workDir, Guid.NewGuid().ToString("N"), "page"), data, processAttachment, iexp);
+            string folder = base.GetWorkPath();
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, "page");
         }
 
         protected override void Merge(List<string> files, string output)

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Path = System.IO.Path;
 using System.Linq;
 using System.Drawing.Imaging;
 using Enum = System.Enum;
 using Zaltenor.Export.Repositories;
-using OwXmlManifest;
 using Zaltenor.SmartFormats;
 using Zaltenor.Mail;
 using System.Windows.Forms;

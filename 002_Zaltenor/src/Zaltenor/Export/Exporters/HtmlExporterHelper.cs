@@ -8,6 +8,7 @@ using App.Strings;
 using Zaltenor.Mail;
 using Zaltenor.SmartFormats;
 using Zaltenor.Toys;
+using Path = System.IO.Path;
 
 namespace Zaltenor.Export.Exporters
 {

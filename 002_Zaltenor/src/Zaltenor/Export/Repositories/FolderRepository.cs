@@ -31,6 +31,10 @@ namespace Zaltenor.Export.Repositories
         /// </summary>
         protected List<string> storedFiles = new List<string>();
         protected List<FileData> attachments = new List<FileData>();
+        /// <summary>
+        /// The file the current item was stored in.
+        /// </summary>
+        protected string itemFile;
 
         public FolderRepository(ExportProfile profile)
             : this(profile, null)
@@ -70,6 +74,7 @@ namespace Zaltenor.Export.Repositories
         {
             storedFiles.Clear();
             attachments.Clear();
+            itemFile = null;
 
             ExportData exportData = data as ExportData;
             if (exportData == null)
@@ -98,6 +103,7 @@ namespace Zaltenor.Export.Repositories
             }
             storedFiles.Add(fileName);
             Write(fileName, () => exportData.Write(fileName));
+            itemFile = fileName;
             return fileName;
         }
 
@@ -171,8 +177,17 @@ namespace Zaltenor.Export.Repositories
             }
         }
 
+        /// <summary>
+        /// A PDF item takes in its attachments as the attachment policy says (embedded, or
+        /// converted and appended); those files are then no longer stored beside it.
+        /// </summary>
         public virtual void Commit(bool processAttachment, List<FileData> attachmentFiles, ref DateTime maxExportTime, bool commitAll, int timeout)
         {
+            if (!processAttachment && profile.Format.ToLower() == StringTable.GetString62())
+            {
+                PdfRepository.IncludeAttachments(profile, itemFile, attachments, maxExportTime);
+                storedFiles.RemoveAll(f => !File.Exists(f));
+            }
         }
 
         public virtual List<FileData> GetStoredFilesList()

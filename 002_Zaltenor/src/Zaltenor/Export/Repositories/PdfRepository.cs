@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Path = System.IO.Path;
 
 using App.Strings;
 using Zaltenor.Mail;
@@ -183,6 +184,11 @@ namespace Zaltenor.Export.Repositories
             {
                 File.Delete(attachment.name);
                 attachments.Remove(attachment);
+                string folder = Path.GetDirectoryName(attachment.name);
+                if (Directory.Exists(folder) && Directory.GetFileSystemEntries(folder).Length == 0)
+                {
+                    Directory.Delete(folder);
+                }
             }
         }
     }

@@ -54,6 +54,7 @@ namespace Zaltenor.Export.Repositories
 
         public override void Commit(bool processAttachment, List<FileData> attachmentFiles, ref DateTime maxExportTime, bool commitAll, int timeout)
         {
+            base.Commit(processAttachment, attachmentFiles, ref maxExportTime, commitAll, timeout);
             lock (archive)
             {
                 foreach (string file in storedFiles)

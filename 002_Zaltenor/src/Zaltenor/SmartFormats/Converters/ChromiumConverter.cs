@@ -8,6 +8,7 @@ using PdfSharp.Pdf.IO;
 
 using App.Strings;
 using Zaltenor.Toys;
+using Path = System.IO.Path;
 
 namespace Zaltenor.SmartFormats.Converters
 {

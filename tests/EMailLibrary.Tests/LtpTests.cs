@@ -20,11 +20,6 @@ namespace EMailLibrary.Tests
     /// </summary>
     public class LtpTests
     {
-        private static Stream Sample(string name)
-        {
-            return File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../testdata/package/example/testdata", name));
-        }
-
         private static Folder Child(Func<NodeID, IEnumerable<Folder>> readTable, uint parentNID, string name)
         {
             return readTable(new NodeID(NidType.NID_TYPE_HIERARCHY_TABLE, parentNID)).Single(f => f.Name == name);
@@ -33,7 +28,7 @@ namespace EMailLibrary.Tests
         [Fact]
         public void EnronStoreFoldersAndMessage()
         {
-            using (var stream = Sample("enron.pst"))
+            using (var stream = File.OpenRead(Samples.Path("enron.pst")))
             {
                 var ndb = new Ndb(stream, 8192);
                 ndb.Initialize();
@@ -81,7 +76,7 @@ namespace EMailLibrary.Tests
         [Fact]
         public void Ost2013RtfBody()
         {
-            using (var stream = Sample("pstextractortest@outlook.com.ost"))
+            using (var stream = File.OpenRead(Samples.Path("pstextractortest@outlook.com.ost")))
             {
                 var ndb = new Ndb2013(stream, 65536);
                 ndb.Initialize();

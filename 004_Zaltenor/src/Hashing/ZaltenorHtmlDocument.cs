@@ -9,7 +9,7 @@ using mshtml;
 
 namespace Hashing
 {
-	internal class HtmlTextConverter
+	public class HtmlTextConverter
 	{
 		public string ConvertBrowserDocument( object document )
 		{

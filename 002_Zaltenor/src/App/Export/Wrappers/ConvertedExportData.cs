@@ -27,5 +27,21 @@ namespace App.Export.Wrappers
         {
             File.Copy(source, fileName, true);
         }
+
+        /// <summary>
+        /// The converter's output file is deleted, and its folder when that is left empty.
+        /// </summary>
+        public override void Dispose()
+        {
+            if (File.Exists(source))
+            {
+                File.Delete(source);
+                string folder = Path.GetDirectoryName(source);
+                if (Directory.GetFileSystemEntries(folder).Length == 0)
+                {
+                    Directory.Delete(folder);
+                }
+            }
+        }
     }
 }

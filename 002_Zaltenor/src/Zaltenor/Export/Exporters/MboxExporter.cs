@@ -13,7 +13,8 @@ namespace Zaltenor.Export.Exporters
     /// <summary>
     /// Exports messages in mbox format (mboxrd: body lines starting with "From ", after any
     /// number of '>', get one more '>'). In single-file mode all messages go into the one
-    /// mailbox file the repository names; otherwise each message becomes its own mailbox file.
+    /// mailbox file (the document the repository names, with ".mbox"); otherwise each message
+    /// becomes its own mailbox file.
     /// </summary>
     public class MboxExporter : SimpleExporter
     {
@@ -31,11 +32,13 @@ namespace Zaltenor.Export.Exporters
         {
             if (Profile.Method == ExportProfile.epMethod.SingleFile)
             {
-                _mboxPath = irep.Store(null, null, false, null);
-                if (_mboxPath == null)
+                string document = irep.Store(null, null, false, null);
+                if (document == null)
                 {
                     return false;
                 }
+                string folder = Path.GetDirectoryName(document);
+                _mboxPath = Path.Combine(folder, new ExportHelper().AddSuffixToFilename(folder, Path.GetFileName(document) + ".mbox", "_"));
                 File.Create(_mboxPath).Dispose();
             }
             return true;

@@ -72,6 +72,11 @@ namespace Zaltenor.Export.Repositories
 
         public virtual string Store(string path, IExportData data, bool processAttachment, IExporter iexp)
         {
+            // Called with nulls (single-file MBOX) it names the document, without extension.
+            if (path == null && data == null)
+            {
+                return Path.Combine(root, "Export");
+            }
             storedFiles.Clear();
             attachments.Clear();
             itemFile = null;

@@ -171,7 +171,7 @@ namespace Zaltenor.Export.Repositories
                 if (parts.Count > 1)
                 {
                     string merged = pdfFile + ".merged";
-                    PdfMerger.Merge(parts, merged);
+                    PdfMerger.Merge(parts, merged, true);
                     File.Copy(merged, pdfFile, true);
                     File.Delete(merged);
                 }

@@ -11,7 +11,11 @@ namespace Zaltenor.SmartFormats.Mergers
     /// </summary>
     public static class PdfMerger
     {
-        public static bool Merge(IEnumerable<string> files, string output)
+        /// <summary>
+        /// With keepInfo the document information (title, author, ...) of the first file is
+        /// carried over.
+        /// </summary>
+        public static bool Merge(IEnumerable<string> files, string output, bool keepInfo = false)
         {
             using (var target = new PdfDocument())
             {
@@ -23,6 +27,13 @@ namespace Zaltenor.SmartFormats.Mergers
                     }
                     using (PdfDocument source = PdfReader.Open(file, PdfDocumentOpenMode.Import))
                     {
+                        if (keepInfo && target.PageCount == 0)
+                        {
+                            target.Info.Title = source.Info.Title;
+                            target.Info.Author = source.Info.Author;
+                            target.Info.Subject = source.Info.Subject;
+                            target.Info.Creator = source.Info.Creator;
+                        }
                         foreach (PdfPage page in source.Pages)
                         {
                             target.AddPage(page);

@@ -68,9 +68,12 @@ namespace Zaltenor.Export.Tests
             }
         }
 
+        /// <summary>
+        /// The item's folder in the mail file, with spaces replaced as the default profile says.
+        /// </summary>
         static string GroupingFolder(IMailItem item)
         {
-            return Path.Combine(item.Header.InternalPath.Split('/').Where(s => s.Length > 0).ToArray());
+            return Path.Combine(item.Header.InternalPath.Replace(' ', '_').Split('/').Where(s => s.Length > 0).ToArray());
         }
 
         [Theory]
@@ -137,6 +140,22 @@ namespace Zaltenor.Export.Tests
             manager.DoExport(items, Profile("TXT", ExportProfile.epStore.Folder));
 
             Assert.Equal(2, Exported(ExportProfile.epStore.Folder).Count);
+        }
+
+        [Fact]
+        public void MainWindowExportsTheMessagesOfTheSelectedMailFile()
+        {
+            using (var form = new MainForm(null))
+            {
+                form.HadleOpeningFilesFromWindows(new[] { Pst });
+                var items = form.SelectedMessages();
+                using (var dialog = new MainForm.ExportDialog(items))
+                {
+                    dialog.Show();
+                    dialog.Export(output, "TXT");
+                }
+                Assert.Equal(items.Count, Directory.GetFiles(output, "*.txt", SearchOption.AllDirectories).Length);
+            }
         }
     }
 }

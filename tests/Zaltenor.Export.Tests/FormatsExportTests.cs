@@ -106,6 +106,10 @@ namespace Zaltenor.Export.Tests
             Assert.All(Regex.Matches(mht.HtmlBody, "<img[^>]* src=\"([^\"]+)\"").Cast<Match>(), m => Assert.True(related.IndexOf(new Uri(m.Groups[1].Value, UriKind.RelativeOrAbsolute)) > 0, m.Value));
             AssertAttachmentsSaved(output);
 
+            // The MHT file is a mail source too: the formats below also export it.
+            string mhtFile = File1(output, "*.mht", Welcome);
+            items.Add(new MessageMailItem(MailReaderManager.Instance.ReadMessages(mhtFile, MailReaderManager.Instance.GetFolder(mhtFile, "/"), true).Single(), mhtFile));
+
             // EML reads back, the attachments inside and saved beside.
             output = Export("EML", ExportAttachmentAction.Save);
             var emls = Files(output, "*.eml").Select(f => MimeMessage.Load(f)).ToList();
@@ -113,12 +117,12 @@ namespace Zaltenor.Export.Tests
             Assert.Equal(AttachmentNames, emls.Single(m => m.Subject == WithAttachments).Attachments.Select(a => ((MimePart)a).FileName).OrderBy(n => n));
             AssertAttachmentsSaved(output);
 
-            // TXT of an HTML message: the header, then the body as text.
+            // TXT of the HTML message and of the MHT file: the header, then the body as text.
             output = Export("TXT", ExportAttachmentAction.Save);
-            string text = File.ReadAllText(File1(output, "*.txt", Welcome));
-            Assert.StartsWith("Subject: " + Welcome, text.TrimStart('\uFEFF'));
-            Assert.Contains("Outlook", text.Substring(text.IndexOf(Environment.NewLine + Environment.NewLine)));
-            Assert.DoesNotContain("<td", text);
+            var texts = Files(output, "*.txt").Select(File.ReadAllText).Where(t => t.Contains("Outlook lets you stay connected")).ToList();
+            Assert.Equal(2, texts.Count);
+            Assert.Contains(texts, t => t.TrimStart('\uFEFF').StartsWith("Subject: " + Welcome));
+            Assert.All(texts, t => Assert.DoesNotContain("<td", t));
 
             // MBOX: one mailbox holding all the messages.
             output = Export("MBOX", ExportAttachmentAction.DoNotExport, ExportProfile.epMethod.SingleFile);

@@ -35,6 +35,10 @@ namespace Zaltenor.Export.Repositories
         /// The file the current item was stored in.
         /// </summary>
         protected string itemFile;
+        /// <summary>
+        /// The exporter of the current item, for its attached messages.
+        /// </summary>
+        protected IExporter exporter;
 
         public FolderRepository(ExportProfile profile)
             : this(profile, null)
@@ -80,6 +84,7 @@ namespace Zaltenor.Export.Repositories
             storedFiles.Clear();
             attachments.Clear();
             itemFile = null;
+            exporter = iexp;
 
             ExportData exportData = data as ExportData;
             if (exportData == null)
@@ -127,6 +132,11 @@ namespace Zaltenor.Export.Repositories
             ExportHelper helper = new ExportHelper();
             for (int i = 0; i < item.AttachmentCount; i++)
             {
+                if (item.GetAttachmentType(i) == AttachmentType.EmbededMessage && profile.AttachmentPolicy == ExportAttachmentAction.ConvertInclude && manager != null)
+                {
+                    ExportMessage(path, item, i, ref attachmentFiles, ref maxExportTime);
+                    continue;
+                }
                 if (item.GetAttachmentType(i) != AttachmentType.Attachment)
                 {
                     continue;
@@ -162,6 +172,39 @@ namespace Zaltenor.Export.Repositories
         }
 
         /// <summary>
+        /// Converts an attached message: it is saved, read back and exported by the manager in an
+        /// attachment pass, which lists what it made in attachmentFiles. A PDF item takes those
+        /// in on commit; for other formats they are copied into the attachment folder.
+        /// </summary>
+        void ExportMessage(string path, IMailItem item, int index, ref List<FileData> attachmentFiles, ref DateTime maxExportTime)
+        {
+            string file = Path.Combine(TempFolder.CreateFolder(), "message.msg");
+            List<FileData> made = attachmentFiles;
+            DateTime deadline = maxExportTime;
+            Write(file, () =>
+            {
+                item.SaveAttachment(index, file);
+                int count = made.Count;
+                foreach (EMailLibrary.PST.Messaging.Message message in EMailLibrary.Util.MailReaderManager.Instance.ReadMessages(file, EMailLibrary.Util.MailReaderManager.Instance.GetFolder(file, "/"), true))
+                {
+                    manager.ExportRecursive(this, exporter, new Zaltenor.MV.Mail.MessageMailItem(message, file), DateTime.Now, true, ref made, ref deadline);
+                }
+                if (profile.Format.ToLower() != StringTable.GetString62())
+                {
+                    Directory.CreateDirectory(path);
+                    foreach (FileData page in made.GetRange(count, made.Count - count))
+                    {
+                        string name = new ExportHelper().AddSuffixToFilename(path, Path.GetFileName(page.name), StringTable.GetString34());
+                        File.Copy(page.name, Path.Combine(path, name));
+                        storedFiles.Add(Path.Combine(path, name));
+                        attachments.Add(new ExportHelper().CreateFileInfoFromName(Path.Combine(path, name), name));
+                    }
+                }
+            });
+            maxExportTime = deadline;
+        }
+
+        /// <summary>
         /// A failed write becomes an ExportItemException, so the item goes to the fail log and
         /// the export goes on; the unfinished file is removed.
         /// </summary>
@@ -190,6 +233,10 @@ namespace Zaltenor.Export.Repositories
         {
             if (!processAttachment && profile.Format.ToLower() == StringTable.GetString62())
             {
+                if (attachmentFiles != null)
+                {
+                    attachments.AddRange(attachmentFiles);
+                }
                 PdfRepository.IncludeAttachments(profile, itemFile, attachments, maxExportTime);
                 storedFiles.RemoveAll(f => !File.Exists(f));
             }

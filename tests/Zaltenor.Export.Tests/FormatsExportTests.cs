@@ -48,7 +48,7 @@ namespace Zaltenor.Export.Tests
             Directory.Delete(dir, true);
         }
 
-        string Export(string format, ExportAttachmentAction policy, ExportProfile.epMethod method = ExportProfile.epMethod.Individual)
+        string Export(string format, ExportAttachmentAction policy, ExportProfile.epMethod method = ExportProfile.epMethod.Individual, bool excludeCUI = false)
         {
             var profile = ExportManager.CreateDefaultProfile();
             profile.Format = format;
@@ -57,7 +57,7 @@ namespace Zaltenor.Export.Tests
             profile.MiscProperties["StopOnError"].Value = "False";
             profile.MiscProperties["CopyFailedTo"].Value = Path.Combine(dir, "failed");
             string output = Path.Combine(dir, format + policy + method);
-            new ExportManager(exportThreadsCount: 2) { OutputDir = output }.DoExport(items, profile);
+            new ExportManager(exportThreadsCount: 2) { OutputDir = output, ExcludeCUI = excludeCUI }.DoExport(items, profile);
             Assert.False(Directory.Exists(Path.Combine(dir, "failed")), format + ": items failed");
             return output;
         }
@@ -179,6 +179,21 @@ namespace Zaltenor.Export.Tests
             Assert.Contains(Welcome, Entry(File1(Export("ODT", ExportAttachmentAction.DoNotExport), "*.odt", Welcome), "content.xml"));
             string document = Entry(Assert.Single(Files(Export("DOCX", ExportAttachmentAction.DoNotExport, ExportProfile.epMethod.SingleFile), "*")), "word/document.xml");
             Assert.All(new[] { Welcome, WithAttachments }, s => Assert.Contains(s, document));
+        }
+
+        [Fact]
+        public void ExcludeCUILeavesOutMarkedMessages()
+        {
+            object tag = items[2].Header.Tag;
+            items.Clear();
+            foreach (string subject in new[] { "CUI//SP-PRVCY weekly report", "Controlled  unclassified\r\ninformation", "Circuit review", "cui and SECUIRITY" })
+            {
+                items.Add(new MessageMailItem(new MailHeader { Subject = subject, SourcePath = "x.pst", SourceFormat = MailFileFormat.PST, InternalPath = "Inbox", Tag = tag }));
+            }
+
+            var exported = Files(Export("TXT", ExportAttachmentAction.DoNotExport, excludeCUI: true), "*.txt").Select(Path.GetFileName).OrderBy(n => n);
+
+            Assert.Equal(new[] { "Circuit_review", "cui_and_SECUIRITY" }, exported.Select(n => n.Substring(n.IndexOf('_', 11) + 1, n.Length - n.IndexOf('_', 11) - 5)));
         }
 
         static string Entry(string zip, string name)

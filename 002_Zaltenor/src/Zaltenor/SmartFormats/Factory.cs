@@ -80,7 +80,10 @@ namespace Zaltenor.SmartFormats
                         return null;
                     }
                     string result = File.ReadAllText(output.FileName);
-                    Directory.Delete(Path.GetDirectoryName(output.FileName), true);
+                    if ((output.Status & ConvDataStatus.COPIED) == 0)
+                    {
+                        Directory.Delete(Path.GetDirectoryName(output.FileName), true);
+                    }
                     return result;
                 }
             }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 
 using App.Export.Wrappers;
@@ -42,10 +43,16 @@ namespace Zaltenor.Export.Exporters
         public override void Write(string fileName)
         {
             File.Copy(Path.Combine(FullDirectoryPath, MainFileName), fileName, true);
+            WrittenFiles.Clear();
             CopyFolder(FullDirectoryPath, Path.GetDirectoryName(fileName), MainFileName);
         }
 
-        private static void CopyFolder(string from, string to, string skip)
+        /// <summary>
+        /// The files Write put beside the page.
+        /// </summary>
+        public List<string> WrittenFiles { get; } = new List<string>();
+
+        private void CopyFolder(string from, string to, string skip)
         {
             Directory.CreateDirectory(to);
             foreach (string file in Directory.GetFiles(from))
@@ -53,6 +60,7 @@ namespace Zaltenor.Export.Exporters
                 if (Path.GetFileName(file) != skip)
                 {
                     File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+                    WrittenFiles.Add(Path.Combine(to, Path.GetFileName(file)));
                 }
             }
             foreach (string dir in Directory.GetDirectories(from))

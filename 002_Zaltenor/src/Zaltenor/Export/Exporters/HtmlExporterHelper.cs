@@ -47,7 +47,7 @@ namespace Zaltenor.Export.Exporters
             }
             using (result)
             using (IConverter converter = new Factory().GetConverter(StringTable.GetString701(), to))
-            using (IConvData input = ConvData.CreateFromFile(Path.Combine(result.FullDirectoryPath, result.MainFileName), to))
+            using (IConvData input = ConvData.CreateFromFile(Path.Combine(result.FullDirectoryPath, result.MainFileName), string.Empty))
             {
                 converter.Properties = (PropertyStorage)profile.FormatProperties.Clone();
                 IConvData output = converter.Convert(input, maxExportTime);

@@ -114,6 +114,12 @@ namespace Zaltenor.Export.Repositories
             storedFiles.Add(fileName);
             Write(fileName, () => exportData.Write(fileName));
             itemFile = fileName;
+            // An HTML page also wrote its images beside it.
+            HtmlExportResult page = data as HtmlExportResult;
+            if (page != null)
+            {
+                storedFiles.AddRange(page.WrittenFiles);
+            }
             return fileName;
         }
 

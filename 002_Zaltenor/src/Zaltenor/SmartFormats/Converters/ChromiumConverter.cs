@@ -19,7 +19,7 @@ namespace Zaltenor.SmartFormats.Converters
     /// </summary>
     public class ChromiumConverter : ConverterBase
     {
-        internal static string Program = "chromium";
+        const string Program = "chromium";
         const string Flags = "--headless --no-sandbox --disable-gpu --disable-quic --no-first-run --disable-background-networking --disable-component-update --disable-sync --hide-scrollbars";
         const string WindowSize = "--window-size=1024,1400";
 

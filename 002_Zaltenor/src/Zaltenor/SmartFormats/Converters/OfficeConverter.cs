@@ -9,7 +9,7 @@ namespace Zaltenor.SmartFormats.Converters
     /// </summary>
     public class OfficeConverter : ConverterBase
     {
-        internal static string Program = "soffice";
+        const string Program = "soffice";
 
         private readonly string _extension;
         private readonly string _filter;

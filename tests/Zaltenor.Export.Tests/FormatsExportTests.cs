@@ -174,8 +174,13 @@ namespace Zaltenor.Export.Tests
                 }
             }
 
-            // DOCX and ODT holding the subject, also one DOCX for all messages.
-            Assert.Contains(Welcome, Entry(File1(Export("DOCX", ExportAttachmentAction.DoNotExport), "*.docx", Welcome), "word/document.xml"));
+            // DOCX (with its images inside) and ODT holding the subject, also one DOCX for all messages.
+            string docx = File1(Export("DOCX", ExportAttachmentAction.DoNotExport), "*.docx", Welcome);
+            Assert.Contains(Welcome, Entry(docx, "word/document.xml"));
+            using (var archive = new ZipArchive(File.OpenRead(docx)))
+            {
+                Assert.Contains(archive.Entries, e => e.FullName.StartsWith("word/media/"));
+            }
             Assert.Contains(Welcome, Entry(File1(Export("ODT", ExportAttachmentAction.DoNotExport), "*.odt", Welcome), "content.xml"));
             string document = Entry(Assert.Single(Files(Export("DOCX", ExportAttachmentAction.DoNotExport, ExportProfile.epMethod.SingleFile), "*")), "word/document.xml");
             Assert.All(new[] { Welcome, WithAttachments }, s => Assert.Contains(s, document));

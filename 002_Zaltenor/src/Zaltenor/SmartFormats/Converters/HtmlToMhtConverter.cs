@@ -57,30 +57,5 @@ namespace Zaltenor.SmartFormats.Converters
             message.WriteTo(output);
             return new ConvData(output, ConvDataStatus.CONVERTED);
         }
-
-        /// <summary>
-        /// The full path of a reference to an existing local file, null for anything else.
-        /// </summary>
-        private static string GetLocalFile(string baseDir, string reference)
-        {
-            if (string.IsNullOrEmpty(reference) || reference.StartsWith("cid:", StringComparison.OrdinalIgnoreCase))
-            {
-                return null;
-            }
-            try
-            {
-                Uri uri;
-                if (Uri.TryCreate(reference, UriKind.Absolute, out uri))
-                {
-                    return uri.IsFile && File.Exists(uri.LocalPath) ? uri.LocalPath : null;
-                }
-                string path = Path.Combine(baseDir, Uri.UnescapeDataString(reference).Replace('/', Path.DirectorySeparatorChar));
-                return File.Exists(path) ? path : null;
-            }
-            catch (ArgumentException)
-            {
-                return null;
-            }
-        }
     }
 }

@@ -162,7 +162,7 @@ namespace Zaltenor.Export.Tests
             var single = Assert.Single(Files(output, "*"));
             Assert.True(PdfReader.Open(single, PdfDocumentOpenMode.Import).PageCount >= items.Count);
 
-            // Images that open.
+            // Images that open, cut below the page.
             foreach (var format in new[] { "PNG", "JPG", "BMP", "GIF", "TIFF" })
             {
                 output = Export(format, ExportAttachmentAction.DoNotExport);
@@ -171,6 +171,7 @@ namespace Zaltenor.Export.Tests
                 using (var image = Image.FromFile(images[0]))
                 {
                     Assert.Equal(1024, image.Width);
+                    Assert.InRange(image.Height, 200, 7999);
                 }
             }
 

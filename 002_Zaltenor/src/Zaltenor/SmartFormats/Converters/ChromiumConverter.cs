@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Runtime.InteropServices;
 
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
@@ -14,14 +15,15 @@ namespace Zaltenor.SmartFormats.Converters
 {
     /// <summary>
     /// Renders an HTML file with headless Chromium: printed to PDF (sender and subject written
-    /// into the document information), or a screenshot saved as PNG and, for the other image
-    /// formats, re-encoded with System.Drawing.
+    /// into the document information), or a screenshot of a tall window, cut below the page's
+    /// content and saved in the image format with System.Drawing.
     /// </summary>
     public class ChromiumConverter : ConverterBase
     {
         const string Program = "chromium";
         const string Flags = "--headless --no-sandbox --disable-gpu --disable-quic --no-first-run --disable-background-networking --disable-component-update --disable-sync --hide-scrollbars";
-        const string WindowSize = "--window-size=1024,1400";
+        const string WindowSize = "--window-size=1024,8000";
+        const int Margin = 16;
 
         // null means PDF
         private readonly ImageFormat _imageFormat;
@@ -53,19 +55,52 @@ namespace Zaltenor.SmartFormats.Converters
                 {
                     SetDocumentInfo(output);
                 }
-                else if (!_imageFormat.Equals(ImageFormat.Png))
+                else
                 {
-                    using (Image image = Image.FromFile(target))
+                    using (var stream = new MemoryStream(File.ReadAllBytes(target)))
+                    using (var shot = new Bitmap(stream))
+                    using (Bitmap page = shot.Clone(new Rectangle(0, 0, shot.Width, ContentHeight(shot)), shot.PixelFormat))
                     {
-                        image.Save(output, _imageFormat);
+                        File.Delete(target);
+                        page.Save(output, _imageFormat);
                     }
-                    File.Delete(target);
                 }
                 return new ConvData(output, ConvDataStatus.CONVERTED);
             }
             finally
             {
                 DeleteFolder(profileDir);
+            }
+        }
+
+        /// <summary>
+        /// The height down to the last row that is not all background (the colour of the bottom
+        /// right pixel), with a small margin.
+        /// </summary>
+        private static int ContentHeight(Bitmap shot)
+        {
+            BitmapData data = shot.LockBits(new Rectangle(0, 0, shot.Width, shot.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+            try
+            {
+                int[] row = new int[shot.Width];
+                int background = 0;
+                for (int y = shot.Height - 1; y >= 0; y--)
+                {
+                    Marshal.Copy(IntPtr.Add(data.Scan0, y * data.Stride), row, 0, row.Length);
+                    if (y == shot.Height - 1)
+                    {
+                        background = row[row.Length - 1];
+                    }
+                    if (Array.Exists(row, p => p != background))
+                    {
+                        return Math.Min(shot.Height, y + 1 + Margin);
+                    }
+                }
+                return 1;
+            }
+            finally
+            {
+                shot.UnlockBits(data);
             }
         }
 

@@ -12,7 +12,7 @@ namespace Zaltenor.Export.Repositories
 {
     /// <summary>
     /// Single-file PDF: each item's PDF is kept in a work folder, and Finish merges them, in the
-    /// order the items were chosen, into one PDF in the root folder. Attachments saved as files
+    /// order the items were chosen, into one PDF in the root folder (Export.pdf). Attachments saved as files
     /// go beside the item's place, as in the folder repository.
     /// </summary>
     public class PdfRepository : FolderRepository
@@ -44,7 +44,7 @@ namespace Zaltenor.Export.Repositories
             }
             workDir = Path.Combine(Path.GetTempPath(), "zaltenor-single", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(workDir);
-            outputFile = Path.Combine(root, new ExportHelper().AddSuffixToFilename(root, profile.Name + Extension, StringTable.GetString34()));
+            outputFile = Path.Combine(root, new ExportHelper().AddSuffixToFilename(root, "Export" + Extension, StringTable.GetString34()));
             return true;
         }
 

@@ -65,8 +65,7 @@ namespace Zaltenor.SmartFormats
         /// </summary>
         public string ConvertString(string source, string from, string to)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "zaltenor-conv", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = ConverterBase.CreateTempFolder();
             try
             {
                 string inFile = Path.Combine(dir, "source." + from);

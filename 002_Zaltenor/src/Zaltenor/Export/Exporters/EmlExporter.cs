@@ -19,9 +19,17 @@ namespace Zaltenor.Export.Exporters
 
         public override IExportData ProcessItem(IMailItem item, DateTime maxExportTime)
         {
+            return new FileExportData(SaveToTempFile(item), true);
+        }
+
+        /// <summary>
+        /// Saves the message as EML into a new temp file and gives its path.
+        /// </summary>
+        internal static string SaveToTempFile(IMailItem item)
+        {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eml");
             item.SaveToEML(path);
-            return new FileExportData(path, true);
+            return path;
         }
     }
 }

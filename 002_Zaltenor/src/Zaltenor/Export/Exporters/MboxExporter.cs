@@ -46,10 +46,9 @@ namespace Zaltenor.Export.Exporters
 
         public override IExportData ProcessItem(IMailItem item, DateTime maxExportTime)
         {
-            string eml = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eml");
+            string eml = EmlExporter.SaveToTempFile(item);
             try
             {
-                item.SaveToEML(eml);
                 string entry = GetMboxEntry(MimeMessage.Load(eml));
                 if (_mboxPath != null)
                 {

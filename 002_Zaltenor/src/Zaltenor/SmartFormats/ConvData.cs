@@ -1,22 +1,38 @@
+using System;
+
 namespace Zaltenor.SmartFormats
 {
     /// <summary>
-    /// A file given to or made by a converter.
+    /// A file on disk. Disposing it leaves the file in place: whoever takes the file over
+    /// (export data, repository) moves or deletes it.
     /// </summary>
     public class ConvData : IConvData
     {
-        public ConvDataStatus Status { get; set; }
+        private readonly string _fileName;
+        private readonly ConvDataStatus _status;
 
-        public string FileName { get; set; }
+        public ConvData(string fileName, ConvDataStatus status)
+        {
+            _fileName = fileName;
+            _status = status;
+        }
 
         /// <summary>
-        /// The format name; empty when the file's extension tells it.
+        /// Wraps an existing file as converter input.
         /// </summary>
-        public string Format { get; set; }
-
         public static ConvData CreateFromFile(string fileName, string format)
         {
-            return new ConvData { FileName = fileName, Format = format };
+            return new ConvData(fileName, ConvDataStatus.NONE);
+        }
+
+        public ConvDataStatus Status
+        {
+            get { return _status; }
+        }
+
+        public string FileName
+        {
+            get { return _fileName; }
         }
 
         public void Dispose()

@@ -2,13 +2,14 @@ using System;
 
 namespace Zaltenor.SmartFormats
 {
+    /// <summary>
+    /// State of a converter's output. COPIED marks a file handed back unchanged.
+    /// </summary>
     [Flags]
     public enum ConvDataStatus
     {
         NONE = 0,
-        /// <summary>
-        /// The file was taken over unchanged rather than converted.
-        /// </summary>
-        COPIED = 1
+        CONVERTED = 1,
+        COPIED = 2
     }
 }

@@ -31,6 +31,14 @@ namespace Zaltenor.Export.Repositories
         /// </summary>
         protected List<string> storedFiles = new List<string>();
         protected List<FileData> attachments = new List<FileData>();
+        /// <summary>
+        /// The file the current item was stored in.
+        /// </summary>
+        protected string itemFile;
+        /// <summary>
+        /// The exporter of the current item, for its attached messages.
+        /// </summary>
+        protected IExporter exporter;
 
         public FolderRepository(ExportProfile profile)
             : this(profile, null)
@@ -68,8 +76,15 @@ namespace Zaltenor.Export.Repositories
 
         public virtual string Store(string path, IExportData data, bool processAttachment, IExporter iexp)
         {
+            // Called with nulls (single-file MBOX) it names the document, without extension.
+            if (path == null && data == null)
+            {
+                return Path.Combine(root, "Export");
+            }
             storedFiles.Clear();
             attachments.Clear();
+            itemFile = null;
+            exporter = iexp;
 
             ExportData exportData = data as ExportData;
             if (exportData == null)
@@ -98,6 +113,13 @@ namespace Zaltenor.Export.Repositories
             }
             storedFiles.Add(fileName);
             Write(fileName, () => exportData.Write(fileName));
+            itemFile = fileName;
+            // An HTML page also wrote its images beside it.
+            HtmlExportResult page = data as HtmlExportResult;
+            if (page != null)
+            {
+                storedFiles.AddRange(page.WrittenFiles);
+            }
             return fileName;
         }
 
@@ -116,6 +138,11 @@ namespace Zaltenor.Export.Repositories
             ExportHelper helper = new ExportHelper();
             for (int i = 0; i < item.AttachmentCount; i++)
             {
+                if (item.GetAttachmentType(i) == AttachmentType.EmbededMessage && profile.AttachmentPolicy == ExportAttachmentAction.ConvertInclude && manager != null)
+                {
+                    ExportMessage(path, item, i, ref attachmentFiles, ref maxExportTime);
+                    continue;
+                }
                 if (item.GetAttachmentType(i) != AttachmentType.Attachment)
                 {
                     continue;
@@ -151,6 +178,39 @@ namespace Zaltenor.Export.Repositories
         }
 
         /// <summary>
+        /// Converts an attached message: it is saved, read back and exported by the manager in an
+        /// attachment pass, which lists what it made in attachmentFiles. A PDF item takes those
+        /// in on commit; for other formats they are copied into the attachment folder.
+        /// </summary>
+        void ExportMessage(string path, IMailItem item, int index, ref List<FileData> attachmentFiles, ref DateTime maxExportTime)
+        {
+            string file = Path.Combine(TempFolder.CreateFolder(), "message.msg");
+            List<FileData> made = attachmentFiles;
+            DateTime deadline = maxExportTime;
+            Write(file, () =>
+            {
+                item.SaveAttachment(index, file);
+                int count = made.Count;
+                foreach (EMailLibrary.PST.Messaging.Message message in EMailLibrary.Util.MailReaderManager.Instance.ReadMessages(file, EMailLibrary.Util.MailReaderManager.Instance.GetFolder(file, "/"), true))
+                {
+                    manager.ExportRecursive(this, exporter, new Zaltenor.MV.Mail.MessageMailItem(message, file), DateTime.Now, true, ref made, ref deadline);
+                }
+                if (profile.Format.ToLower() != StringTable.GetString62())
+                {
+                    Directory.CreateDirectory(path);
+                    foreach (FileData page in made.GetRange(count, made.Count - count))
+                    {
+                        string name = new ExportHelper().AddSuffixToFilename(path, Path.GetFileName(page.name), StringTable.GetString34());
+                        File.Copy(page.name, Path.Combine(path, name));
+                        storedFiles.Add(Path.Combine(path, name));
+                        attachments.Add(new ExportHelper().CreateFileInfoFromName(Path.Combine(path, name), name));
+                    }
+                }
+            });
+            maxExportTime = deadline;
+        }
+
+        /// <summary>
         /// A failed write becomes an ExportItemException, so the item goes to the fail log and
         /// the export goes on; the unfinished file is removed.
         /// </summary>
@@ -171,8 +231,21 @@ namespace Zaltenor.Export.Repositories
             }
         }
 
+        /// <summary>
+        /// A PDF item takes in its attachments as the attachment policy says (embedded, or
+        /// converted and appended); those files are then no longer stored beside it.
+        /// </summary>
         public virtual void Commit(bool processAttachment, List<FileData> attachmentFiles, ref DateTime maxExportTime, bool commitAll, int timeout)
         {
+            if (!processAttachment && profile.Format.ToLower() == StringTable.GetString62())
+            {
+                if (attachmentFiles != null)
+                {
+                    attachments.AddRange(attachmentFiles);
+                }
+                PdfRepository.IncludeAttachments(profile, itemFile, attachments, maxExportTime);
+                storedFiles.RemoveAll(f => !File.Exists(f));
+            }
         }
 
         public virtual List<FileData> GetStoredFilesList()

@@ -74,7 +74,7 @@ namespace Zaltenor.Mail.Tests
         }
 
         [Fact]
-        public void FormatMessage_HtmlPageWithHeaderAndInlineImages()
+        public void FormatMessage_HtmlPageWithInlineImages()
         {
             var item = Item(OstPdf, "Welcome to your new Outlook.com account");
             string page = MailHTMLFormatter.FormatMessage(item, false, "yyyy-MM-dd HH:mm", null);

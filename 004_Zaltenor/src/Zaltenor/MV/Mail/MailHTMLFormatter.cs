@@ -61,8 +61,8 @@ namespace Zaltenor.MV.Mail
 			theSource = theSource.Replace(MailHTMLHeader.TAG_BODY, theBody);
 
 			theSource = FormatHTML(mail, theSource, fontFamilyName, dateFormat);
-			// The title is filled after FormatHTML and encoded here, because FormatHTML does not
-			// encode.
+			// The title is filled after FormatHTML and encoded here, because FormatHTML strips
+			// angle brackets but does not encode.
 			theSource = theSource.Replace(MailHTMLHeader.TAG_PAGE_TITLE, HttpUtility.HtmlEncode(mail.Header.Subject));
 
 			SaveFormatToFile(path, theSource);
@@ -115,8 +115,8 @@ namespace Zaltenor.MV.Mail
 		}
 
         /// <summary>
-        /// Replaces each header placeholder with its value, which is HTML built by MailHTMLHeader.
-        /// Line breaks are removed from values so they cannot break the single-line layout.
+        /// Replaces each header placeholder with its value. Angle brackets and line breaks are
+        /// removed from values so they cannot open tags or break the single-line layout.
         /// </summary>
         private static string FormatHTML(IMailItem mail, string html, string fontFamilyName, string dateFormat)
         {
@@ -133,11 +133,11 @@ namespace Zaltenor.MV.Mail
 
 			foreach (string key in values)
 			{
-				html = html.Replace($"{MailHTMLHeader.TAG_PREFIX}{key}{MailHTMLHeader.TAG_POSTFIX}", values[key]?.Replace("\r\n", string.Empty).Replace("\n", string.Empty));
+				html = html.Replace($"{MailHTMLHeader.TAG_PREFIX}{key}{MailHTMLHeader.TAG_POSTFIX}", values[key]?.Replace("<", string.Empty).Replace(">", string.Empty).Replace("\r\n", string.Empty).Replace("\n", string.Empty));
 				
 				// Image placeholders use the image prefix on both sides of the key, not the normal
 				// prefix and postfix.
-				html = html.Replace($"{MailHTMLHeader.TAG_PREFIX_IMAGE}{key}{MailHTMLHeader.TAG_PREFIX_IMAGE}", values[key]?.Replace("\r\n", string.Empty).Replace("\n", string.Empty));
+				html = html.Replace($"{MailHTMLHeader.TAG_PREFIX_IMAGE}{key}{MailHTMLHeader.TAG_PREFIX_IMAGE}", values[key]?.Replace("<", string.Empty).Replace(">", string.Empty).Replace("\r\n", string.Empty).Replace("\n", string.Empty));
 			}
 
 			// An empty font name falls back to the default report font.

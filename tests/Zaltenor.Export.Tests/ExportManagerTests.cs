@@ -10,6 +10,9 @@ using Xunit;
 using Zaltenor.Mail;
 using Zaltenor.MV.Mail;
 
+// The export's stop flags and the reader pool are shared by the whole process.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Zaltenor.Export.Tests
 {
     public class ExportManagerTests : IDisposable

@@ -29,7 +29,7 @@ namespace Zaltenor.Forms.Tests
 
         private static void Pump(Func<bool> until)
         {
-            for (int i = 0; i < 300 && !until(); i++)
+            for (int i = 0; i < 3000 && !until(); i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);

@@ -146,9 +146,9 @@ namespace EMailLibrary.PST.Messaging
                                 Encoding = Encoding.GetEncoding(characterSet);
                             }
                         }
-                        else if (props.SingleOrDefault(x => x.ID == PropertyID.PidTagInternetCodepage) != null)
+                        else if (props.SingleOrDefault(x => x.ID == PropertyID.PidTagInternetCodepage) is BaseProperty codePage)
                         {
-                            Encoding = Encoding.GetEncoding((int)props.Single(x => x.ID == PropertyID.PidTagInternetCodepage).ValueObj);
+                            Encoding = Encoding.GetEncoding((int)codePage.ValueObj);
                         }
                         // With no content type and no code page, HTMLBody stays unset and only
                         // HTMLBodyRawData holds the body.

@@ -82,25 +82,5 @@ internal class ReaderEMLX : ReaderMHT
     {
         return ReadMessages(null, false);
     }
-    public override void WriteAttachment(Attachment att, Stream outStream)
-    {
-        var msg = att.Parent as Message;
-        // The file is opened again by name, so InputStream must be a FileStream or this throws.
-        using(var file = new FileStream(((InputStream as FileStream).Name), FileMode.Open, FileAccess.Read, FileShare.Read)) {
-            using(var stream = new BoundStream(file, msg.Position, msg.Position + msg.Size, false)) {
-                var parser = CreateEntityParser(stream);
-                var iAttach = parser.ParseMessage().BodyParts.Where(x => x.IsAttachment || (x.ContentDisposition is not null && !string.IsNullOrEmpty(x.ContentDisposition.FileName) && x.ContentDisposition.Disposition == "inline")).ToList();
-                var attach = iAttach[att.AttachmentIndex];
-
-                if(attach is MessagePart) {
-                    (attach as MessagePart).Message.WriteTo(outStream);
-                } else {
-                    (attach as MimePart).Content.DecodeTo(outStream);
-                }
-                file.Flush();
-                file.Close();
-            }
-        }
-    }
     #endregion
 }

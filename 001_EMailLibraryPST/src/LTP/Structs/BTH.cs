@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using EMailLibrary.PST.Util;
 
 namespace EMailLibrary.PST.LTP.Structs
 {
@@ -26,9 +27,7 @@ namespace EMailLibrary.PST.LTP.Structs
 
         internal static BTHRecordIntermediate FromData(byte cbKey, byte[] data, int offset)
         {
-            var key = new byte[cbKey];
-            Array.Copy(data, offset, key, 0, cbKey);
-            return new BTHRecordIntermediate { key = key, hidNextLevel = new HID(BitConverter.ToUInt32(data, offset + cbKey)) };
+            return new BTHRecordIntermediate { key = data.GetBufferPart(offset, cbKey), hidNextLevel = new HID(BitConverter.ToUInt32(data, offset + cbKey)) };
         }
     }
 

@@ -16,7 +16,5 @@ namespace EMailLibrary.PST.NDB.Structs
 		internal const uint NID_MESSAGE_STORE = (uint)SpecialNID.NID_MESSAGE_STORE;
 		internal const uint NID_NAME_TO_ID_MAP = (uint)SpecialNID.NID_NAME_TO_ID_MAP;
 		internal const uint NID_ROOT_FOLDER = (uint)SpecialNID.NID_ROOT_FOLDER;
-		internal const uint NID_ATTACHMENT_TABLE = (uint)SpecialNID.NID_ATTACHMENT_TABLE;
-		internal const uint NID_RECIPIENT_TABLE = (uint)SpecialNID.NID_RECIPIENT_TABLE;
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Path = System.IO.Path;
 using System.Text;
 using System.Threading;

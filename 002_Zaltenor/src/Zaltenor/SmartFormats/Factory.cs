@@ -65,7 +65,7 @@ namespace Zaltenor.SmartFormats
         /// </summary>
         public string ConvertString(string source, string from, string to)
         {
-            string dir = ConverterBase.CreateTempFolder();
+            string dir = Toys.TempFolder.CreateFolder();
             try
             {
                 string inFile = Path.Combine(dir, "source." + from);

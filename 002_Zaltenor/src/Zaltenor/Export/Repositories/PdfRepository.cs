@@ -7,6 +7,7 @@ using App.Strings;
 using Zaltenor.Mail;
 using Zaltenor.SmartFormats;
 using Zaltenor.SmartFormats.Mergers;
+using Zaltenor.Toys;
 
 namespace Zaltenor.Export.Repositories
 {
@@ -19,9 +20,10 @@ namespace Zaltenor.Export.Repositories
     {
         readonly AccumulatorFilesInfo accumulator;
         /// <summary>
-        /// The PDF of each stored item; shared by the clones the export tasks work with.
+        /// The PDFs of each stored item, first stored first; shared by the clones the export
+        /// tasks work with.
         /// </summary>
-        List<KeyValuePair<IMailItem, string>> itemFiles = new List<KeyValuePair<IMailItem, string>>();
+        Dictionary<IMailItem, Queue<string>> itemFiles = new Dictionary<IMailItem, Queue<string>>();
         protected string workDir;
         protected string outputFile;
 
@@ -42,8 +44,7 @@ namespace Zaltenor.Export.Repositories
             {
                 return false;
             }
-            workDir = Path.Combine(Path.GetTempPath(), "zaltenor-single", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(workDir);
+            workDir = TempFolder.CreateFolder();
             outputFile = Path.Combine(root, new ExportHelper().AddSuffixToFilename(root, "Export" + Extension, StringTable.GetString34()));
             return true;
         }
@@ -71,7 +72,12 @@ namespace Zaltenor.Export.Repositories
             {
                 lock (itemFiles)
                 {
-                    itemFiles.Add(new KeyValuePair<IMailItem, string>(data.Item, file));
+                    Queue<string> queue;
+                    if (!itemFiles.TryGetValue(data.Item, out queue))
+                    {
+                        itemFiles.Add(data.Item, queue = new Queue<string>());
+                    }
+                    queue.Enqueue(file);
                 }
             }
             return path;
@@ -92,14 +98,14 @@ namespace Zaltenor.Export.Repositories
                 List<string> files = new List<string>();
                 foreach (AccumulatorTempFileInfo info in accumulator.filesList)
                 {
-                    int i = itemFiles.FindIndex(p => p.Key.Equals(info.MailItem));
-                    if (i >= 0)
+                    Queue<string> queue;
+                    if (itemFiles.TryGetValue(info.MailItem, out queue) && queue.Count > 0)
                     {
-                        if (File.Exists(itemFiles[i].Value))
+                        string file = queue.Dequeue();
+                        if (File.Exists(file))
                         {
-                            files.Add(itemFiles[i].Value);
+                            files.Add(file);
                         }
-                        itemFiles.RemoveAt(i);
                     }
                 }
                 if (!ExportStopped && files.Count > 0)

@@ -1,5 +1,4 @@
 using System.IO;
-using Path = System.IO.Path;
 
 namespace Zaltenor.Export.Repositories
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
-using Path = System.IO.Path;
 
 namespace Zaltenor.Export.Repositories
 {

@@ -19,7 +19,6 @@ namespace Zaltenor.Export.Repositories
         class Archive
         {
             public ZipArchive Zip;
-            public string TempRoot;
         }
 
         Archive archive;
@@ -44,11 +43,9 @@ namespace Zaltenor.Export.Repositories
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(zipPath)));
             archive = new Archive
             {
-                Zip = new ZipArchive(new FileStream(zipPath, FileMode.Create, FileAccess.ReadWrite), ZipArchiveMode.Create),
-                TempRoot = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())
+                Zip = new ZipArchive(new FileStream(zipPath, FileMode.Create, FileAccess.ReadWrite), ZipArchiveMode.Create)
             };
-            root = archive.TempRoot;
-            Directory.CreateDirectory(root);
+            root = TempFolder.CreateFolder();
             return true;
         }
 
@@ -94,7 +91,7 @@ namespace Zaltenor.Export.Repositories
                 {
                     archive.Zip.Dispose();
                     archive.Zip = null;
-                    Directory.Delete(archive.TempRoot, true);
+                    Directory.Delete(root, true);
                 }
             }
         }

@@ -38,7 +38,7 @@ namespace Zaltenor.SmartFormats.Converters
         public override IConvData Convert(IConvData input, DateTime maxTime)
         {
             string output = GetOutputPath(input.FileName, _extension);
-            string profileDir = CreateTempFolder();
+            string profileDir = TempFolder.CreateFolder();
             try
             {
                 string target = _imageFormat == null ? output : Path.ChangeExtension(output, ".png");

@@ -28,7 +28,7 @@ namespace Zaltenor.SmartFormats.Converters
         public override IConvData Convert(IConvData input, DateTime maxTime)
         {
             string output = GetOutputPath(input.FileName, _extension);
-            string profileDir = CreateTempFolder();
+            string profileDir = Toys.TempFolder.CreateFolder();
             try
             {
                 string page = Path.Combine(profileDir, Path.GetFileName(input.FileName));

@@ -230,7 +230,10 @@ namespace Zaltenor
                 return;
             }
             propertiesView.Deploy(currentItem);
-            bodyView.Text = PageText(MailHTMLFormatter.FormatMessage(currentItem, false, DateFormat, Font.FontFamily.Name));
+            string page = MailHTMLFormatter.FormatMessage(currentItem, false, DateFormat, Font.FontFamily.Name);
+            bodyView.Text = PageText(page);
+            // The page's own temp folder (with the images saved beside it) is not needed once read.
+            Directory.Delete(Path.GetDirectoryName(page), true);
         }
 
         /// <summary>

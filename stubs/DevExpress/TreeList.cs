@@ -117,11 +117,6 @@ namespace DevExpress.XtraTreeList.Nodes
 
         public TreeListNodes(TreeNodeCollection nodes) { _nodes = nodes; }
 
-        public int Count
-        {
-            get { int n = 0; foreach (TreeListNode node in this) n++; return n; }
-        }
-
         public IEnumerator<TreeListNode> GetEnumerator()
         {
             foreach (TreeNode node in _nodes)

@@ -17,27 +17,24 @@ namespace ShellDll
 
     public class ShellItem
     {
-        private const int FolderIcon = 0, OpenFolderIcon = 1, DriveIcon = 2;
-
         private readonly DirectoryInfo _dir;   // null for the desktop item
         private readonly string _text;
-        private readonly bool _isDrive;
         private List<ShellItem> _subFolders;
 
-        internal ShellItem(ShellBrowser browser, DirectoryInfo dir, string text, bool isDrive = false)
+        internal ShellItem(ShellBrowser browser, DirectoryInfo dir, string text)
         {
             Browser = browser;
             _dir = dir;
             _text = text;
-            _isDrive = isDrive;
         }
 
         public ShellBrowser Browser { get; }
         public string Text => _text;
         public bool IsFolder => true;
         public bool IsFileSystem => true;
-        public int ImageIndex => _isDrive ? DriveIcon : FolderIcon;
-        public int SelectedImageIndex => _isDrive ? DriveIcon : OpenFolderIcon;
+        // No shell icons here (see ShellImageList), so no item has an icon index.
+        public int ImageIndex => -1;
+        public int SelectedImageIndex => -1;
 
         public List<ShellItem> SubFolders => _subFolders ?? (_subFolders = new List<ShellItem>());
 
@@ -60,12 +57,12 @@ namespace ShellDll
                 string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
                 _subFolders.Add(new ShellItem(Browser, new DirectoryInfo(home), System.IO.Path.GetFileName(home)));
                 string root = System.IO.Path.GetPathRoot(home);
-                _subFolders.Add(new ShellItem(Browser, new DirectoryInfo(root), root, true));
+                _subFolders.Add(new ShellItem(Browser, new DirectoryInfo(root), root));
                 foreach (DriveInfo drive in DriveInfo.GetDrives())
                 {
                     if (drive.Name != root && (drive.DriveType == DriveType.Fixed || drive.DriveType == DriveType.Removable
                         || drive.DriveType == DriveType.CDRom || drive.DriveType == DriveType.Network))
-                        _subFolders.Add(new ShellItem(Browser, drive.RootDirectory, drive.Name, true));
+                        _subFolders.Add(new ShellItem(Browser, drive.RootDirectory, drive.Name));
                 }
                 return;
             }

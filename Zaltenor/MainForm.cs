@@ -224,12 +224,12 @@ namespace Zaltenor
         {
             currentItem = header != null ? new MessageMailItem(header) : null;
             headerInfo.Header = header;
+            propertiesView.Deploy(currentItem);
             if (currentItem == null)
             {
                 bodyView.Text = string.Empty;
                 return;
             }
-            propertiesView.Deploy(currentItem);
             string page = MailHTMLFormatter.FormatMessage(currentItem, false, DateFormat, Font.FontFamily.Name);
             bodyView.Text = PageText(page);
             // The page's own temp folder (with the images saved beside it) is not needed once read.
@@ -289,7 +289,8 @@ namespace Zaltenor
             for (int i = 0; currentItem != null && i < currentItem.AttachmentCount; i++)
             {
                 int index = i;
-                attachmentsMenu.DropDownItems.Add(currentItem.GetAttachmentName(i), null, (s, a) =>
+                string name = currentItem.GetAttachmentName(i);
+                attachmentsMenu.DropDownItems.Add(string.IsNullOrEmpty(name) ? currentItem.GetAttachmentFileName(i) : name, null, (s, a) =>
                     SaveWithDialog("*.*|*.*", currentItem.GetAttachmentFileName(index),
                         path => currentItem.SaveAttachment(index, path)));
             }

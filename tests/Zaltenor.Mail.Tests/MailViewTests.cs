@@ -66,6 +66,7 @@ namespace Zaltenor.Mail.Tests
             Assert.StartsWith("Jim Lokay", quickie.From.Name);
             Assert.Equal(new DateTime(2001, 4, 17, 14, 30, 26), quickie.SubmitTime.ToUniversalTime());
             Assert.All(headers, h => Assert.Equal(Personal, h.InternalPath));
+            Assert.Equal("hans_kast@kindermorgan.com+michelle.lokay@enron.com", headers.Single(h => h.Subject == "TRIP INFO").To.PackAddressesToString());
 
             // Links of one file are grouped and read by entry id.
             var chosen = new List<MailHeader>();
@@ -162,26 +163,29 @@ namespace Zaltenor.Mail.Tests
         [Theory]
         [InlineData(Ost, "test, no attachment", "<html")]
         [InlineData(OstPdf, "Thanksgiving Day", "{\\rtf1")]
-        [InlineData(Enron, "Quickie", null)]
-        public void SaveBody_WritesHtmlOrRtfButNotText(string file, string subject, string start)
+        [InlineData(Enron, "Quickie", "One morning Dick Cheney")]
+        public void SaveBody_WritesHtmlRtfOrText(string file, string subject, string start)
         {
             Item(file, subject).SaveBody(Out("body"));
-            if (start == null)
-                Assert.False(File.Exists(Out("body")));
-            else
-                Assert.StartsWith(start, File.ReadAllText(Out("body")).TrimStart());
+            Assert.StartsWith(start, File.ReadAllText(Out("body")).TrimStart());
         }
 
-        [Fact]
-        public void Save_AsMsgReadsBack()
+        [Theory]
+        [InlineData(Enron, "RE:FIESTA", "Michelle.Lokay@ENRON.com", "Bring bathing suits")]
+        [InlineData(null, "eml subject", "bob@example.com", "Hello eml")]
+        public void Save_AsMsgReadsBack(string file, string subject, string to, string body)
         {
-            var item = Item(Enron, "RE:FIESTA");
+            var item = file == null ? new MessageMailItem(Collect(Eml()).Single()) : Item(file, subject);
             item.Save(Out("out.msg"));
             var back = new MessageMailItem(Collect(Out("out.msg")).Single());
+            using var saved = new MsgReader.Outlook.Storage.Message(Out("out.msg"));
 
-            Assert.Equal("RE:FIESTA", back.Header.Subject);
+            Assert.Equal(subject, back.Header.Subject);
             Assert.Equal(MailFileFormat.MSG, back.Header.SourceFormat);
-            Assert.Contains("Bring bathing suits", back.BodyAsPlainText);
+            Assert.Equal(to, string.Join("+", back.Header.To.Select(a => a.Address)));
+            Assert.Equal(to, string.Join("+", saved.Recipients.Select(r => r.Email)));
+            Assert.Contains(body, back.BodyAsPlainText);
+            Assert.Equal(item.AttachmentCount, back.AttachmentCount);
             Assert.Equal(item.GetAttachmentFileName(0), back.GetAttachmentFileName(0));
         }
 

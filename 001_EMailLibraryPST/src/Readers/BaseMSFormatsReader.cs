@@ -40,13 +40,15 @@ namespace EMailLibrary.PST.Readers
                 if (msg.Recipients != null)
                     foreach (var rec in msg.Recipients)
                     {
-                        // Recipients of any other type are not written.
+                        // Recipients of any other type are not written. SMTP recipients keep their
+                        // address in EmailAddress; others use their SMTP address when present.
+                        string address = rec.AddressType == "SMTP" ? rec.EmailAddress : rec.SmtpAddress ?? rec.EmailAddress;
                         if (rec.RecipientType == Messaging.RecipientType.PrimaryRecipient)
-                            email.Recipients.AddTo(rec.SmtpAddress, rec.DisplayName, AddressType.Smtp, MapiObjectType.MAPI_MAILUSER, RecipientRowDisplayType.MessagingUser);
+                            email.Recipients.AddTo(address, rec.DisplayName, AddressType.Smtp, MapiObjectType.MAPI_MAILUSER, RecipientRowDisplayType.MessagingUser);
                         else if (rec.RecipientType == Messaging.RecipientType.Cc)
-                            email.Recipients.AddCc(rec.SmtpAddress, rec.DisplayName, AddressType.Smtp, MapiObjectType.MAPI_MAILUSER, RecipientRowDisplayType.MessagingUser);
+                            email.Recipients.AddCc(address, rec.DisplayName, AddressType.Smtp, MapiObjectType.MAPI_MAILUSER, RecipientRowDisplayType.MessagingUser);
                         else if (rec.RecipientType == Messaging.RecipientType.Bcc)
-                            email.Recipients.AddBcc(rec.SmtpAddress, rec.DisplayName, AddressType.Smtp, MapiObjectType.MAPI_MAILUSER, RecipientRowDisplayType.MessagingUser);
+                            email.Recipients.AddBcc(address, rec.DisplayName, AddressType.Smtp, MapiObjectType.MAPI_MAILUSER, RecipientRowDisplayType.MessagingUser);
                     }
                 #endregion
                 email.Subject = msg.Subject;

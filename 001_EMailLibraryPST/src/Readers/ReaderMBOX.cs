@@ -184,7 +184,16 @@ internal class ReaderMBOX : BaseReader
     {
         using(var file = new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
         {
-            SaveMessage(msg, file);
+            // The raw message is MIME text; an Outlook message file is converted from it.
+            if (Path.GetExtension(path).ToLower() != ".msg")
+            {
+                SaveMessage(msg, file);
+                return;
+            }
+            var mime = new MemoryStream();
+            SaveMessage(msg, mime);
+            mime.Position = 0;
+            MsgKit.Converter.ConvertEmlToMsg(mime, file);
         }
     }
     public override void SaveMessage(Messaging.Message msg, Stream s)

@@ -330,16 +330,13 @@ namespace Zaltenor.MV.Mail
             throw new NotImplementedException();
         }
 
-        /// <summary>
-        /// Text bodies are not written; the call does nothing for them.
-        /// </summary>
         public void SaveBody(string path)
         {
             if (BodyType == BodyType.HTML)
             {
                 ExportBodyHTML(path);
             }
-            else if (BodyType == BodyType.RTF)
+            else
             {
                 using (FileStream outStream = new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.None))
                 using (StreamWriter writer = new StreamWriter(outStream))

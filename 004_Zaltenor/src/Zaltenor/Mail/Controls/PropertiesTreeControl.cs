@@ -58,12 +58,11 @@ namespace Zaltenor.Mail.Controls
 		/// <param name="item">The mail item.</param>
 		public void Deploy( IMailItem item )
 		{
-            // A null property list leaves the tree untouched, and mailItem is not set.
-            if ( item.Properties == null )
-                return;
-
-            // The previous message's properties are dropped first.
+            // The previous message's properties are dropped first. No item or a null property
+            // list leaves the tree empty, and mailItem is not set.
             propertyTreeControl.ClearNodes();
+            if ( item == null || item.Properties == null )
+                return;
 
             // mailItem is set only while Deploy runs, because PrepareNodeTree reads it to find
             // children. Once it is cleared, nodes expanded later add no children.

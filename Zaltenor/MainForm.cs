@@ -396,6 +396,7 @@ namespace Zaltenor
                 }
                 var profile = ExportManager.CreateDefaultProfile();
                 profile.Format = exportFormat;
+                Zaltenor.Export.Properties.Settings.Default.LastUsedFolder = outputFolder;
                 manager = new ExportManager { OutputDir = outputFolder };
                 manager.ExportProgress += (s, e) => BeginInvoke((Action)(() =>
                 {

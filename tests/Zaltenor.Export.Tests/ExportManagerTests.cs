@@ -103,7 +103,8 @@ namespace Zaltenor.Export.Tests
                 {
                     string header = "Subject: " + item.Header.Subject + Environment.NewLine + "From: " + item.Header.From + Environment.NewLine;
                     string body = item.BodyAsPlainText.Trim().Split('\n')[0].Trim();
-                    Assert.Contains(files.Values.Select(b => Encoding.UTF8.GetString(b).TrimStart('\uFEFF')), t => t.StartsWith(header) && t.Contains(body));
+                    string sent = "Sent: " + item.Header.SubmitTime.ToString("MM/dd/yyyy HH:mm:ss") + Environment.NewLine;
+                    Assert.Contains(files.Values.Select(b => Encoding.UTF8.GetString(b).TrimStart('\uFEFF')), t => t.StartsWith(header) && t.Contains(sent) && t.Contains(body));
                 }
                 else
                 {
@@ -125,6 +126,21 @@ namespace Zaltenor.Export.Tests
             string log = File.ReadAllText(Path.Combine(dir, "failed", "ExportErrors.log"), Encoding.Unicode);
             Assert.Contains("Subject: broken item", log);
             Assert.Contains("missing.pst", log);
+        }
+
+        [Fact]
+        public void AnItemWhoseFileCannotBeCreatedGoesToTheFailLog()
+        {
+            var profile = Profile("TXT", ExportProfile.epStore.Folder);
+            new ExportManager(exportThreadsCount: 2) { OutputDir = output }.DoExport(Items(3), profile);
+            string blocked = Path.Combine(output, Exported(ExportProfile.epStore.Folder).Keys.First());
+            Directory.Delete(output, true);
+            Directory.CreateDirectory(blocked);
+
+            new ExportManager(exportThreadsCount: 2) { OutputDir = output }.DoExport(Items(3), profile);
+
+            Assert.Equal(2, Exported(ExportProfile.epStore.Folder).Count);
+            Assert.Contains(blocked, File.ReadAllText(Path.Combine(dir, "failed", "ExportErrors.log"), Encoding.Unicode));
         }
 
         [Fact]

@@ -142,14 +142,13 @@ namespace Zaltenor.Export.Tests
         [Fact]
         public void ExportsPdfImagesAndDocuments()
         {
-            // PDF per message, titled with the subject; the attachments converted and appended.
+            // PDF per message, titled with the subject; the text attachment converted and appended,
+            // the PDF and the JPG (not of a convertible type) saved beside.
             string output = Export("PDF", ExportAttachmentAction.ConvertInclude);
             var pdfs = Files(output, "*.pdf");
-            Assert.Equal(3, pdfs.Length);
+            Assert.Equal(4, pdfs.Length);
             Assert.All(items, i => Assert.Contains(pdfs, f => PdfReader.Open(f, PdfDocumentOpenMode.Import).Info.Title == i.Header.Subject));
-            int attachmentPages = PdfReader.Open(Path.Combine(Data, "attachments", AttachmentNames[0]), PdfDocumentOpenMode.Import).PageCount + 2;
-            Assert.True(PdfReader.Open(File1(output, "*.pdf", WithAttachments), PdfDocumentOpenMode.Import).PageCount > attachmentPages);
-            Assert.DoesNotContain(Files(output, "*"), f => AttachmentNames.Contains(Path.GetFileName(f)));
+            Assert.Equal(AttachmentNames.Take(2), Directory.GetFiles(Path.GetDirectoryName(File1(output, "*", AttachmentNames[1]))).Select(Path.GetFileName).OrderBy(n => n));
 
             // Embedded: the PDF carries the files.
             output = Export("PDF", ExportAttachmentAction.Embed);

@@ -38,8 +38,8 @@ namespace Zaltenor.Export
         static object exportLocker = new object();
         #endregion
 
-        string dateFormat = "MM/dd/yyyy hh:mm:ss";
-        const string DEFAULT_DATE_FORMAT = "MM/dd/yyyy hh:mm:ss";
+        string dateFormat = "MM/dd/yyyy HH:mm:ss";
+        const string DEFAULT_DATE_FORMAT = "MM/dd/yyyy HH:mm:ss";
         int exportTimeout = 20 * 60;
         const int DEFAULT_EXPORT_TIMEOUT = 20 * 60;
         int exportThreadsCount = 15;
@@ -626,6 +626,8 @@ namespace Zaltenor.Export
                 {
                     var selectedMailItems = mailItems.Count;
                     this.profile = profile;
+                    // Loaded here, before the export tasks read the convertible attachment types.
+                    LoadAttachmentFileTypes();
 
                     iexp = GetExporter(profile, dateFormat);
 
@@ -863,8 +865,8 @@ namespace Zaltenor.Export
                 finally
                 {
                     // In this path the copy folder falls back only to the last used folder, not to
-                    // the output folder used per item, so a log written next to an output file is
-                    // not found here.
+                    // the output folder used per item; the program's Export sets it to the output
+                    // folder, so the log is found there.
                     var copyDir = StringTable.GetString1();
 
                     if (!string.IsNullOrEmpty(profile.MiscProperties[StringTable.GetString31()].Value))

@@ -5,7 +5,7 @@ namespace Zaltenor.Export.Properties
     /// <summary>
     /// The user settings of the export part.
     /// </summary>
-    internal sealed class Settings : ApplicationSettingsBase
+    public sealed class Settings : ApplicationSettingsBase
     {
         static readonly Settings defaultInstance = (Settings)Synchronized(new Settings());
 

@@ -109,7 +109,7 @@ namespace Zaltenor.Export.Repositories
                         fileName = Path.Combine(Path.GetDirectoryName(fileName), new ExportHelper().AddSuffixToFilename(Path.GetDirectoryName(fileName), Path.GetFileName(fileName), StringTable.GetString34()));
                     }
                 }
-                File.Create(fileName).Dispose();
+                Write(fileName, () => File.Create(fileName).Dispose());
             }
             storedFiles.Add(fileName);
             Write(fileName, () => exportData.Write(fileName));

@@ -126,9 +126,9 @@ namespace Zaltenor.Export.Repositories
 
         /// <summary>
         /// Includes the item's attachments into its PDF as the attachment policy says: embedded
-        /// as file attachments (Embed), or converted to PDF and appended (ConvertInclude; files
-        /// no converter takes stay as they are). Included files are deleted and taken off the
-        /// list.
+        /// as file attachments (Embed), or converted to PDF and appended (ConvertInclude: the types
+        /// named convertible that a converter takes; the others stay as they are). Included files
+        /// are deleted and taken off the list.
         /// </summary>
         internal static void IncludeAttachments(ExportProfile profile, string pdfFile, List<FileData> attachments, DateTime maxExportTime)
         {
@@ -149,6 +149,10 @@ namespace Zaltenor.Export.Repositories
                 Factory factory = new Factory();
                 foreach (FileData attachment in attachments)
                 {
+                    if (!ExportManager.GetAttachmentFileTypes.Convertible.Exists(e => string.Equals(e, Path.GetExtension(attachment.name), StringComparison.OrdinalIgnoreCase)))
+                    {
+                        continue;
+                    }
                     IConverter converter;
                     try
                     {

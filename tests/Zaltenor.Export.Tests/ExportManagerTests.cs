@@ -4,8 +4,11 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using App.Strings;
 using EMailLibrary.License;
 using EMailLibrary.Util;
+using ICSharpCode.SharpZipLib.Zip;
+using ZipFile = ICSharpCode.SharpZipLib.Zip.ZipFile;
 using Xunit;
 using Zaltenor.Mail;
 using Zaltenor.MV.Mail;
@@ -109,6 +112,28 @@ namespace Zaltenor.Export.Tests
                 {
                     Assert.Contains(files, f => f.Key.EndsWith(".msg") && new MsgReader.Outlook.Storage.Message(new MemoryStream(f.Value)).Subject == item.Header.Subject);
                 }
+            }
+        }
+
+        [Fact]
+        public void ZipPasswordEncryptsEachEntryAndLevelNoneStoresIt()
+        {
+            var items = Items(3);
+            var profile = Profile("TXT", ExportProfile.epStore.Zip);
+            profile.StoreProperties[StringTable.GetString88()].Value = "pw";
+            profile.StoreProperties[StringTable.GetString83()].Value = StringTable.GetString84();
+
+            new ExportManager { OutputDir = output }.DoExport(items, profile);
+
+            using (var zip = new ZipFile(Path.Combine(output, "Export.zip")) { Password = "pw" })
+            {
+                Assert.Equal(items.Count, zip.Count);
+                Assert.All(zip.Cast<ZipEntry>(), e =>
+                {
+                    Assert.True(e.IsCrypted);
+                    Assert.Equal(CompressionMethod.Stored, e.CompressionMethod);
+                    Assert.StartsWith("Subject: ", new StreamReader(zip.GetInputStream(e)).ReadToEnd());
+                });
             }
         }
 

@@ -24,7 +24,19 @@ public static class ReaderFactory
     {
         // Registers the code page encodings so later Encoding.GetEncoding calls can resolve
         // Windows and other legacy code pages, which .NET Standard does not provide by default.
+        // Code page 0 (the system default) is answered before the package, which asks Windows
+        // for it and so throws under Mono; MsgReader registers the package once more later.
+        System.Text.Encoding.RegisterProvider(new SystemDefaultEncodingProvider());
         System.Text.Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+    }
+    /// <summary>
+    /// Answers code page 0 with the runtime's default encoding and leaves every other one to the
+    /// providers after it.
+    /// </summary>
+    class SystemDefaultEncodingProvider : EncodingProvider
+    {
+        public override Encoding GetEncoding(int codepage) => codepage == 0 ? Encoding.Default : null;
+        public override Encoding GetEncoding(string name) => null;
     }
     public static IReader GetReader(Stream stream, MailContainerType mailContainerType, string filePath = null)
     {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 
 namespace Zaltenor.Export.Repositories
 {
@@ -52,8 +51,8 @@ namespace Zaltenor.Export.Repositories
             string xmlFile = storedFiles[0];
             string folder = Path.GetDirectoryName(xmlFile);
             string zipFile = Path.ChangeExtension(xmlFile, ".zip");
-            CompressionLevel level = ZipRepository.Level(profile.ZipProperties);
-            using (var zip = new ZipArchive(new FileStream(zipFile, FileMode.Create), ZipArchiveMode.Create))
+            int level = ZipRepository.Level(profile.ZipProperties);
+            using (var zip = ZipRepository.Create(new FileStream(zipFile, FileMode.Create), profile.ZipProperties))
             {
                 foreach (string file in storedFiles)
                 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Path = System.IO.Path;
-using System.IO.Compression;
+using ICSharpCode.SharpZipLib.Zip;
 using App.Strings;
 using Zaltenor.Toys;
 
@@ -12,17 +12,17 @@ namespace Zaltenor.Export.Repositories
     /// Stores items as a folder repository does, in a temporary folder, and adds each item's
     /// files to one zip file when the item is committed. The zip file is the profile's zip file,
     /// else Export.zip in the output folder; it is closed, and the temporary folder removed, by
-    /// Finish. A zip password is not supported.
+    /// Finish.
     /// </summary>
     public class ZipRepository : FolderRepository
     {
         class Archive
         {
-            public ZipArchive Zip;
+            public ZipOutputStream Zip;
         }
 
         Archive archive;
-        CompressionLevel level;
+        int level;
 
         public ZipRepository(ExportProfile profile, ExportManager manager)
             : base(profile, manager)
@@ -43,7 +43,7 @@ namespace Zaltenor.Export.Repositories
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(zipPath)));
             archive = new Archive
             {
-                Zip = new ZipArchive(new FileStream(zipPath, FileMode.Create, FileAccess.ReadWrite), ZipArchiveMode.Create)
+                Zip = Create(new FileStream(zipPath, FileMode.Create, FileAccess.ReadWrite), profile.StoreProperties)
             };
             root = TempFolder.CreateFolder();
             return true;
@@ -65,22 +65,33 @@ namespace Zaltenor.Export.Repositories
         }
 
         /// <summary>
-        /// The compression level a property set names: none, fastest, else the best.
+        /// The compression level a property set names: none (stored), fastest, normal, else the best.
         /// </summary>
-        internal static CompressionLevel Level(PropertyStorage properties)
+        internal static int Level(PropertyStorage properties)
         {
             Property zipLevel = properties[StringTable.GetString83()];
             string levelName = zipLevel == null ? null : zipLevel.Value;
-            return levelName == StringTable.GetString84() ? CompressionLevel.NoCompression : levelName == StringTable.GetString85() ? CompressionLevel.Fastest : CompressionLevel.Optimal;
+            return levelName == StringTable.GetString84() ? 0 : levelName == StringTable.GetString85() ? 1 : levelName == StringTable.GetString86() ? 6 : 9;
         }
 
-        internal static void Add(ZipArchive zip, string file, string entryName, CompressionLevel level)
+        /// <summary>
+        /// A zip written to the stream, its entries encrypted with the property set's password, if any.
+        /// </summary>
+        internal static ZipOutputStream Create(Stream stream, PropertyStorage properties)
         {
-            using (Stream entry = zip.CreateEntry(entryName.Replace(Path.DirectorySeparatorChar, '/'), level).Open())
+            Property zipPassword = properties[StringTable.GetString88()];
+            return new ZipOutputStream(stream) { Password = zipPassword == null ? null : zipPassword.Value };
+        }
+
+        internal static void Add(ZipOutputStream zip, string file, string entryName, int level)
+        {
+            zip.SetLevel(level);
+            zip.PutNextEntry(new ZipEntry(entryName.Replace(Path.DirectorySeparatorChar, '/')) { CompressionMethod = level == 0 ? CompressionMethod.Stored : CompressionMethod.Deflated });
             using (Stream source = File.OpenRead(file))
             {
-                source.CopyTo(entry);
+                source.CopyTo(zip);
             }
+            zip.CloseEntry();
         }
 
         public override void Finish()

@@ -169,6 +169,25 @@ namespace Zaltenor.Export.Tests
         }
 
         [Fact]
+        public void AnAttachmentFolderThatCannotBeCreatedFailsOnlyItsItem()
+        {
+            var profile = Profile("TXT", ExportProfile.epStore.Folder);
+            profile.AttachmentPolicy = ExportAttachmentAction.Save;
+            new ExportManager(exportThreadsCount: 1) { OutputDir = output }.DoExport(Items(5), profile);
+            string blocked = Directory.GetDirectories(output, "*_attachments", SearchOption.AllDirectories).First();
+            var others = Exported(ExportProfile.epStore.Folder).Keys.Where(f => !Path.Combine(output, f).StartsWith(blocked)).Append(blocked.Substring(output.Length + 1));
+            Directory.Delete(output, true);
+            Directory.CreateDirectory(Path.GetDirectoryName(blocked));
+            File.WriteAllText(blocked, "mine");
+
+            new ExportManager(exportThreadsCount: 1) { OutputDir = output }.DoExport(Items(5), profile);
+
+            Assert.Equal(others.OrderBy(f => f), Exported(ExportProfile.epStore.Folder).Keys.OrderBy(f => f));
+            Assert.Equal("mine", File.ReadAllText(blocked));
+            Assert.Contains(blocked, File.ReadAllText(Path.Combine(dir, "failed", "ExportErrors.log"), Encoding.Unicode));
+        }
+
+        [Fact]
         public void StopEndsTheExport()
         {
             var items = Items(8);

@@ -182,7 +182,8 @@ namespace Zaltenor.Mail.Tests
 
             Assert.Equal(subject, back.Header.Subject);
             Assert.Equal(MailFileFormat.MSG, back.Header.SourceFormat);
-            Assert.Equal(to, string.Join("+", back.Header.To.Select(a => a.Address)));
+            Assert.Equal(to, item.Header.To.PackAddressesToString());
+            Assert.Equal(to, back.Header.To.PackAddressesToString());
             Assert.Equal(to, string.Join("+", saved.Recipients.Select(r => r.Email)));
             Assert.Contains(body, back.BodyAsPlainText);
             Assert.Equal(item.AttachmentCount, back.AttachmentCount);

@@ -141,6 +141,7 @@ namespace EMailLibrary.PST.Readers
                     {
                         DisplayName = ma.Name,
                         EmailAddress = ma.Address,
+                        AddressType = "SMTP",
                         RecipientType = recipientType
                     });
                 }

@@ -68,6 +68,8 @@ internal class ReaderMSG : BaseMSFormatsReader
                 ,
                 SmtpAddress = r.Email
                 ,
+                AddressType = "SMTP"
+                ,
                 RecipientType = r.Type switch
                 {
                     null or MsgReader.Outlook.RecipientType.To => Messaging.RecipientType.To,

@@ -162,13 +162,14 @@ namespace Zaltenor.Export.Repositories
                     name = name.Replace(c, '_');
                 }
 
-                Directory.CreateDirectory(path);
                 string fileName;
                 lock (nameLocker)
                 {
                     fileName = Path.Combine(path, helper.AddSuffixToFilename(path, name, StringTable.GetString34()));
                     new SimpleExporterHelper().assertLongPath(fileName);
-                    File.Create(fileName).Dispose();
+                    // Inside Write, so a folder or file that can't be made fails only this item;
+                    // the name is a free one, so the clean-up removes nothing already there.
+                    Write(fileName, () => { Directory.CreateDirectory(path); File.Create(fileName).Dispose(); });
                 }
                 storedFiles.Add(fileName);
                 int index = i;

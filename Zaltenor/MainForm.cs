@@ -128,11 +128,12 @@ namespace Zaltenor
         public void HadleOpeningFilesFromWindows(ICollection<string> paths)
         {
             // A file in a folder of the tree is selected there, which lists its messages;
-            // otherwise (a mail file root, several files) the files are listed directly.
+            // otherwise (a mail file root, several files) the files are listed directly, after
+            // the listing the selection queued.
             List<string> files = new List<string>(paths);
             folderTree.SelectedPath = files[0];
             if (files.Count > 1 || folderTree.SelectedPath != files[0])
-                ListMessages(files);
+                BeginInvoke((Action)(() => ListMessages(files)));
         }
 
         #region Folder tree

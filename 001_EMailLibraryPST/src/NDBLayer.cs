@@ -203,7 +203,7 @@ namespace EMailLibrary.PST
         /// <returns>returns specific block node that can contains internal blocks records</returns>
         internal BBTLeafNode FindBBTNode(ulong bid)
         {
-            return BTreeSearch.FindNode(BlockBTree.RootNode, bid & 0xFFFFFFFEul) as BBTLeafNode;
+            return BTreeSearch.FindNode(BlockBTree.RootNode, bid & ~1ul) as BBTLeafNode;
         }
 
         #endregion
@@ -231,7 +231,7 @@ namespace EMailLibrary.PST
             }
             else
             {
-                Crypt.Decrypt(blockData, Header.CryptMethod, 0);
+                Crypt.Decrypt(blockData, Header.CryptMethod, (uint)bbtNode.Key);
                 yield return blockData;
             }
         }
@@ -256,9 +256,10 @@ namespace EMailLibrary.PST
                 // skip 2 bytes
                 _inputStream.ReadByte();
                 _inputStream.ReadByte();
-                DeflateStream dfStream = new DeflateStream(_inputStream, CompressionMode.Decompress, true);
-
-                data = DataHelper.ReadDataFromDeflateStream((int)bbtNode.InflatedLength, dfStream);
+                using (DeflateStream dfStream = new DeflateStream(_inputStream, CompressionMode.Decompress, true))
+                {
+                    data = DataHelper.ReadDataFromDeflateStream((int)bbtNode.InflatedLength, dfStream);
+                }
             }
             else
             {
@@ -291,6 +292,10 @@ namespace EMailLibrary.PST
         internal IEnumerable<byte[]> GetNIDDataBlocks(SubnodeBTree subnodeBTree, uint nidValue)
         {
             NBTLeafNode nbtNode = BTreeSearch.FindNode(subnodeBTree.RootNode, nidValue) as NBTLeafNode;
+            if (nbtNode == null)
+            {
+                return null;
+            }
             BBTLeafNode bbtNode = FindBBTNode(nbtNode.BIDData);
             return ReadBlockData(bbtNode);
         }

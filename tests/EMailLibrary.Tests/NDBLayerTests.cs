@@ -4,6 +4,7 @@ using System.Linq;
 using EMailLibrary.PST;
 using EMailLibrary.PST.BTree;
 using EMailLibrary.PST.LTP.Higher;
+using EMailLibrary.PST.Messaging.Structs;
 using EMailLibrary.PST.NDB.Structs;
 using EMailLibrary.PST.Util;
 using Xunit;
@@ -49,6 +50,43 @@ namespace EMailLibrary.Tests
                         && Enumerable.Range(0, stream.Length / 8).All(i => BitConverter.ToUInt16(stream, i * 8 + 6) == i);
                 });
             }
+        }
+
+        private static BBTLeafNode Block(ulong bid, int cb)
+        {
+            return new BBTLeafNode(new BBTENTRYUnicode { BREF = new BrefUnicode { bid = new BlockIDUnicode(bid) }, cb = (ushort)cb });
+        }
+
+        [Fact]
+        public void UnicodeBlockIdsKeepTheirUpperHalf()
+        {
+            var ndb = new NDBLayer<HeaderUnicode, BTPAGEUnicode, NBTENTRYUnicode, BBTENTRYUnicode, BTENTRYUnicode, BlockIDUnicode, SLENTRYUnicode, SIENTRYUnicode, BLOCKTRAILERUnicode>(new MemoryStream(), 8192u);
+            BBTLeafNode low = Block(0x4, 0), high = Block(0x1_0000_0004, 0);
+            ndb.BlockBTree.RootNode.ChildNodes.AddRange(new[] { low, high });
+            // Only the reserved A bit (bit 0) is ignored [MS-PST 2.2.2.2].
+            Assert.Same(high, ndb.FindBBTNode(0x1_0000_0005));
+        }
+
+        [Fact]
+        public void CyclicBlocksAreDecodedWithTheirBlockId()
+        {
+            byte[] plain = { 0x0C, 0x00, 0xEC, 0xBC, 0x20, 0x00, 0x00, 0x00 }, stored = (byte[])plain.Clone();
+            // The cyclic cipher is its own inverse [MS-PST 5.2]; its key is the BID's low DWORD.
+            Crypt.Decrypt(stored, CryptMethod.NDB_CRYPT_CYCLIC, 0x2345_6788);
+            var ndb = new NDBLayer<HeaderUnicode, BTPAGEUnicode, NBTENTRYUnicode, BBTENTRYUnicode, BTENTRYUnicode, BlockIDUnicode, SLENTRYUnicode, SIENTRYUnicode, BLOCKTRAILERUnicode>(new MemoryStream(stored), 8192u)
+            {
+                Header = new HeaderUnicode { bCryptMethod = CryptMethod.NDB_CRYPT_CYCLIC }
+            };
+            Assert.Equal(plain, ndb.ReadBlockData(Block(0x1_2345_6788, plain.Length)).Single());
+        }
+
+        [Fact]
+        public void StructsFromAnOffsetStopAtTheBufferEnd()
+        {
+            var buffer = new byte[18];
+            buffer[4 + 6] = 7;
+            // One 8-byte NAMEID fits after the 4-byte offset; the next would run past the end.
+            Assert.Equal(new ushort[] { 7 }, buffer.ByteArrayToStructArrayFromOffset<NAMEID>(4).Select(n => n.wPropIdx));
         }
     }
 

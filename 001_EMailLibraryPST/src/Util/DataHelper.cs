@@ -38,7 +38,13 @@ namespace EMailLibrary.PST.Util
             int structLen = Marshal.SizeOf<T>();
             byte[] dataArray = new byte[structLen];
             inputStream.Seek(offset, seekOrigin);
-            inputStream.Read(dataArray, 0, structLen);
+            int cnt = 0, read;
+            while (cnt < structLen && (read = inputStream.Read(dataArray, cnt, structLen - cnt)) > 0)
+                cnt += read;
+            if (cnt < structLen)
+            {
+                throw new InvalidDataException("Data range lies outside of the stream.");
+            }
             var retval = ByteArrayToStructFromStructIndex<T>(dataArray);
             data = dataArray;
             return retval;
@@ -86,7 +92,7 @@ namespace EMailLibrary.PST.Util
         public static IEnumerable<T> ByteArrayToStructArrayFromOffset<T>(this byte[] buffer, int offset) where T: new()
         {
             int itemSize = Marshal.SizeOf(typeof(T));
-            int structCount = buffer.Length / itemSize;
+            int structCount = (buffer.Length - offset) / itemSize;
             return ByteArrayToStructArrayFromOffset<T>(buffer, offset, structCount);
         }
 

@@ -9,7 +9,7 @@ namespace EMailLibrary.PST.LTP
         private BaseProperty _sourceProperty;
 
         private static uint MinPropID = 0x8000u;
-        private static uint MaxPropID = 0x8FFFu;
+        private static uint MaxPropID = 0xFFFEu;
 
         public NamedProperty(BaseProperty sourceProperty)
         {
@@ -23,8 +23,8 @@ namespace EMailLibrary.PST.LTP
         /// </summary>
         internal static bool IsNamedProperty(PropertyID propID)
         {
-            // Both limits are inclusive. For example, 0x8000 and 0x8FFF count as named, while
-            // 0x9000 does not.
+            // Both limits are inclusive. For example, 0x8000 and 0xFFFE count as named, while
+            // 0x7FFF and 0xFFFF do not.
             return (int)propID >= (int)MinPropID && (int)propID <= (int)MaxPropID;
         }
 

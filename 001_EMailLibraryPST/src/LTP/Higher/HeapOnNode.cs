@@ -267,14 +267,14 @@ namespace EMailLibrary.PST.LTP.Higher
               try
               {
                 property = ValueReader.ReadTableCell(theDataBlocks, col, rowIndex, this, subnodeBTree, getNIDDataBlocksCallback);
-                properties.Add(property);
               }
               catch (Exception ex)
               {
-                // The placeholder built here is never added to properties, so a cell that fails to
-                // read is left out of the row.
+                // On a read error a string property holding the message stands in, so one bad cell
+                // does not drop the whole row.
                 property = new Property<string> { ID = col.WPropId, Value = "Unable to read property value: " + ex.Message };
               }
+              properties.Add(property);
             }
           }
         }

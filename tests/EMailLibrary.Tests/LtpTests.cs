@@ -1,3 +1,4 @@
+using EMailLibrary.PST.LTP;
 using EMailLibrary.PST.LTP.Structs;
 using EMailLibrary.PST.Messaging;
 using EMailLibrary.PST.NDB.Structs;
@@ -5,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using Xunit;
 using static EMailLibrary.PST.NDB.Structs.HeaderConstants;
 using Ndb = EMailLibrary.PST.NDBLayer<EMailLibrary.PST.NDB.Structs.HeaderUnicode, EMailLibrary.PST.NDB.Structs.BTPAGEUnicode, EMailLibrary.PST.NDB.Structs.NBTENTRYUnicode, EMailLibrary.PST.NDB.Structs.BBTENTRYUnicode, EMailLibrary.PST.NDB.Structs.BTENTRYUnicode, EMailLibrary.PST.NDB.Structs.BlockIDUnicode, EMailLibrary.PST.NDB.Structs.SLENTRYUnicode, EMailLibrary.PST.NDB.Structs.SIENTRYUnicode, EMailLibrary.PST.NDB.Structs.BLOCKTRAILERUnicode>;
@@ -71,6 +73,38 @@ namespace EMailLibrary.Tests
                 Assert.True(message.HasAttachments);
                 Assert.Equal(BodyFormat.Plain, message.BodyFormat);
             }
+        }
+
+        // "Привет" in windows-1251, the HTML body's raw bytes.
+        private static readonly byte[] Cp1251Body = { 0xCF, 0xF0, 0xE8, 0xE2, 0xE5, 0xF2 };
+
+        private static BaseProperty ContentType(string value)
+        {
+            return new NamedProperty(new Property<string> { ID = (PropertyID)0x8001, Value = value }) { ID = (PropertyID)0x8001, Name = "content-type" };
+        }
+
+        [Theory]
+        [InlineData(null, true)]                                     // code page property after the body
+        [InlineData("text/html; charset=windows-1251", true)]       // charset not quoted
+        [InlineData("text/html; charset=\"x-no-such-charset\"", false)] // unknown: UTF-8, error recorded
+        public void BinaryHtmlBodyDecoding(string contentType, bool known)
+        {
+            var props = new List<BaseProperty> { new Property<byte[]> { ID = PropertyID.PidTagBodyHtml, Value = Cp1251Body } };
+            props.Add(contentType == null ? new Property<int> { ID = PropertyID.PidTagInternetCodepage, Value = 1251 } : ContentType(contentType));
+            var message = new Message();
+            message.LoadProperties(props);
+            Assert.Equal(known ? "Привет" : Encoding.UTF8.GetString(Cp1251Body), message.HTMLBody);
+            Assert.Equal(known ? 0 : 1, message.Errors?.Count ?? 0);
+        }
+
+        [Theory]
+        [InlineData("text/plain; charset=windows-1251", "Привет")]
+        [InlineData("text/plain", null)]                             // no charset: UTF-8
+        public void BinaryStringsLoadedByReflection(string contentType, string expected)
+        {
+            var message = new Message();
+            message.LoadPropertiesReflection(new List<BaseProperty> { new Property<byte[]> { ID = PropertyID.PidTagSubject, Value = Cp1251Body }, ContentType(contentType) });
+            Assert.Equal(expected ?? Encoding.UTF8.GetString(Cp1251Body), message.Subject);
         }
 
         [Fact]

@@ -234,7 +234,7 @@ namespace EMailLibrary.PST.Messaging
 		#region Specific Properties [MS-OXPROPS]
 
         /// <summary>
-        /// Builds a file name for saving the attachment. The first non-null of AttachLongFilename,
+        /// Builds a file name for saving the attachment. The first non-empty of AttachLongFilename,
         /// AttachFilenameW, AttachFilename and DisplayName is used, or "no_name_attachment" when
         /// all four are null or empty.
         /// </summary>
@@ -249,19 +249,19 @@ namespace EMailLibrary.PST.Messaging
                 }
                 else
                 {
-                    if (this.AttachLongFilename != null)
+                    if (!String.IsNullOrEmpty(this.AttachLongFilename))
                     {
                         fn = this.AttachLongFilename;
                     }
-                    else if (this.AttachFilenameW != null)
+                    else if (!String.IsNullOrEmpty(this.AttachFilenameW))
                     {
                         fn = this.AttachFilenameW;
                     }
-                    else if (this.AttachFilename != null)
+                    else if (!String.IsNullOrEmpty(this.AttachFilename))
                     {
                         fn = this.AttachFilename;
                     }
-                    else if (this.DisplayName != null) //note: there can be cases when email has 'dat' extension and hasattachment = true
+                    else if (!String.IsNullOrEmpty(this.DisplayName)) //note: there can be cases when email has 'dat' extension and hasattachment = true
                     {
                         fn = this.DisplayName;
                     }
@@ -302,7 +302,7 @@ namespace EMailLibrary.PST.Messaging
 				if (prop.ID == PropertyID.PidTagAttachSize)
 					this.AttachmentSize = (int)prop.ValueObj;
 				else if (prop.ID == PropertyID.PidTagAttachFilename) //remark - PidTagAttachmentFilename has PropID 0x3704 (inconsistant!)
-                    this.AttachFilenameW = prop.ValueObj as String;
+                    this.AttachFilename = this.AttachFilenameW = prop.ValueObj as String;
                 else if (prop.ID == PropertyID.PidTagAttachMethod)
                     this.AttachMethodValue = (int)prop.ValueObj;
 				else if (prop.ID == PropertyID.PidTagRenderingPosition)

@@ -129,9 +129,9 @@ namespace EMailLibrary.PST.Messaging
                         Encoding = null;
                         if (contentTypeProp != null)
                         {
-                            // Only a quoted charset matches, so charset=utf-8 without quotes
-                            // yields an empty group and falls back to UTF-8.
-                            var re = new Regex(@"charset=""(?<charset>[^""]*)""");
+                            // The charset may be quoted or not; with none, the body falls back
+                            // to UTF-8.
+                            var re = new Regex(@"charset=""?(?<charset>[^"";\s]*)");
                             string characterSet = re.Match(contentTypeProp.ValueObj.ToString()).Groups["charset"].Value;
                             if (string.IsNullOrWhiteSpace(characterSet))
                             {
@@ -140,10 +140,18 @@ namespace EMailLibrary.PST.Messaging
                             }
                             else
                             {
-                                // An unknown charset name throws here; code-page names beyond the
-                                // built-in ones need a provider registered from
-                                // System.Text.Encoding.CodePages.
-                                Encoding = Encoding.GetEncoding(characterSet);
+                                // Code-page names beyond the built-in ones need a provider
+                                // registered from System.Text.Encoding.CodePages; an unknown name
+                                // is recorded and falls back to UTF-8.
+                                try
+                                {
+                                    Encoding = Encoding.GetEncoding(characterSet);
+                                }
+                                catch (ArgumentException ex)
+                                {
+                                    AddError(ex);
+                                    Encoding = Encoding.UTF8;
+                                }
                             }
                         }
                         else if (props.SingleOrDefault(x => x.ID == PropertyID.PidTagInternetCodepage) is BaseProperty codePage)

@@ -186,14 +186,13 @@ namespace EMailLibrary.PST.Messaging
                         Encoding enc = null;
                         if (contentTypeProp != null)
                         {
-                            var re = new Regex(@"charset=""(?<charset>[^""]*)""");
-                            enc = Encoding.GetEncoding(re.Match(contentTypeProp.ValueObj.ToString()).Groups["charset"].Value);
+                            var re = new Regex(@"charset=""?(?<charset>[^"";\s]*)");
+                            string characterSet = re.Match(contentTypeProp.ValueObj.ToString()).Groups["charset"].Value;
+                            enc = string.IsNullOrWhiteSpace(characterSet) ? Encoding.UTF8 : Encoding.GetEncoding(characterSet);
                         }
-                        else if (props.SingleOrDefault(x => x.ID == PropertyID.PidTagInternetCodepage) != null)
+                        else if (props.SingleOrDefault(x => x.ID == PropertyID.PidTagInternetCodepage) is BaseProperty codePage)
                         {
-                            // Only valid for Message; other types reaching this branch get a null
-                            // reference.
-                            enc = Encoding.GetEncoding((this as Message).InternetCodePage);
+                            enc = Encoding.GetEncoding((int)codePage.ValueObj);
                         }
                         if (enc != null)
                         {

@@ -312,7 +312,7 @@ namespace Zaltenor.Forms
                     treeControl.TreeList.FocusedNode = selectedNode;
                 }
 
-                if (needEndUpdate) treeControl.TreeList.EndUpdate();
+                if (needEndUpdate) treeControl.EndUpdate();
             }
 
             // When the path does not exist or no node matches, focus falls back to the root; the

@@ -81,12 +81,12 @@ namespace Zaltenor.Mail
         }
 
         /// <summary>
-        /// Packs as "name,address,type", or "name,type" when there is no SMTP address. Commas
-        /// inside the name or address break unpacking.
+        /// Packs as "name,address,type" for SMTP, or "name,type" for other types. The address
+        /// and type hold no commas, so the name may.
         /// </summary>
         public static string PackToString(string name, string address, MailAddressType type)
         {
-            if (MailAddressType.SMTP == type && !string.IsNullOrEmpty(address))
+            if (MailAddressType.SMTP == type)
                 return name + "\x002C" + address + "\x002C" + type;
             else
                 return name + "\x002C" + type;
@@ -100,18 +100,19 @@ namespace Zaltenor.Mail
         public static MailAddress UnpackFromString(string address)
         {
             string[] parts = address.Split(new char[] { '\x002C' });
-            // Only three-part strings unpack; the two-part form returns null and is dropped.
-            if (parts.Length != 3)
+            if (parts.Length < 2)
                 return null;
 
             MailAddressType type = MailAddressType.SMTP;
             try
             {
                 // An unknown type text falls back to SMTP.
-                type = (MailAddressType)Enum.Parse(typeof(MailAddressType), parts[2]);
+                type = (MailAddressType)Enum.Parse(typeof(MailAddressType), parts[parts.Length - 1]);
             }
             catch { }
-            return new MailAddress(parts[0], parts[1], type);
+            // The type is last, and an SMTP address comes before it; the rest is the name.
+            int nameParts = parts.Length - (MailAddressType.SMTP == type && parts.Length > 2 ? 2 : 1);
+            return new MailAddress(string.Join("\x002C", parts, 0, nameParts), nameParts < parts.Length - 1 ? parts[nameParts] : null, type);
         }
 
         #endregion
@@ -142,8 +143,7 @@ namespace Zaltenor.Mail
             {
                 if (!string.IsNullOrEmpty(res))
                     res += delimiter;
-                // A null name throws here.
-                res += address.Name.ToString();
+                res += address.Name;
             }
             return res;
         }
@@ -153,10 +153,12 @@ namespace Zaltenor.Mail
             string res = string.Empty;
             foreach (MailAddress address in this)
             {
-                if (!string.IsNullOrEmpty(res))
-                    res += delimiter;
                 if (MailAddressType.SMTP == address.Type && !string.IsNullOrEmpty(address.Address))
+                {
+                    if (!string.IsNullOrEmpty(res))
+                        res += delimiter;
                     res += address.Address.ToString();
+                }
             }
             return res;
         }

@@ -111,9 +111,8 @@ namespace Zaltenor.Mail
 		/// </param>
 		public override void LoadFromXML(XmlReader reader)
 		{
-			// Attributes are read after ReadStartElement, so the reader must stay on a position
-			// where GetAttribute still sees the element's attributes for these reads to succeed.
-			reader.ReadStartElement(StringTable.Text290());
+			// The attributes are read while the reader is on the start tag.
+			reader.MoveToContent();
 
 			string val = null;
 
@@ -165,8 +164,9 @@ namespace Zaltenor.Mail
 			if ((val = reader.GetAttribute(StringTable.Text117())) != null)
 				SourceSubFormat = (MailFileFormat)Enum.Parse(typeof(MailFileFormat), val);
 			
-			// Consumes the end tag so a following header can be read by the next call.
-			reader.ReadEndElement();
+			// The element is empty, so reading its start tag consumes it and a following header
+			// can be read by the next call.
+			reader.ReadStartElement(StringTable.Text290());
 		}
 		
 		/// <summary>
@@ -188,16 +188,16 @@ namespace Zaltenor.Mail
 				WriteAttribute(writer, StringTable.Text144(), Subject);
 
 			if (From != null)
-				WriteAttribute(writer, StringTable.Text145(), From.ToString());
+				WriteAttribute(writer, StringTable.Text145(), From.PackToString());
 
 			if (To != null)
-				WriteAttribute(writer, StringTable.Text146(), To.ToString());
+				WriteAttribute(writer, StringTable.Text146(), To.PackToString());
 
 			if (CC != null)
-				WriteAttribute(writer, StringTable.Text157(), CC.ToString());
+				WriteAttribute(writer, StringTable.Text157(), CC.PackToString());
 
 			if (BCC != null)
-				WriteAttribute(writer, StringTable.Text158(), BCC.ToString());
+				WriteAttribute(writer, StringTable.Text158(), BCC.PackToString());
 
 			// Unset times are skipped, so they load back as NullTime.
 			if (DeliveryTime.Year > MinValidTimeYear)
@@ -263,7 +263,7 @@ namespace Zaltenor.Mail
 		public static MailHeader[] UnpackHeadersFromString(string s, string dateFormat)
 		{
 			StringReader stringReader = new StringReader(s);
-			XmlReader reader = XmlReader.Create(stringReader);
+			XmlReader reader = XmlReader.Create(stringReader, new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment });
 			List<MailHeader> headers = new List<MailHeader>();
 
 			while (!reader.EOF)
@@ -287,16 +287,15 @@ namespace Zaltenor.Mail
 		private MailAddresses cc;
 		private MailAddresses bcc;
 		/// <summary>
-		/// Matches runs of characters other than letters, digits and * ' - . _; runs are replaced
-		/// by the evaluator. The pattern has no IgnoreCase, so lowercase letters also match.
+		/// Matches runs of characters that XML does not allow; runs are replaced by the evaluator.
 		/// </summary>
-		private static Lazy<Regex> invalidCharsRegex = new Lazy<Regex>(() =>  new Regex(@"[^*'\-._A-Z0-9]+",RegexOptions.Compiled));
+		private static Lazy<Regex> invalidCharsRegex = new Lazy<Regex>(() =>  new Regex(@"[^\x09\x0A\x0D\x20-\uFFFD]+",RegexOptions.Compiled));
 
 
 	   private static string Fix(Match m)
 	   {
 		   // A run that is exactly "*", "$" or "$$" is kept; any other run collapses to a single
-		   // "$", e.g. "a b" becomes "a$b".
+		   // "$".
 		   if (m.Value.Equals(@"*") || m.Value.Equals(@"$") || m.Value.Equals(@"$$"))
 			   return m.Value;
 
@@ -320,8 +319,8 @@ namespace Zaltenor.Mail
 
 	   private void WriteAttribute(XmlWriter writer, string name, string value)
 	   {
-		  // Every attribute value passes through Fix before it is written, so saved text may
-		  // differ from what LoadFromXML returns.
+		  // Every attribute value passes through Fix before it is written, so characters XML
+		  // does not allow load back as "$".
 		  value = Fix(value,null);
 		   writer.WriteAttributeString(name, value);
 	   }

@@ -145,7 +145,7 @@ namespace Zaltenor.Mail.Classes
         {
             m_path = path;
             if (!string.IsNullOrEmpty(entry))
-                AddEntry(entry);
+                m_entries = new List<string> { entry };
         }
 
         /// <summary>
@@ -184,15 +184,11 @@ namespace Zaltenor.Mail.Classes
         public void AddEntry(string entry)
         {
             // An empty entry switches the path to load everything and drops any ids already
-            // collected. Later ids start a new list.
+            // collected. Later ids leave it loading everything.
             if (string.IsNullOrEmpty(entry))
                 m_entries = null;
-            else
-            {
-                if (m_entries == null)
-                    m_entries = new List<string>();
+            else if (m_entries != null)
                 m_entries.Add(entry);
-            }
         }
     }
 }

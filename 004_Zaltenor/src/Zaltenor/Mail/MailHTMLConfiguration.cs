@@ -69,7 +69,7 @@ namespace Zaltenor.Mail
 				IncludeEmptyFields = false,
 				BottomLine = true,
 				BackgroundColor = "#FFFFFF",
-				BodyColor = "#FFFFFF",
+				BodyColor = "#000000",
 				SubjectColor = "#000000",
 				FromColor = "#000000",
 				FieldNameColor = "#000000",

@@ -181,8 +181,8 @@ namespace Zaltenor.MV.Mail
 			string theBodyCSS;
 			string theMasterCSS;
 
-			theBodyStyleStartElement = new Regex(@"<body\s*[^>]*>");
-			theMasterStyleEndElement = new Regex(@"</style>");
+			theBodyStyleStartElement = new Regex(@"<body\s*[^>]*>", RegexOptions.IgnoreCase);
+			theMasterStyleEndElement = new Regex(@"</style>", RegexOptions.IgnoreCase);
 			theCSSReferencesClosingElement = new Regex(@"<!-- reference ");
 
 			theBodyCSS = ReadFormatFromResource("Zaltenor.MV.Mail.Messaging.MSG.format_css.html");

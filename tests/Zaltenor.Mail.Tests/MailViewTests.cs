@@ -75,6 +75,71 @@ namespace Zaltenor.Mail.Tests
         }
 
         [Fact]
+        public void CollectList_LinkToAnEntryKeepsAWholeFileLoadingAll()
+        {
+            var list = new Zaltenor.Mail.Classes.CollectList();
+            list.Add(new MailHeader { SourcePath = "a.pst", SourceFormat = MailFileFormat.PST });
+            list.Add(new MailHeader { SourcePath = "a.pst", SourceFormat = MailFileFormat.PST, EntryId = "1" });
+
+            Assert.True(Assert.Single(list).LoadAll);
+        }
+
+        static MailHeader Header(string subject) => new MailHeader
+        {
+            Subject = subject,
+            From = new MailAddress("Ann Sender", "ann@example.com", MailAddressType.SMTP),
+            To = new MailAddresses { new MailAddress("Bob", "bob@example.com", MailAddressType.SMTP) },
+            DeliveryTime = new DateTime(2001, 4, 17, 14, 30, 26, DateTimeKind.Utc),
+            HasAttachments = true,
+            SourcePath = "/mail/in box.pst",
+            SourceFormat = MailFileFormat.PST,
+        };
+
+        [Fact]
+        public void PackHeaderToString_ReadsBack()
+        {
+            var back = MailHeader.UnpackHeaderFromString(Header("Hello world").PackHeaderToString(), null);
+
+            Assert.Equal("Hello world", back.Subject);
+            Assert.Equal("Ann Sender <ann@example.com>", back.From.ToString());
+            Assert.Equal("Bob <bob@example.com>", back.To.ToString());
+            Assert.Equal(new DateTime(2001, 4, 17, 14, 30, 26), back.DeliveryTimeUTC);
+            Assert.True(back.HasAttachments);
+            Assert.Equal("/mail/in box.pst", back.SourcePath);
+            Assert.Equal(MailFileFormat.PST, back.SourceFormat);
+        }
+
+        [Fact]
+        public void PackHeadersToString_ReadsBackEachHeader()
+        {
+            var back = MailHeader.UnpackHeadersFromString(MailHeader.PackHeadersToString(new[] { Header("one"), Header("two") }), null);
+
+            Assert.Equal(new[] { "one", "two" }, back.Select(h => h.Subject));
+        }
+
+        [Theory]
+        [InlineData("Doe, John", "john@example.com", MailAddressType.SMTP)]
+        [InlineData("Exchange User", null, MailAddressType.OTHER)]
+        [InlineData("Doe, John", "", MailAddressType.SMTP)]
+        public void MailAddresses_PackToStringReadsBack(string name, string address, MailAddressType type)
+        {
+            var list = new MailAddresses { new MailAddress(name, address, type), new MailAddress("Bob", "bob@example.com", MailAddressType.SMTP) };
+            var back = MailAddresses.UnpackFromString(list.PackToString());
+
+            Assert.Equal(new[] { name, "Bob" }, back.Select(a => a.Name));
+            Assert.Equal(new[] { address, "bob@example.com" }, back.Select(a => a.Address));
+            Assert.Equal(type, back[0].Type);
+        }
+
+        [Fact]
+        public void PackNamesToString_WithoutADisplayName()
+        {
+            var list = new MailAddresses { new MailAddress("Ann", "ann@example.com", MailAddressType.SMTP), new MailAddress(null, "bob@example.com", MailAddressType.SMTP) };
+
+            Assert.Equal("Ann+", list.PackNamesToString());
+        }
+
+        [Fact]
         public void FormatMessage_HtmlPageWithInlineImages()
         {
             var item = Item(OstPdf, "Welcome to your new Outlook.com account");

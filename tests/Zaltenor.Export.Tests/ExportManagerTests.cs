@@ -4,6 +4,8 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using System.Threading;
+using System.Windows.Forms;
 using App.Strings;
 using EMailLibrary.License;
 using EMailLibrary.Util;
@@ -72,6 +74,24 @@ namespace Zaltenor.Export.Tests
                     }
                 });
             }
+        }
+
+        /// <summary>
+        /// Runs the export with a window open, so its questions and errors are shown; each box is
+        /// answered as answer says for its number, and the number of boxes is returned.
+        /// </summary>
+        static int Answering(Func<int, DialogResult> answer, Action export)
+        {
+            int boxes = 0;
+            var seen = new HashSet<Form>();
+            using (var form = new Form())
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100, Enabled = true })
+            {
+                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal && seen.Add(f)).ToList().ForEach(f => f.DialogResult = answer(boxes++));
+                form.Show();
+                export();
+            }
+            return boxes;
         }
 
         /// <summary>
@@ -151,6 +171,71 @@ namespace Zaltenor.Export.Tests
             string log = File.ReadAllText(Path.Combine(dir, "failed", "ExportErrors.log"), Encoding.Unicode);
             Assert.Contains("Subject: broken item", log);
             Assert.Contains("missing.pst", log);
+        }
+
+        [Fact]
+        public void AFailedItemLeavesAFileOfItsCopysNameInTheCurrentFolder()
+        {
+            var items = Items(1);
+            items.Add(new MessageMailItem(new MailHeader { Subject = "broken item", SourcePath = Path.Combine(dir, "missing.pst"), SourceFormat = MailFileFormat.PST, InternalPath = "Inbox", Tag = items[0].Header.Tag }));
+            string current = Environment.CurrentDirectory;
+            string mine = Path.Combine(dir, "current", "missing.msg");
+            Directory.CreateDirectory(Path.GetDirectoryName(mine));
+            File.WriteAllText(mine, "mine");
+            Environment.CurrentDirectory = Path.GetDirectoryName(mine);
+            try
+            {
+                new ExportManager(exportThreadsCount: 2) { OutputDir = output }.DoExport(items, Profile("Source format", ExportProfile.epStore.Folder));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+            }
+
+            Assert.Contains("Subject: broken item", File.ReadAllText(Path.Combine(dir, "failed", "ExportErrors.log"), Encoding.Unicode));
+            Assert.Equal("mine", File.ReadAllText(mine));
+        }
+
+        [Fact]
+        public void ACopyThatFailsEndsTheExportWithAnError()
+        {
+            var profile = Profile("XML", ExportProfile.epStore.Folder);
+            new ExportManager { OutputDir = output }.DoExport(Items(1), profile);
+            string blocked = Path.Combine(output, Exported(ExportProfile.epStore.Folder).Keys.Single());
+            Directory.Delete(output, true);
+            Directory.CreateDirectory(blocked);
+            File.WriteAllText(Path.Combine(dir, "file"), "");
+            profile.MiscProperties["CopyFailedTo"].Value = Path.Combine(dir, "file", "failed");
+
+            int boxes = Answering(n => DialogResult.OK, () => new ExportManager { OutputDir = output }.DoExport(Items(4), profile));
+
+            Assert.Equal(1, boxes);
+            Assert.Empty(Exported(ExportProfile.epStore.Folder));
+        }
+
+        [Fact]
+        public void RetryGivesTheItemTheWholeTimeoutAgain()
+        {
+            var profile = Profile("XML", ExportProfile.epStore.Folder);
+            new ExportManager { OutputDir = output }.DoExport(Items(1), profile);
+            string blocked = Path.Combine(output, Exported(ExportProfile.epStore.Folder).Keys.Single());
+            Directory.Delete(output, true);
+            Directory.CreateDirectory(blocked);
+            profile.MiscProperties["StopOnError"].Value = "True";
+
+            // The user frees the file and answers Retry once the item's time has run out.
+            Answering(n =>
+            {
+                if (n > 0)
+                {
+                    return DialogResult.Ignore;
+                }
+                Directory.Delete(blocked);
+                Thread.Sleep(2500);
+                return DialogResult.Retry;
+            }, () => new ExportManager(exportTimeout: 2) { OutputDir = output }.DoExport(Items(1), profile));
+
+            Assert.Single(Exported(ExportProfile.epStore.Folder));
         }
 
         [Fact]

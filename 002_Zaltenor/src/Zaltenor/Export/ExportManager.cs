@@ -46,6 +46,7 @@ namespace Zaltenor.Export
         const int DEFAULT_EXPORT_THREADS_COUNT = 15;
         bool excludeCUI = false;
         bool cancelExport = false;
+        ExportException exportException = null;
         int currIterationCount = 0;
         AccumulatorFilesInfo accumulationFilepathFiles = new AccumulatorFilesInfo();
         public IExporter iexp;
@@ -98,14 +99,14 @@ namespace Zaltenor.Export
         {
             using (Log log2 = new Log(StringTable.GetString16()))
             {
-                // The deadline starts when this call begins, so each item, and each retry of it,
-                // gets the full exportTimeout seconds; callees can push it further because it is
-                // passed by ref.
-                maxExportTime = DateTime.Now + new TimeSpan(0, 0, exportTimeout);
                 var repeatProcessing = false;
 
                 do
                 {
+                    // The deadline starts with each pass, so each item, and each retry of it, gets
+                    // the full exportTimeout seconds; callees can push it further because it is
+                    // passed by ref.
+                    maxExportTime = DateTime.Now + new TimeSpan(0, 0, exportTimeout);
                     log2.Info(StringTable.GetString17() + item.Header.Subject);
 
                     repeatProcessing = false;
@@ -338,12 +339,15 @@ namespace Zaltenor.Export
                                     if (outputExt != inputExt)
                                     {
                                         var copyFile = true;
-                                        if (File.Exists(outputFilename))
+                                        // Only an earlier copy of the item's own source file is
+                                        // replaced; messages saved out of one mail file share a
+                                        // name, so their copies are kept under suffixes.
+                                        if (File.Exists(Path.Combine(targetCopyPath, outputFilename)) && outputFilename == Path.GetFileName(item.Header.SourcePath))
                                         {
                                             // Due previous attempt may be succesfully processed this item
                                             try
                                             {
-                                                File.Delete(outputFilename);
+                                                File.Delete(Path.Combine(targetCopyPath, outputFilename));
                                             }
                                             catch
                                             {
@@ -541,13 +545,15 @@ namespace Zaltenor.Export
                     bool result = false;
                     // Any exception that escapes the per-item export, such as the CancelException
                     // after Abort, cancels the shared token so no further items are scheduled; the
-                    // item still counts toward progress.
+                    // item still counts toward progress. An ExportException is kept for DoExport,
+                    // which shows it once the export ends.
                     try
                     {
                         result = ExportRecursive(irep, iexp, item, startTime, false, ref attachments, ref maxExportTime);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        exportException = ex as ExportException ?? exportException;
                         cancellationTokenSource.Cancel();
                     }
 
@@ -747,7 +753,7 @@ namespace Zaltenor.Export
                         {
                             var mailItem = item.MailItem;
 
-                            if (cancelExport)
+                            if (cancelExport || exportException != null)
                             {
                                 isLoopCanceled = true;
                                 break;
@@ -831,6 +837,11 @@ namespace Zaltenor.Export
                     log.Info(StringTable.GetString64());
 
                     iexp.Finish(irep);
+
+                    if (exportException != null)
+                    {
+                        throw exportException;
+                    }
                 }
                 catch (OperationCanceledException e)
                 {

@@ -112,9 +112,9 @@ namespace App.Export.Writers
             }
             catch (Exception ex)
             {
-                // Write failures are only traced, so one item's failure does not stop the export
-                // and is not reported to the caller.
+                // A write failure fails only this item, which goes to the fail log.
                 Debug.WriteLine(ex.Message);
+                throw new ExportItemException(Zaltenor.Export.Localizer.Folder_ErrorCantCommitFile + path, ex);
             }
         }
         #endregion

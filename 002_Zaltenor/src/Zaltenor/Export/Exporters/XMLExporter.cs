@@ -112,12 +112,13 @@ namespace Zaltenor.Export.Exporters
         public override void Commit(string path, IMailItem item, List<FileData> storedFiles)
         {
             string currentfile = StringTable.GetString692();
+            XmlExporterWriterHelper xmlExporterWriteHelper = null;
             try
             {
 
-                // Each Commit creates its own writer. EndDocument below closes it, so nothing
-                // stays open between items.
-                XmlExporterWriterHelper xmlExporterWriteHelper = new XmlExporterWriterHelper(OpenXMLWriter(path));
+                // Each Commit creates its own writer. EndDocument below closes it, or the finally
+                // block on an error, so nothing stays open between items.
+                xmlExporterWriteHelper = new XmlExporterWriterHelper(OpenXMLWriter(path));
                 xmlExporterWriteHelper.StartMailItem();
 
                 xmlExporterWriteHelper.CreateMailItemXMLDocument(item);
@@ -162,6 +163,19 @@ namespace Zaltenor.Export.Exporters
                 sb.AppendFormat(StringTable.GetString690(), currentfile);
                 sb.AppendLine();
                 throw new ExportItemException(sb.ToString(), ex);
+            }
+            finally
+            {
+                // After an error the writer is still open; closing it frees the file, and a
+                // failure to close does not hide the item's error.
+                if (xmlExporterWriteHelper != null && xmlExporterWriteHelper.GetWriter() != null)
+                {
+                    try
+                    {
+                        xmlExporterWriteHelper.GetWriter().Close();
+                    }
+                    catch { }
+                }
             }
         }
         #endregion

@@ -24,10 +24,6 @@ internal class ReaderEMLX : ReaderMHT
     #region Implementation of abstarct methods from BaseReader    
     public override void ReadMessage(Messaging.Message msg)
     {
-        msg = ReadMessage(string.Empty);
-    }
-    public override Messaging.Message ReadMessage(string EntryID)
-    {
         long position = InputStream.Position;
         var length = InputStream.Length;
         if(position > 0 && InputStream.CanSeek) {
@@ -43,10 +39,10 @@ internal class ReaderEMLX : ReaderMHT
         // BoundStream limits MimeKit to the message bytes, so the plist trailer is not parsed as
         // MIME.
         MimeMessage iMessage = MimeMessage.Load(new BoundStream(InputStream, start, end, leaveOpen: true));
-        Messaging.Message message = MimeKitHelper.FromMimeMessage(iMessage, start, (int)count, this);
-        message.Parent = RootFolder;
-        message.Position = start;
-        message.Size = (int)(end - start);
+        MimeKitHelper.CopyPropsFromMimeMessage(ref msg, iMessage, start, (int)count, this);
+        msg.Parent = RootFolder;
+        msg.Position = start;
+        msg.Size = (int)(end - start);
         // Everything after end is the XML trailer. When end equals the length the array is empty
         // and the XML step is skipped.
         byte[] data = new byte[InputStream.Length - end];
@@ -72,7 +68,6 @@ internal class ReaderEMLX : ReaderMHT
                 }
             }
         }
-        return message;
     }
     public override IEnumerable<Messaging.Message> ReadMessages(Folder folder, bool includeSubfolders = false)
     {

@@ -87,15 +87,17 @@ internal class ReaderMBOX : BaseReader
     {
         return ReadMessages(null, true);
     }
-    public override void ReadMessage(Messaging.Message msg)
-    {
-        msg = ReadMessage(msg.EntryID);
-    }
     public override Messaging.Message ReadMessage(string EntryID)
+    {
+        var msg = new Messaging.Message() { EntryID = EntryID };
+        ReadMessage(msg);
+        return msg;
+    }
+    public override void ReadMessage(Messaging.Message msg)
     {
         // Throws when EntryID has fewer than three parts or when the position or size is not a
         // number.
-        string[] arr = EntryID.Split(new char[] { '|' });
+        string[] arr = msg.EntryID.Split(new char[] { '|' });
         string commonStoreEntryID = arr[0];
         long position = long.Parse(arr[1]);
         int size = int.Parse(arr[2]);
@@ -108,15 +110,13 @@ internal class ReaderMBOX : BaseReader
 
             using(var stream = new BoundStream(sourceStream, position, position + size, false))
             {
-                var msg = MimeKitHelper.FromMimeMessage(
+                MimeKitHelper.CopyPropsFromMimeMessage(ref msg,
                     CreateEntityParser(stream).ParseMessage()
                     , position, size, this);
                 msg.Parent = _rootFolder;
 
                 sourceStream.Flush();
                 sourceStream.Close();
-
-                return msg;
             }
 
 

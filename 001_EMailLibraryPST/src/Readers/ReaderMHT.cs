@@ -37,10 +37,6 @@ internal class ReaderMHT : ReaderMBOX
     #region Implementation of abstarct methods from BaseReader    
     public override void ReadMessage(Messaging.Message msg)
     {
-        msg = ReadMessage(string.Empty);
-    }
-    public override Messaging.Message ReadMessage(string EntryID)
-    {
         long position = InputStream.Position;
         // Throws on an empty stream instead of letting MimeKit fail on it.
         if(InputStream.Length <= 0)
@@ -50,9 +46,8 @@ internal class ReaderMHT : ReaderMBOX
         // Rewinds so repeated reads always parse from the first byte.
         if(position > 0 && InputStream.CanSeek) InputStream.Seek(0, SeekOrigin.Begin);
         MimeMessage iMessage = MimeMessage.Load(InputStream);
-        Messaging.Message message = MimeKitHelper.FromMimeMessage(iMessage, 0, (int)InputStream.Length, this);
-        message.Parent = _rootFolder;
-        return message;
+        MimeKitHelper.CopyPropsFromMimeMessage(ref msg, iMessage, 0, (int)InputStream.Length, this);
+        msg.Parent = _rootFolder;
     }
     public override IEnumerable<Messaging.Message> ReadMessages(Folder folder, bool includeSubfolders = false)
     {

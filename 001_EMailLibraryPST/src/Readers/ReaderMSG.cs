@@ -10,8 +10,8 @@ using System.Linq;
 namespace EMailLibrary.PST.Readers;
 
 /// <summary>
-/// Reads a single Outlook .msg file through MsgReader. Each call builds a new message with a fresh
-/// random EntryID.
+/// Reads a single Outlook .msg file through MsgReader. Each read gives the message a fresh random
+/// EntryID.
 /// </summary>
 internal class ReaderMSG : BaseMSFormatsReader
 {
@@ -33,22 +33,22 @@ internal class ReaderMSG : BaseMSFormatsReader
         return _rootFolder;
 
     }
-    public override void ReadMessage(Messaging.Message msg)
+    public override Messaging.Message ReadMessage(string EntryID)
     {
-        msg = ReadMessage(string.Empty);
+        var msg = new Messaging.Message();
+        ReadMessage(msg);
+        return msg;
     }
     #region Implementation of abstarct methods from BaseReader
 
     /// <summary>
     /// Note: this method discards any message identification
     /// </summary>
-    public override Messaging.Message ReadMessage(string EntryID)
+    public override void ReadMessage(Messaging.Message msg)
     {
         ReopenStreamIfNeeded();
-        Messaging.Message msg = null;
 
         using var incommingMessage = new Storage.Message(InputStream, FileAccess.Read);
-        msg = new Messaging.Message();
         // The sender email is copied to both the email and SMTP address fields.
         msg.FromEmailAddress = msg.FromSMTPAddress = incommingMessage.Sender.Email;
         msg.FromName = incommingMessage.Sender.DisplayName;
@@ -162,8 +162,6 @@ internal class ReaderMSG : BaseMSFormatsReader
 
         var mo = msg as MessagingObject;
         processProps(ref mo, incommingMessage);
-
-        return msg;
     }
     private void processProps(ref MessagingObject mo, Storage msgReaderSotrage)
     {

@@ -98,6 +98,7 @@ namespace EMailLibrary.Tests
                 Assert.Equal(msg.Subject, saved.Subject);
                 Assert.Equal(new[] { "epfromer@gmail.com" }, saved.Recipients.Select(r => r.Email));
                 Assert.Equal(3, saved.Attachments.Count);
+                Assert.Equal(MsgReader.Outlook.MessageImportance.Normal, saved.Importance);
             }
             finally
             {

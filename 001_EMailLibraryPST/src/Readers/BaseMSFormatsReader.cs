@@ -54,7 +54,9 @@ namespace EMailLibrary.PST.Readers
                 email.Subject = msg.Subject;
                 email.BodyText = msg.Body;
                 email.BodyHtml = msg.HTMLBody;
-                email.Importance = MessageImportance.IMPORTANCE_HIGH;
+                // PidTagImportance holds MsgKit's values (0 low, 1 normal, 2 high); without it the
+                // message is normal.
+                email.Importance = msg.Properties != null && msg.Properties.TryGetValue(LTP.Structs.PropertyID.PidTagImportance, out object importance) && importance is int level ? (MessageImportance)level : MessageImportance.IMPORTANCE_NORMAL;
                 email.IconIndex = MessageIconIndex.ReadMail;
                 // DateTime.MinValue stands for a missing time and leaves the property unset.
                 email.SentOn = msg.SubmittedTime != DateTime.MinValue ? (DateTime?)msg.SubmittedTime : null;

@@ -10,6 +10,7 @@ namespace EMailLibrary.PST.LTP.Structs
         PidTagNameidStreamGuid = 0x0002, // [MS-PST]
         PidTagNameidStreamEntry = 0x0003, // [MS-PST]
         PidTagNameidStreamString = 0x0004, // [MS-PST]
+        PidTagImportance = 0x0017,
         PidTagMessageClass = 0x001A,
         PidTagSubject = 0x0037,
         PidTagClientSubmitTime = 0x0039,

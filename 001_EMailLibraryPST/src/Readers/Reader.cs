@@ -313,7 +313,7 @@ namespace EMailLibrary.PST.Readers
 
         private void ReadAttachments(Message msg, SubnodeBTree subnodeBTree)
         {
-            if (msg.HasAttachments)
+            if (subnodeBTree != null)
             {
                 SubnodeBTree attSubnodeBTree = null;
                 var attTableNode = BTreeSearch.FindNode(subnodeBTree.RootNode, 0x671) as NBTLeafNode;
@@ -326,7 +326,7 @@ namespace EMailLibrary.PST.Readers
                     }
                     var heapOnNode = _ltp.ReadHeapOnNode(attachmentTable);
                     var attachments = heapOnNode.GetTableContext<Attachment, TCROWIDType, BLOCKTRAILERType>(attSubnodeBTree, _ndb.BlockSize, _ndb.GetNIDDataBlocks, _messageStore.ProviderUID);
-                    attachments = attachments.Where(x => x.AttachMethod != AttachMethod.ATTACH_NO_ATTACHMENT);
+                    attachments = attachments?.Where(x => x.AttachMethod != AttachMethod.ATTACH_NO_ATTACHMENT) ?? Enumerable.Empty<Attachment>();
                     if (!msg.HasAttachments && msg.MessageFlags == 0 && attachments != null && attachments.Count() > 0)
                     {//Sometimes a message has an attachment but HasAttachments = false
                         msg.MessageFlags = 0x10;
@@ -480,7 +480,7 @@ namespace EMailLibrary.PST.Readers
 
         public override IEnumerable<Message> ReadMessages(string folderEntryID)
         {
-            return ReadMessages(GetFolderByEntryID(folderEntryID), false);
+            return ReadMessages(GetFolderByEntryID(folderEntryID) ?? throw new ArgumentException("Folder not found: " + folderEntryID), false);
         }
 
         public Folder GetFolderByEntryID(string entryID)

@@ -90,11 +90,17 @@ public static class ReaderFactory
     }
     public static IReader GetReader(string filePath, MailContainerType mailContainerType)
     {
-        // The FileStream is handed to the reader and is not disposed here.
-        return GetReader(
-            new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read),
-            mailContainerType,
-            filePath);
+        // The FileStream is handed to the reader; it is disposed here only when no reader takes it.
+        var stream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
+        try
+        {
+            return GetReader(stream, mailContainerType, filePath);
+        }
+        catch
+        {
+            stream.Dispose();
+            throw;
+        }
 
     }
     public static IReader GetReader(string filePath)

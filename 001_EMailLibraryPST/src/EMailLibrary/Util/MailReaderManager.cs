@@ -87,12 +87,12 @@ namespace EMailLibrary.Util
             }
             finally
             {
-                // Null when GetReader threw; otherwise the flags reset even if the reader call
-                // throws.
-                if (readerWithUsage != null)
+                // Null when GetReader threw; otherwise the last of this thread's nested uses to end
+                // resets the flags, even if the reader call throws.
+                if ((readerWithUsage != null) && (--readerWithUsage.UseCount == 0))
                 {
-                    readerWithUsage.InUse = false;
                     readerWithUsage.InUseByThreadWithAnId = 0;
+                    readerWithUsage.InUse = false;
                 }
             }
         }
@@ -112,14 +112,18 @@ namespace EMailLibrary.Util
             }
             finally
             {
-                if (readerWithUsage != null)
+                if ((readerWithUsage != null) && (--readerWithUsage.UseCount == 0))
                 {
-                    readerWithUsage.InUse = false;
                     readerWithUsage.InUseByThreadWithAnId = 0;
+                    readerWithUsage.InUse = false;
                 }
             }
         }
 
+        /// <summary>
+        /// As an iterator, like the overload below, it keeps the reader in use until enumeration
+        /// ends.
+        /// </summary>
         public virtual IEnumerable<PST.Messaging.Message> ReadMessages(string sourceMailFilePath, string folderEntryID)
         {
             ReaderWithUsage readerWithUsage = null;
@@ -130,15 +134,15 @@ namespace EMailLibrary.Util
                 {
                     readerWithUsage.InUse = true;
                     readerWithUsage.InUseByThreadWithAnId = Thread.CurrentThread.ManagedThreadId;
-                    return readerWithUsage.Reader.ReadMessages(folderEntryID);
+                    foreach (var m in readerWithUsage.Reader.ReadMessages(folderEntryID)) yield return m;
                 }
             }
             finally
             {
-                if (readerWithUsage != null)
+                if ((readerWithUsage != null) && (--readerWithUsage.UseCount == 0))
                 {
-                    readerWithUsage.InUse = false;
                     readerWithUsage.InUseByThreadWithAnId = 0;
+                    readerWithUsage.InUse = false;
                 }
             }
         }
@@ -163,10 +167,10 @@ namespace EMailLibrary.Util
             }
             finally
             {
-                if (wuReader != null)
+                if ((wuReader != null) && (--wuReader.UseCount == 0))
                 {
-                    wuReader.InUse = false;
                     wuReader.InUseByThreadWithAnId = 0;
+                    wuReader.InUse = false;
                 }
             }
         }
@@ -188,10 +192,10 @@ namespace EMailLibrary.Util
             }
             finally
             {
-                if (readerWithUsage != null)
+                if ((readerWithUsage != null) && (--readerWithUsage.UseCount == 0))
                 {
-                    readerWithUsage.InUse = false;
                     readerWithUsage.InUseByThreadWithAnId = 0;
+                    readerWithUsage.InUse = false;
                 }
             }
         }
@@ -211,10 +215,10 @@ namespace EMailLibrary.Util
             }
             finally
             {
-                if (readerWithUsage != null)
+                if ((readerWithUsage != null) && (--readerWithUsage.UseCount == 0))
                 {
-                    readerWithUsage.InUse = false;
                     readerWithUsage.InUseByThreadWithAnId = 0;
+                    readerWithUsage.InUse = false;
                 }
             }
         }
@@ -225,7 +229,7 @@ namespace EMailLibrary.Util
             lock (_readerFactoryLockObj)
             {
                 // At the limit with every reader in use, this keeps cycling the queue and does not
-                // return until one is released.
+                // return until another thread releases one.
                 FreeQueueSlot();
                 ReaderWithUsage reader = null;
                 // A reader qualifies if it is idle or already claimed by this thread. The stored
@@ -244,13 +248,20 @@ namespace EMailLibrary.Util
                     reader = rdr.First();
                 }
 
+                // Claimed before the lock is left, so no other thread takes or evicts it before the
+                // caller locks it; nested calls of this thread count up.
+                reader.UseCount++;
+                reader.InUseByThreadWithAnId = Thread.CurrentThread.ManagedThreadId;
+                reader.InUse = true;
                 return reader;
             }
         }
 
         protected void FreeQueueSlot()
         {            
-            while (PooledReaders.Count >= READER_CNT_LIMIT)
+            // Readers held by this thread are not released while it waits here, so when it holds
+            // them all the pool goes over the limit instead.
+            while ((PooledReaders.Count >= READER_CNT_LIMIT) && PooledReaders.Any(x => x.InUseByThreadWithAnId != Thread.CurrentThread.ManagedThreadId))
             {
                 ReaderWithUsage readerWithUsage = null;
                 if (!PooledReaders.TryPeek(out readerWithUsage)) 

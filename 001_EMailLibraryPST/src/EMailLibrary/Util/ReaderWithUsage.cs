@@ -18,6 +18,10 @@ namespace EMailLibrary.Util
         /// 0 means no thread has claimed the reader.
         /// </summary>
         public volatile int InUseByThreadWithAnId;
+        /// <summary>
+        /// Calls of the claiming thread that hold the reader, nested ones included.
+        /// </summary>
+        public int UseCount;
 
         public bool IsInUse
         {

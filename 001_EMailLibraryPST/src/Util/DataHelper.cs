@@ -36,15 +36,7 @@ namespace EMailLibrary.PST.Util
         internal static T ReadStructFromStream<T>(Stream inputStream, long offset, SeekOrigin seekOrigin, out byte[] data) where T : new()
         {
             int structLen = Marshal.SizeOf<T>();
-            byte[] dataArray = new byte[structLen];
-            inputStream.Seek(offset, seekOrigin);
-            int cnt = 0, read;
-            while (cnt < structLen && (read = inputStream.Read(dataArray, cnt, structLen - cnt)) > 0)
-                cnt += read;
-            if (cnt < structLen)
-            {
-                throw new InvalidDataException("Data range lies outside of the stream.");
-            }
+            byte[] dataArray = ReadDataFromStream(inputStream.Seek(offset, seekOrigin), structLen, inputStream);
             var retval = ByteArrayToStructFromStructIndex<T>(dataArray);
             data = dataArray;
             return retval;

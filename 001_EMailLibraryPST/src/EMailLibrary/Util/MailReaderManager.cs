@@ -80,8 +80,6 @@ namespace EMailLibrary.Util
                 // nested call from this thread that picks the same reader does not block.
                 lock (readerWithUsage)
                 {
-                    readerWithUsage.InUse = true;
-                    readerWithUsage.InUseByThreadWithAnId = Thread.CurrentThread.ManagedThreadId;
                     readerWithUsage.Reader.WriteAttachment(att, stream);
                 }                
             }
@@ -105,8 +103,6 @@ namespace EMailLibrary.Util
                 readerWithUsage = GetReader(sourceMailFilePath);
                 lock (readerWithUsage)
                 {
-                    readerWithUsage.InUse = true;
-                    readerWithUsage.InUseByThreadWithAnId = Thread.CurrentThread.ManagedThreadId;
                     readerWithUsage.Reader.SaveMessage(msg, path);
                 }
             }
@@ -132,8 +128,6 @@ namespace EMailLibrary.Util
                 readerWithUsage = GetReader(sourceMailFilePath);
                 lock (readerWithUsage)
                 {
-                    readerWithUsage.InUse = true;
-                    readerWithUsage.InUseByThreadWithAnId = Thread.CurrentThread.ManagedThreadId;
                     foreach (var m in readerWithUsage.Reader.ReadMessages(folderEntryID)) yield return m;
                 }
             }
@@ -159,8 +153,6 @@ namespace EMailLibrary.Util
                 wuReader = GetReader(sourceMailFilePath);
                 lock (wuReader)
                 {
-                    wuReader.InUse = true;
-                    wuReader.InUseByThreadWithAnId = Thread.CurrentThread.ManagedThreadId;
                     var e = wuReader.Reader.ReadMessages(mailFolder, includeSubfolders);
                     foreach (var m in e) yield return m;
                 }
@@ -183,8 +175,6 @@ namespace EMailLibrary.Util
                 readerWithUsage = GetReader(sourceMailFilePath);
                 lock (readerWithUsage)
                 {
-                    readerWithUsage.InUse = true;
-                    readerWithUsage.InUseByThreadWithAnId = Thread.CurrentThread.ManagedThreadId;
                     // Null, empty or "/" all mean the root folder.
                     var res = ((string.IsNullOrEmpty(mailFolderPath)) || (mailFolderPath == "/")) ? readerWithUsage.Reader.RootFolder : readerWithUsage.Reader.GetFolder(mailFolderPath);
                     return res;
@@ -208,8 +198,6 @@ namespace EMailLibrary.Util
                 readerWithUsage = GetReader(sourceMailFilePath);
                 lock (readerWithUsage)
                 {
-                    readerWithUsage.InUse = true;
-                    readerWithUsage.InUseByThreadWithAnId = Thread.CurrentThread.ManagedThreadId;
                     return readerWithUsage.Reader.ReadMessage(entryID);
                 }
             }

@@ -97,6 +97,13 @@ namespace EMailLibrary.Tests
             Assert.Equal(known ? 0 : 1, message.Errors?.Count ?? 0);
         }
 
+        [Fact]
+        public void HtmlBodyDocumentDeclaresUtf8()
+        {
+            var message = new Message { HTMLBody = "<html><head><meta http-equiv=\"Content-Type\" content=\"text/html; charset=windows-1251\"><meta charset=\"windows-1251\"></head>" };
+            Assert.Equal("<html><head><meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\"><meta charset=\"utf-8\"></head>", message.HTMLBodyDocument);
+        }
+
         [Theory]
         [InlineData("text/plain; charset=windows-1251", "Привет")]
         [InlineData("text/plain", null)]                             // no charset: UTF-8

@@ -390,13 +390,14 @@ namespace EMailLibrary.PST.Messaging
             {
                 if (HTMLBody == null) return null;
                 var lowerBody = HTMLBody.ToLower();
-                var re = new Regex("charset=[^\"]*");
+                var re = new Regex("(charset=[\"']?)[^\"'\\s;>/]*");
                 // Full documents have any charset declaration rewritten to utf-8 since HTMLBody is
-                // already decoded text; fragments are wrapped in a minimal document.
+                // already decoded text, keeping its quotes; fragments are wrapped in a minimal
+                // document.
                 if (lowerBody.StartsWith("<html") || lowerBody.StartsWith("<!doctype"))
                 {
                     var m = re.Match(HTMLBody);
-                    return re.Replace(HTMLBody, "charset=utf-8");
+                    return re.Replace(HTMLBody, "${1}utf-8");
                 }
 
                 return "<html><head></head><body>" + HTMLBody + "</body></html>";

@@ -158,6 +158,19 @@ namespace Zaltenor.Export.Tests
             }
         }
 
+        /// <summary>
+        /// Exports the items once, then leaves a directory where the first file was written, so
+        /// that file cannot be created again.
+        /// </summary>
+        string BlockFirstFile(ExportProfile profile, int count)
+        {
+            new ExportManager(exportThreadsCount: 2) { OutputDir = output }.DoExport(Items(count), profile);
+            string blocked = Path.Combine(output, Exported(ExportProfile.epStore.Folder).Keys.First());
+            Directory.Delete(output, true);
+            Directory.CreateDirectory(blocked);
+            return blocked;
+        }
+
         [Fact]
         public void FailedItemGoesToTheFailLogAndTheOthersAreExported()
         {
@@ -200,10 +213,7 @@ namespace Zaltenor.Export.Tests
         public void ACopyThatFailsEndsTheExportWithAnError()
         {
             var profile = Profile("XML", ExportProfile.epStore.Folder);
-            new ExportManager { OutputDir = output }.DoExport(Items(1), profile);
-            string blocked = Path.Combine(output, Exported(ExportProfile.epStore.Folder).Keys.Single());
-            Directory.Delete(output, true);
-            Directory.CreateDirectory(blocked);
+            string blocked = BlockFirstFile(profile, 1);
             File.WriteAllText(Path.Combine(dir, "file"), "");
             profile.MiscProperties["CopyFailedTo"].Value = Path.Combine(dir, "file", "failed");
 
@@ -217,10 +227,7 @@ namespace Zaltenor.Export.Tests
         public void RetryGivesTheItemTheWholeTimeoutAgain()
         {
             var profile = Profile("XML", ExportProfile.epStore.Folder);
-            new ExportManager { OutputDir = output }.DoExport(Items(1), profile);
-            string blocked = Path.Combine(output, Exported(ExportProfile.epStore.Folder).Keys.Single());
-            Directory.Delete(output, true);
-            Directory.CreateDirectory(blocked);
+            string blocked = BlockFirstFile(profile, 1);
             profile.MiscProperties["StopOnError"].Value = "True";
 
             // The user frees the file and answers Retry once the item's time has run out.
@@ -242,10 +249,7 @@ namespace Zaltenor.Export.Tests
         public void AnItemWhoseFileCannotBeCreatedGoesToTheFailLog()
         {
             var profile = Profile("TXT", ExportProfile.epStore.Folder);
-            new ExportManager(exportThreadsCount: 2) { OutputDir = output }.DoExport(Items(3), profile);
-            string blocked = Path.Combine(output, Exported(ExportProfile.epStore.Folder).Keys.First());
-            Directory.Delete(output, true);
-            Directory.CreateDirectory(blocked);
+            string blocked = BlockFirstFile(profile, 3);
 
             new ExportManager(exportThreadsCount: 2) { OutputDir = output }.DoExport(Items(3), profile);
 

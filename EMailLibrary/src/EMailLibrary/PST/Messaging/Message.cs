@@ -87,7 +87,7 @@ namespace EMailLibrary.PST.Messaging
         {
             // Bit 0x10 of the flags marks attachments and bit 0x1 marks read; both rely on
             // MessageFlags being loaded first.
-            get { return ((MessageFlags & 0x00000010) == 0x00000010); }
+            get { return ((MessageFlags & (int)PidTagMessageFlagsFlags.mfHasAttach) == (int)PidTagMessageFlagsFlags.mfHasAttach); }
         }
 
         public bool Read { get { return (((MessageFlags & 1) == 1)); } }

@@ -47,7 +47,7 @@ namespace EMailLibrary.PST.Readers
                 if (_namedPropertyContext == null)
                 {
                     SubnodeBTree ltpSubnodeBTree;
-                    var messageStore = _ndb.FindBIDForNID(new NodeID(0x61), out ltpSubnodeBTree);
+                    var messageStore = _ndb.FindBIDForNID(new NodeID(NID_NAME_TO_ID_MAP), out ltpSubnodeBTree);
                     var heapOnNode = _ltp.ReadHeapOnNode(messageStore);
                     var properties = heapOnNode.ReadProperties<NamedPropertyContext>(ltpSubnodeBTree, _ndb.GetNIDData);
                     _namedPropertyContext = PropertyObjectFactory<NamedPropertyContext>.Create(properties);
@@ -63,7 +63,7 @@ namespace EMailLibrary.PST.Readers
             {
                 if (_rootFolder == null)
                 {
-                    _rootFolder = GetFolder(new NodeID(0x122), true);
+                    _rootFolder = GetFolder(new NodeID(NID_ROOT_FOLDER), true);
                     _rootFolder.Path = "/";
                 }
                 return _rootFolder;
@@ -295,7 +295,7 @@ namespace EMailLibrary.PST.Readers
         {
             if (subnodeBTree != null)
             {
-                var recipientTableNode = BTreeSearch.FindNode(subnodeBTree.RootNode, 0x692) as NBTLeafNode;
+                var recipientTableNode = BTreeSearch.FindNode(subnodeBTree.RootNode, (uint)SpecialNID.NID_RECIPIENT_TABLE) as NBTLeafNode;
                 if (recipientTableNode != null)
                 {
                     SubnodeBTree recptSubnodeBTree = null;
@@ -316,7 +316,7 @@ namespace EMailLibrary.PST.Readers
             if (subnodeBTree != null)
             {
                 SubnodeBTree attSubnodeBTree = null;
-                var attTableNode = BTreeSearch.FindNode(subnodeBTree.RootNode, 0x671) as NBTLeafNode;
+                var attTableNode = BTreeSearch.FindNode(subnodeBTree.RootNode, (uint)SpecialNID.NID_ATTACHMENT_TABLE) as NBTLeafNode;
                 if (attTableNode != null)
                 {
                     var attachmentTable = _ndb.FindBBTNode(attTableNode.BIDData);
@@ -329,7 +329,7 @@ namespace EMailLibrary.PST.Readers
                     attachments = attachments?.Where(x => x.AttachMethod != AttachMethod.ATTACH_NO_ATTACHMENT) ?? Enumerable.Empty<Attachment>();
                     if (!msg.HasAttachments && msg.MessageFlags == 0 && attachments != null && attachments.Count() > 0)
                     {//Sometimes a message has an attachment but HasAttachments = false
-                        msg.MessageFlags = 0x10;
+                        msg.MessageFlags = (int)PidTagMessageFlagsFlags.mfHasAttach;
                     }
 
                     if(msg.MessageClass == "IPM.Note.SMIME.MultipartSigned" || msg.MessageClass == "IPM.Note.SMIME")

@@ -88,7 +88,7 @@ internal class ReaderMSG : BaseMSFormatsReader
         msg.Size = incommingMessage.Size ?? (int)InputStream.Length;
 
         // Sets 0x10 in MessageFlags only when there is at least one attachment.
-        msg.MessageFlags = incommingMessage.Attachments is not null && incommingMessage.Attachments.Count > 0 ? 0x00000010 : 0x00000000;
+        msg.MessageFlags = incommingMessage.Attachments is not null && incommingMessage.Attachments.Count > 0 ? (int)PidTagMessageFlagsFlags.mfHasAttach : 0x00000000;
 
         int attachmentIndex = 0;
         // AttachmentIndex counts every attachment, even kinds that add no entry, so it matches the
@@ -113,7 +113,7 @@ internal class ReaderMSG : BaseMSFormatsReader
                     ,
                     AttachmentIndex = attachmentIndex
                     ,
-                    AttachMethodValue = 0x00000001
+                    AttachMethodValue = (int)AttachMethod.ATTACH_BY_VALUE
                     ,
                     ContentID = iMsgAttachment.ContentId
                 };
@@ -132,7 +132,7 @@ internal class ReaderMSG : BaseMSFormatsReader
                     ,
                     AttachmentIndex = attachmentIndex
                     ,
-                    AttachMethodValue = 0x00000005
+                    AttachMethodValue = (int)AttachMethod.ATTACH_EMBEDDED_MSG
                 };
                 msg.Attachments.Add(msgAttachment);
                 MessagingObject attachmentObject = msgAttachment;

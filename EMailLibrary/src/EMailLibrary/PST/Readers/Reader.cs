@@ -47,8 +47,8 @@ namespace EMailLibrary.PST.Readers
                 if (_namedPropertyContext == null)
                 {
                     SubnodeBTree ltpSubnodeBTree;
-                    var messageStore = _ndb.FindBIDForNID(new NodeID(NID_NAME_TO_ID_MAP), out ltpSubnodeBTree);
-                    var heapOnNode = _ltp.ReadHeapOnNode(messageStore);
+                    var nameToIdMap = _ndb.FindBIDForNID(new NodeID(NID_NAME_TO_ID_MAP), out ltpSubnodeBTree);
+                    var heapOnNode = _ltp.ReadHeapOnNode(nameToIdMap);
                     var properties = heapOnNode.ReadProperties<NamedPropertyContext>(ltpSubnodeBTree, _ndb.GetNIDData);
                     _namedPropertyContext = PropertyObjectFactory<NamedPropertyContext>.Create(properties);
                 }
@@ -299,12 +299,12 @@ namespace EMailLibrary.PST.Readers
                 if (recipientTableNode != null)
                 {
                     SubnodeBTree recptSubnodeBTree = null;
-                    var messageStore = _ndb.FindBBTNode(recipientTableNode.BIDData);
+                    var recipientTable = _ndb.FindBBTNode(recipientTableNode.BIDData);
                     if (recipientTableNode.BIDSub != 0)
                     {
                         recptSubnodeBTree = _ndb.ReadSubnodeBTree(recipientTableNode.BIDSub);
                     }
-                    var heapOnNode = _ltp.ReadHeapOnNode(messageStore);
+                    var heapOnNode = _ltp.ReadHeapOnNode(recipientTable);
                     var recipients = heapOnNode.GetTableContext<Recipient, TCROWIDType, BLOCKTRAILERType>(recptSubnodeBTree, _ndb.BlockSize, _ndb.GetNIDDataBlocks, _messageStore.ProviderUID);
                     msg.Recipients = recipients == null ? null : recipients.ToList();
                 }
@@ -355,8 +355,7 @@ namespace EMailLibrary.PST.Readers
 
                         if(attachmentTableNode.BIDSub > 0)
                         {
-                            var subnodeBTreee = _ndb.ReadSubnodeBTree(attachmentTableNode.BIDSub);
-                            attachment.SubnodeBTree = subnodeBTreee;
+                            attachment.SubnodeBTree = _ndb.ReadSubnodeBTree(attachmentTableNode.BIDSub);
                         }
                         //Attachment Table
                         var bbtEntry = _ndb.FindBBTNode(attachmentTableNode.BIDData);
@@ -439,15 +438,15 @@ namespace EMailLibrary.PST.Readers
                 }
                 else
                 {//Write attachment for messages in folders
-                    var subnodeBTree = _ndb.FindBIDForNID(parentMsg.NodeID, out SubnodeBTree _sbtree);
-                    var node = BTreeSearch.FindNode(_sbtree.RootNode, att.NodeID.Value) as NBTLeafNode;
+                    _ndb.FindBIDForNID(parentMsg.NodeID, out SubnodeBTree msgSubnodeBTree);
+                    var node = BTreeSearch.FindNode(msgSubnodeBTree.RootNode, att.NodeID.Value) as NBTLeafNode;
                     if (node.BIDSub > 0)
                     {
-                        var subnodeBTree2 = _ndb.ReadSubnodeBTree(node.BIDSub);
-                        var node2 = BTreeSearch.FindNode(subnodeBTree2.RootNode, att.AttachDataBinaryNodeID.Value) as NBTLeafNode;
+                        var attSubnodeBTree = _ndb.ReadSubnodeBTree(node.BIDSub);
+                        var dataNode = BTreeSearch.FindNode(attSubnodeBTree.RootNode, att.AttachDataBinaryNodeID.Value) as NBTLeafNode;
 
-                        var bbtEntry2 = _ndb.FindBBTNode(node2.BIDData);
-                        var blocksData = _ndb.ReadBlockData(bbtEntry2);
+                        var bbtEntry = _ndb.FindBBTNode(dataNode.BIDData);
+                        var blocksData = _ndb.ReadBlockData(bbtEntry);
                         foreach (var data in blocksData)
                         {
                             outStream.Write(data, 0, data.Length);

@@ -89,7 +89,7 @@ namespace EMailLibrary.PST
         /// <exception cref="ArgumentException"></exception>
         internal void Initialize()
         {
-            Header = ReadHeader<HEADERType>() as Header;
+            Header = ReadHeader<HEADERType>();
             InitializeBTrees(Header.NBTIB, Header.BBTIB);
         }
 

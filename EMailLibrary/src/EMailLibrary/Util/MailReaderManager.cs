@@ -176,8 +176,7 @@ namespace EMailLibrary.Util
                 lock (readerWithUsage)
                 {
                     // Null, empty or "/" all mean the root folder.
-                    var res = ((string.IsNullOrEmpty(mailFolderPath)) || (mailFolderPath == "/")) ? readerWithUsage.Reader.RootFolder : readerWithUsage.Reader.GetFolder(mailFolderPath);
-                    return res;
+                    return ((string.IsNullOrEmpty(mailFolderPath)) || (mailFolderPath == "/")) ? readerWithUsage.Reader.RootFolder : readerWithUsage.Reader.GetFolder(mailFolderPath);
                 }
             }
             finally

@@ -109,14 +109,14 @@ namespace EMailLibrary.PST.LTP
                 // the only bitmap block below 136. For example, block 136 gives (136 - 8) % 128 =
                 // 0 and gets a bitmap header.
                 if (blockIndex == 0)
-                    hndr = (IHNHDR)blockData.ByteArrayToStructFromStructIndex<HNHDR>(0, 0);
+                    hndr = blockData.ByteArrayToStructFromStructIndex<HNHDR>(0, 0);
                 else if ((blockIndex >= 1 && blockIndex <= 7) ||
                     (blockIndex >= 9 && blockIndex <= 135))
-                    hndr = (IHNHDR)blockData.ByteArrayToStructFromStructIndex<HNPAGEHDR>(0, 0);
+                    hndr = blockData.ByteArrayToStructFromStructIndex<HNPAGEHDR>(0, 0);
                 else if (blockIndex == 8 || (((blockIndex - 8) % 128) == 0))
-                    hndr = (IHNHDR)blockData.ByteArrayToStructFromStructIndex<HNBITMAPHDR>(0, 0);
+                    hndr = blockData.ByteArrayToStructFromStructIndex<HNBITMAPHDR>(0, 0);
                 else
-                    hndr = (IHNHDR)blockData.ByteArrayToStructFromStructIndex<HNPAGEHDR>(0, 0);
+                    hndr = blockData.ByteArrayToStructFromStructIndex<HNPAGEHDR>(0, 0);
 
                 // Every header type supplies IbHnpm, the offset of the page map inside this block.
                 var hnpagemap = new HNPAGEMAP(blockData, hndr.IbHnpm);

@@ -96,7 +96,6 @@ namespace EMailLibrary.PST.Messaging
 
         public override void LoadProperties(IEnumerable<BaseProperty> props)
         {
-            var message = this;
             // The base call copies the raw values into Properties before the typed members are
             // filled from the same list.
             base.LoadProperties(props);
@@ -396,7 +395,6 @@ namespace EMailLibrary.PST.Messaging
                 // document.
                 if (lowerBody.StartsWith("<html") || lowerBody.StartsWith("<!doctype"))
                 {
-                    var m = re.Match(HTMLBody);
                     return re.Replace(HTMLBody, "${1}utf-8");
                 }
 

@@ -351,7 +351,7 @@ namespace EMailLibrary.PST.Readers
                     }
                     foreach (var attachment in msg.Attachments)
                     {
-                        var attachmentTableNode = BTreeSearch.FindNode(subnodeBTree.RootNode, (ulong)attachment.NodeID.Value) as NBTLeafNode;
+                        var attachmentTableNode = BTreeSearch.FindNode(subnodeBTree.RootNode, attachment.NodeID.Value) as NBTLeafNode;
 
                         if(attachmentTableNode.BIDSub > 0)
                         {

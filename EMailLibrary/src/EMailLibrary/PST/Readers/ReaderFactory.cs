@@ -117,7 +117,6 @@ public static class ReaderFactory
 
         fin.Read(headerData, 0, eofPropOffset + 2);
 
-        ushort wVer = BitConverter.ToUInt16(headerData, eofPropOffset);
-        return wVer;
+        return BitConverter.ToUInt16(headerData, eofPropOffset);
     }
 }

@@ -63,8 +63,7 @@ internal class ReaderMBOX : BaseReader
     /// </summary>
     protected MimeParser CreateEntityParser(BoundStream boundStream)
     {
-        var parser = new MimeParser(boundStream, MimeFormat.Entity, true);
-        return parser;
+        return new MimeParser(boundStream, MimeFormat.Entity, true);
     }
     private void _parser_MimeMessageEnd(object sender, MimeMessageEndEventArgs e)
     {

@@ -169,7 +169,7 @@ internal class ReaderMSG : BaseMSFormatsReader
         // are kept, and the first value stored for a key wins.
         foreach(int v in Enum.GetValues(typeof(PropertyID)))
         {
-            string verHex = ((int)v).ToString("X4");
+            string verHex = v.ToString("X4");
             object obj = msgReaderSotrage.GetMapiProperty(verHex);
 
             if(obj is not null)

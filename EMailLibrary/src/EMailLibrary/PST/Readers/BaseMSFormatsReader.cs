@@ -103,7 +103,7 @@ namespace EMailLibrary.PST.Readers
             } 
         }
 
-        private string MakeAttachmentNameUnigueNotUsed(Email msg, string originalFileName)
+        private string MakeAttachmentNameUniqueNotUsed(Email msg, string originalFileName)
         {
             if (msg.Attachments.Exists((x) => x.FileName.ToLower().Trim() == originalFileName.ToLower().Trim()))
             {

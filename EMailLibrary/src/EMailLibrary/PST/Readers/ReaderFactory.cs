@@ -113,10 +113,10 @@ public static class ReaderFactory
         byte[] headerData = new byte[4096];
         // The read stops just after the two-byte wVer field, whose offset is taken from the
         // HeaderANSI layout. The stream is left at that point and is not rewound.
-        int eofPropOffset = Marshal.OffsetOf(typeof(HeaderANSI), "wVer").ToInt32();
+        int wVerOffset = Marshal.OffsetOf(typeof(HeaderANSI), "wVer").ToInt32();
 
-        fin.Read(headerData, 0, eofPropOffset + 2);
+        fin.Read(headerData, 0, wVerOffset + 2);
 
-        return BitConverter.ToUInt16(headerData, eofPropOffset);
+        return BitConverter.ToUInt16(headerData, wVerOffset);
     }
 }

@@ -48,19 +48,19 @@ internal class ReaderMSG : BaseMSFormatsReader
     {
         ReopenStreamIfNeeded();
 
-        using var incommingMessage = new Storage.Message(InputStream, FileAccess.Read);
+        using var incomingMessage = new Storage.Message(InputStream, FileAccess.Read);
         // The sender email is copied to both the email and SMTP address fields.
-        msg.FromEmailAddress = msg.FromSMTPAddress = incommingMessage.Sender.Email;
-        msg.FromName = incommingMessage.Sender.DisplayName;
-        msg.SubmittedTime = incommingMessage.SentOn?.LocalDateTime ?? DateTime.MinValue;
+        msg.FromEmailAddress = msg.FromSMTPAddress = incomingMessage.Sender.Email;
+        msg.FromName = incomingMessage.Sender.DisplayName;
+        msg.SubmittedTime = incomingMessage.SentOn?.LocalDateTime ?? DateTime.MinValue;
         msg.EntryID = Guid.NewGuid().ToString();
         msg.Parent = RootFolder;
 
-        foreach(var r in incommingMessage.Recipients)
+        foreach(var r in incomingMessage.Recipients)
         {
-            Recipient msgResipient = null;
+            Recipient msgRecipient = null;
             if(msg.Recipients is null) msg.Recipients = new List<Recipient>();
-            msgResipient = new Recipient()
+            msgRecipient = new Recipient()
             {
                 DisplayName = r.DisplayName
                 ,
@@ -78,22 +78,22 @@ internal class ReaderMSG : BaseMSFormatsReader
                     _ => Messaging.RecipientType.Others
                 }
             };
-            msg.Recipients.Add(msgResipient);
+            msg.Recipients.Add(msgRecipient);
 
-            MessagingObject recipientObject = msgResipient;
+            MessagingObject recipientObject = msgRecipient;
             processProps(ref recipientObject, r);
         }
 
         // Falls back to the file length when the message has no stored size.
-        msg.Size = incommingMessage.Size ?? (int)InputStream.Length;
+        msg.Size = incomingMessage.Size ?? (int)InputStream.Length;
 
         // Sets 0x10 in MessageFlags only when there is at least one attachment.
-        msg.MessageFlags = incommingMessage.Attachments is not null && incommingMessage.Attachments.Count > 0 ? (int)PidTagMessageFlagsFlags.mfHasAttach : 0x00000000;
+        msg.MessageFlags = incomingMessage.Attachments is not null && incomingMessage.Attachments.Count > 0 ? (int)PidTagMessageFlagsFlags.mfHasAttach : 0x00000000;
 
         int attachmentIndex = 0;
         // AttachmentIndex counts every attachment, even kinds that add no entry, so it matches the
         // position WriteAttachment walks to.
-        foreach(var iAttach in incommingMessage.Attachments)
+        foreach(var iAttach in incomingMessage.Attachments)
         {
             Attachment msgAttachment = null;
             if(msg.Attachments is null) msg.Attachments = new List<Attachment>();
@@ -140,37 +140,37 @@ internal class ReaderMSG : BaseMSFormatsReader
             }
             attachmentIndex++;
         }
-        msg.Subject = incommingMessage.Subject;
+        msg.Subject = incomingMessage.Subject;
         // Body reads can throw on damaged content. The error is printed and the remaining body
         // fields stay unset.
         try
         {
-            msg.HTMLBody = incommingMessage.BodyHtml;
+            msg.HTMLBody = incomingMessage.BodyHtml;
 
-            msg.RtfBody = incommingMessage.BodyRtf;
+            msg.RtfBody = incomingMessage.BodyRtf;
 
-            msg.Body = incommingMessage.BodyText;
+            msg.Body = incomingMessage.BodyText;
         }
         catch(Exception ex)
         {
             Console.WriteLine(ex.Message);
         }
-        msg.InternetCodePage = ((Storage)incommingMessage).InternetCodePage.CodePage;
+        msg.InternetCodePage = ((Storage)incomingMessage).InternetCodePage.CodePage;
         msg.Encoding = Encoding.GetEncoding(msg.InternetCodePage);
 
-        msg.TransportMessageHeaders = incommingMessage.TransportMessageHeaders;
+        msg.TransportMessageHeaders = incomingMessage.TransportMessageHeaders;
 
         var mo = msg as MessagingObject;
-        processProps(ref mo, incommingMessage);
+        processProps(ref mo, incomingMessage);
     }
-    private void processProps(ref MessagingObject mo, Storage msgReaderSotrage)
+    private void processProps(ref MessagingObject mo, Storage msgReaderStorage)
     {
         // Asks for every known PropertyID by its four-digit hex tag. Only values that are present
         // are kept, and the first value stored for a key wins.
         foreach(int v in Enum.GetValues(typeof(PropertyID)))
         {
             string verHex = v.ToString("X4");
-            object obj = msgReaderSotrage.GetMapiProperty(verHex);
+            object obj = msgReaderStorage.GetMapiProperty(verHex);
 
             if(obj is not null)
             {

@@ -305,25 +305,25 @@ namespace EMailLibrary.PST.LTP.Higher
     /// </summary>
     private IEnumerable<PCBTHRecord> GetPCBTHRecords(BTHHEADER bTHHEADER)
     {
-      HeapOnNodeDataBlock subjectBlock = GetHeapBlock(bTHHEADER.hidRoot.GetHidBlockIndex(_isOST2013));
+      HeapOnNodeDataBlock rootBlock = GetHeapBlock(bTHHEADER.hidRoot.GetHidBlockIndex(_isOST2013));
 
-      int subjectSize = bTHHEADER.hidRoot.Size(subjectBlock.RgibAlloc, _isOST2013);
+      int rootSize = bTHHEADER.hidRoot.Size(rootBlock.RgibAlloc, _isOST2013);
 
       // A size that is not a whole multiple drops the trailing partial record.
-      int pCBTHRecordRecordCount = subjectSize / Marshal.SizeOf(typeof(PCBTHRecord));
+      int pCBTHRecordRecordCount = rootSize / Marshal.SizeOf(typeof(PCBTHRecord));
 
-      int pCBTHRecordOffset = GetAllocOffset(subjectBlock, bTHHEADER.hidRoot.GetHidIndex(_isOST2013));
+      int pCBTHRecordOffset = GetAllocOffset(rootBlock, bTHHEADER.hidRoot.GetHidIndex(_isOST2013));
 
       // Skipped when there are no records, so a zero-size allocation at the block end does not
       // throw.
       if (pCBTHRecordRecordCount > 0)
       {
-        EnsureRange(subjectBlock, pCBTHRecordOffset, (long)pCBTHRecordRecordCount * Marshal.SizeOf(typeof(PCBTHRecord)));
+        EnsureRange(rootBlock, pCBTHRecordOffset, (long)pCBTHRecordRecordCount * Marshal.SizeOf(typeof(PCBTHRecord)));
       }
 
       for (var i = 0; i < pCBTHRecordRecordCount; i++)
       {
-        var pCBTHRecord = DataHelper.ByteArrayToStructFromStructIndex<PCBTHRecord>(subjectBlock.BlockData, i, pCBTHRecordOffset);
+        var pCBTHRecord = DataHelper.ByteArrayToStructFromStructIndex<PCBTHRecord>(rootBlock.BlockData, i, pCBTHRecordOffset);
 
         yield return pCBTHRecord;
       }
@@ -483,7 +483,7 @@ namespace EMailLibrary.PST.LTP.Higher
 
       int bTHRecordIntermediateCount = hidCount / sizeOfBTHIntermediateRecord;
 
-      var theColumnDescriptors = new List<HigherLevelType>();
+      var theRecords = new List<HigherLevelType>();
 
       for (var i = 0; i < bTHRecordIntermediateCount; i++)
       {
@@ -492,13 +492,13 @@ namespace EMailLibrary.PST.LTP.Higher
         // Entries whose child has index 0 are skipped as empty.
         if (bTHRecordIntermediate.hidNextLevel.GetHidIndex(_isOST2013) != 0)
         {
-          var theNextLevelColumnDescriptors = GetBTHRecords<HigherLevelType>(bTHRecordIntermediate.hidNextLevel, (byte)(bIdxLevels - 1), cbKey, visitedHids);
+          var theNextLevelRecords = GetBTHRecords<HigherLevelType>(bTHRecordIntermediate.hidNextLevel, (byte)(bIdxLevels - 1), cbKey, visitedHids);
 
-          theColumnDescriptors.AddRange(theNextLevelColumnDescriptors);
+          theRecords.AddRange(theNextLevelRecords);
         }
       }
 
-      return theColumnDescriptors;
+      return theRecords;
     }
 
     #endregion Private Methods

@@ -360,7 +360,7 @@ namespace Zaltenor.Forms
             if (this._popupMenu != null)
             {
                 if (e == null || !e.Handled)
-                    ((PopupMenuBase)_popupMenu).ShowPopup(location);
+                    _popupMenu.ShowPopup(location);
             }
         }
         #endregion

@@ -601,7 +601,7 @@ namespace Zaltenor.Export
                 // whatever the result, so the caller must not use it after this call.
                 if(item != null)
                 {
-                    ((IDisposable)item).Dispose();
+                    item.Dispose();
                     item = null;
                 }
             }

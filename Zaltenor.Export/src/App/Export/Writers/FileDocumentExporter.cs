@@ -46,7 +46,7 @@ namespace App.Export.Writers
 
         public override object Clone()
         {
-            return (FileDocumentExporter)this.MemberwiseClone();
+            return this.MemberwiseClone();
         }
 
         #endregion

@@ -44,8 +44,7 @@ namespace App.Export.Writers
             if (Zaltenor.Mail.Helper.IsMHT(item))
             {
                 HtmlExporterHelper htmlHelper = new HtmlExporterHelper();
-                // This assumes the header of an MHT item is a MailLink. Otherwise the cast throws.
-                body = htmlHelper.MHT2TXT(((MailLink)item.Header).SourcePath);
+                body = htmlHelper.MHT2TXT(item.Header.SourcePath);
             }
             else if (string.IsNullOrEmpty(item.BodyAsPlainText) && item.BodyType == BodyType.Html)
             {

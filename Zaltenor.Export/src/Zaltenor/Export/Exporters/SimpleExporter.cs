@@ -21,7 +21,7 @@ namespace Zaltenor.Export.Exporters
 		public virtual object Clone()
 		{
 		    // This is a shallow copy, so clones share the profile and the exportHelper instance.
-		    return (SimpleExporter)this.MemberwiseClone();   
+		    return this.MemberwiseClone();   
 		}
 		private readonly ExportProfile _profile;
 		public ExportProfile Profile

@@ -58,7 +58,7 @@ namespace Zaltenor.Export.Exporters
             // The encoding setting picks the system default encoding for one reserved value and
             // otherwise is treated as an encoding name. An unknown name is ignored and the
             // encoding stays UTF-8.
-            if (((object)prop != null) && !string.IsNullOrEmpty(prop.Value))
+            if (prop != null && !string.IsNullOrEmpty(prop.Value))
             {
                 try
                 {
@@ -77,7 +77,7 @@ namespace Zaltenor.Export.Exporters
             }
 
             prop = props[StringTable.GetString115()];
-            if (((object)prop != null) && !string.IsNullOrEmpty(prop.Value))
+            if (prop != null && !string.IsNullOrEmpty(prop.Value))
             {
                 // An unparsable value sets _exportBody to false.
                 Boolean.TryParse(prop.Value, out _exportBody);

@@ -131,7 +131,7 @@ namespace Zaltenor.SmartFormats.Converters
         private string GetValue(string key)
         {
             Property property = Properties[key];
-            return (object)property == null ? null : property.Value;
+            return property == null ? null : property.Value;
         }
     }
 }

@@ -1165,17 +1165,17 @@ namespace Zaltenor.Export
             }
         }
 
-        static string attachmNTypesPath = StringTable.GetString93();
+        static string attachmentFileTypesPath = StringTable.GetString93();
 
         public static string AttachmentFileTypesPath
         {
             get
             {
-                return attachmNTypesPath;
+                return attachmentFileTypesPath;
             }
             set
             {
-                attachmNTypesPath = value;
+                attachmentFileTypesPath = value;
             }
         }
         #endregion

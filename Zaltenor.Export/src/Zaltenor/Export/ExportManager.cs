@@ -38,11 +38,11 @@ namespace Zaltenor.Export
         static object exportLocker = new object();
         #endregion
 
-        string dateFormat = "MM/dd/yyyy HH:mm:ss";
+        string dateFormat = DEFAULT_DATE_FORMAT;
         const string DEFAULT_DATE_FORMAT = "MM/dd/yyyy HH:mm:ss";
-        int exportTimeout = 20 * 60;
+        int exportTimeout = DEFAULT_EXPORT_TIMEOUT;
         const int DEFAULT_EXPORT_TIMEOUT = 20 * 60;
-        int exportThreadsCount = 15;
+        int exportThreadsCount = DEFAULT_EXPORT_THREADS_COUNT;
         const int DEFAULT_EXPORT_THREADS_COUNT = 15;
         bool excludeCUI = false;
         bool cancelExport = false;
@@ -69,7 +69,7 @@ namespace Zaltenor.Export
 
                 switch (exportThreadsCount)
                 {
-                    case 15:
+                    case DEFAULT_EXPORT_THREADS_COUNT:
                         this.exportThreadsCount = 2;
                         break;
 

@@ -1011,8 +1011,7 @@ namespace Zaltenor.Export
         public string GetPlaceForItem(IMailItem item)
         {
             var place = igrp.GetPlaceForItem(item);
-            place = irep.PreStore(place);
-            return place;
+            return irep.PreStore(place);
         }
         static IRepository GetRepository(ExportProfile profile, ExportManager expMng, AccumulatorFilesInfo accumulateFilepathFiles, string dateFormat)
         {

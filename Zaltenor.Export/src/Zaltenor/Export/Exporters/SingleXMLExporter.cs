@@ -108,8 +108,7 @@ namespace Zaltenor.Export.Exporters
             oSettings.CheckCharacters = true;
             oSettings.ConformanceLevel = ConformanceLevel.Document;
 
-            XmlWriter xmlWriter = XmlWriter.Create(filename, oSettings);
-            return xmlWriter;
+            return XmlWriter.Create(filename, oSettings);
         }
 
         #endregion

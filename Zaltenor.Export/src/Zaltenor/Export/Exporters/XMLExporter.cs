@@ -101,8 +101,7 @@ namespace Zaltenor.Export.Exporters
             oSettings.CheckCharacters = true;
             oSettings.ConformanceLevel = ConformanceLevel.Document;
 
-            XmlWriter xmlWriter = XmlWriter.Create(filename, oSettings);
-            return xmlWriter;
+            return XmlWriter.Create(filename, oSettings);
         }
 
         public override void SaveAttachmentsInfo(List<FileData> storedFiles, IMailItem item)

@@ -21,7 +21,7 @@ namespace App.Export.Writers
     /// </summary>
     internal class FileDocumentExporter : ExporterBase, IFinishableDocumentExporter
     {
-        private FileStream _inputFileStream;
+        private FileStream _outputFileStream;
         private StreamWriter _outputStreamWriter;
         private DocumentExportData _documentData;
         private string _outputFileName = string.Empty;
@@ -123,14 +123,14 @@ namespace App.Export.Writers
 
         private void OpenFile(string fileName)
         {
-            _inputFileStream = File.Create(fileName);
+            _outputFileStream = File.Create(fileName);
         }
 
         private void OpenWriter(Encoding writerEncoding)
         {
-            if (_inputFileStream != null)
+            if (_outputFileStream != null)
             {
-                _outputStreamWriter = new StreamWriter(_inputFileStream, writerEncoding);
+                _outputStreamWriter = new StreamWriter(_outputFileStream, writerEncoding);
             }
         }
 
@@ -145,10 +145,10 @@ namespace App.Export.Writers
                 _outputStreamWriter.Dispose();
                 _outputStreamWriter = null;
             }
-            if (_inputFileStream != null)
+            if (_outputFileStream != null)
             {
-                _inputFileStream.Dispose();
-                _inputFileStream = null;
+                _outputFileStream.Dispose();
+                _outputFileStream = null;
             }
         }
         #endregion

@@ -38,11 +38,11 @@ namespace Zaltenor.Export
         static object exportLocker = new object();
         #endregion
 
-        string dateFormat = "MM/dd/yyyy HH:mm:ss";
+        string dateFormat = DEFAULT_DATE_FORMAT;
         const string DEFAULT_DATE_FORMAT = "MM/dd/yyyy HH:mm:ss";
-        int exportTimeout = 20 * 60;
+        int exportTimeout = DEFAULT_EXPORT_TIMEOUT;
         const int DEFAULT_EXPORT_TIMEOUT = 20 * 60;
-        int exportThreadsCount = 15;
+        int exportThreadsCount = DEFAULT_EXPORT_THREADS_COUNT;
         const int DEFAULT_EXPORT_THREADS_COUNT = 15;
         bool excludeCUI = false;
         bool cancelExport = false;
@@ -69,7 +69,7 @@ namespace Zaltenor.Export
 
                 switch (exportThreadsCount)
                 {
-                    case 15:
+                    case DEFAULT_EXPORT_THREADS_COUNT:
                         this.exportThreadsCount = 2;
                         break;
 
@@ -601,7 +601,7 @@ namespace Zaltenor.Export
                 // whatever the result, so the caller must not use it after this call.
                 if(item != null)
                 {
-                    ((IDisposable)item).Dispose();
+                    item.Dispose();
                     item = null;
                 }
             }
@@ -1011,8 +1011,7 @@ namespace Zaltenor.Export
         public string GetPlaceForItem(IMailItem item)
         {
             var place = igrp.GetPlaceForItem(item);
-            place = irep.PreStore(place);
-            return place;
+            return irep.PreStore(place);
         }
         static IRepository GetRepository(ExportProfile profile, ExportManager expMng, AccumulatorFilesInfo accumulateFilepathFiles, string dateFormat)
         {
@@ -1165,17 +1164,17 @@ namespace Zaltenor.Export
             }
         }
 
-        static string attachmNTypesPath = StringTable.GetString93();
+        static string attachmentFileTypesPath = StringTable.GetString93();
 
         public static string AttachmentFileTypesPath
         {
             get
             {
-                return attachmNTypesPath;
+                return attachmentFileTypesPath;
             }
             set
             {
-                attachmNTypesPath = value;
+                attachmentFileTypesPath = value;
             }
         }
         #endregion

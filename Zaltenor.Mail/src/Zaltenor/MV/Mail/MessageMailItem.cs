@@ -173,7 +173,7 @@ namespace Zaltenor.MV.Mail
         /// Adds a parent row per object with Id base + index, then its non-null properties with
         /// that parent Id. Objects without properties get no row and use no index.
         /// </summary>
-        private void Populate(IEnumerable<MessagingObject> holders, int yawl, string name, ref List<MailProperty> props)
+        private void Populate(IEnumerable<MessagingObject> holders, int baseId, string name, ref List<MailProperty> props)
         {
             if (holders == null) return;
             int i = 0;
@@ -184,10 +184,10 @@ namespace Zaltenor.MV.Mail
                     {
                         props.Add(new MailProperty
                         {
-                            MAPITag = yawl,
+                            MAPITag = baseId,
                             ParentId = 0,
                             Name = name,
-                            Id = yawl + i,
+                            Id = baseId + i,
                             Value = null
                         });
                         foreach (EMailLibrary.PST.LTP.Structs.PropertyID id in r.Properties.Keys)
@@ -197,7 +197,7 @@ namespace Zaltenor.MV.Mail
                                 props.Add(new MailProperty
                                 {
                                     MAPITag = (int)id,
-                                    ParentId = yawl + i,
+                                    ParentId = baseId + i,
                                     Name = id.ToString(),
                                     Id = (int)id,
                                     Value = ReadableValue(o)
@@ -381,9 +381,9 @@ namespace Zaltenor.MV.Mail
             if (message.Recipients != null && message.Recipients.Count > 0)
                 ParseRecipients(mime, message.Recipients);
 
-            MimeKit.BodyBuilder bbb = new MimeKit.BodyBuilder();
-            bbb.TextBody = message.Body;
-            bbb.HtmlBody = message.HTMLBody;
+            MimeKit.BodyBuilder bodyBuilder = new MimeKit.BodyBuilder();
+            bodyBuilder.TextBody = message.Body;
+            bodyBuilder.HtmlBody = message.HTMLBody;
 
             if (this.message.HasAttachments)
             {
@@ -409,11 +409,11 @@ namespace Zaltenor.MV.Mail
                     mp.Add(mpa);
                 }
                 // The text and HTML body part is added after the attachments.
-                mp.Add(bbb.ToMessageBody());
+                mp.Add(bodyBuilder.ToMessageBody());
                 mime.Body = mp;
             }
             else
-                mime.Body = bbb.ToMessageBody();
+                mime.Body = bodyBuilder.ToMessageBody();
 
             return mime;
         }

@@ -27,7 +27,7 @@ namespace Zaltenor.Mail
 		}
 
 
-		public static string GetBodyFromattedHTML(IMailItem mailItem,string body,string documentPath,string attachmentsStorePath = null)
+		public static string GetBodyFormattedHTML(IMailItem mailItem,string body,string documentPath,string attachmentsStorePath = null)
 		{
 			var doc = new HtmlDocument();
 			if (!string.IsNullOrEmpty(body))

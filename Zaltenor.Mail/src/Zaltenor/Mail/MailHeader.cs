@@ -277,7 +277,7 @@ namespace Zaltenor.Mail
 		}
 		#endregion
 
-		public static string DataStringFormat = @"yyyy-MM-dd";
+		public static string DateStringFormat = @"yyyy-MM-dd";
 		public static string TimeStringFormat = @"HH:mm:ss";
 		public static int MinValidTimeYear = 1900;
 		public static DateTime NullTime = DateTime.MinValue;

@@ -263,7 +263,7 @@ namespace Zaltenor.MV.Mail
         {
 
             string body = Body ?? string.Empty;
-            body = HTMLHelper.GetBodyFromattedHTML(this, body, path);
+            body = HTMLHelper.GetBodyFormattedHTML(this, body, path);
 
             using (FileStream outStream = File.Create(path))
             using (StreamWriter writer = new StreamWriter(outStream))

@@ -1,5 +1,3 @@
-using System.Runtime.CompilerServices;
-
 #nullable disable
 namespace Hashing;
 
@@ -7,13 +5,11 @@ internal class BoolBox
 {
 	private bool state;
 
-	[SpecialName]
 	public bool GetState()
 	{
 		return state;
 	}
 
-	[SpecialName]
 	public void SetState(bool value)
 	{
 		state = value;

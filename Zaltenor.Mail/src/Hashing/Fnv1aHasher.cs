@@ -15,14 +15,12 @@ internal sealed class Fnv1aHasher
 			int index = 0;
 			while (true)
 			{
-				int current = index;
-				int limit = lastIndex;
-				if (current > limit)
+				if (index > lastIndex)
 				{
 					break;
 				}
 				// Each UTF-16 char is XORed whole, and the multiply wraps modulo 2^32.
-				hash = unchecked(checked((uint)(text[index] ^ hash)) * 16777619u);
+				hash = unchecked((text[index] ^ hash) * 16777619u);
 				checked
 				{
 					index++;

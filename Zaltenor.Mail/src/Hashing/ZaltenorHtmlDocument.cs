@@ -55,7 +55,7 @@ namespace Hashing
         {
             // The root context starts false and is shared by every state built from it, so a flag
             // set deep in the tree is seen everywhere.
-            WriteNodeContent(htmlNode, textWriter, new ConversionState((BoolBox)false));
+            WriteNodeContent(htmlNode, textWriter, new ConversionState(false));
         }
 
 		internal void WriteNodeContent( HtmlNode htmlNode, TextWriter textWriter, ConversionState state )
@@ -127,7 +127,7 @@ namespace Hashing
 					{
 						// A break is written only after some text has set the shared context. This
 						// avoids a leading blank line before the first block.
-						if ( (bool)state.context )
+						if ( state.context )
 							textWriter.Write( StringTable.Text276() );
 						closing = StringTable.Text276();
 						keepState = false;

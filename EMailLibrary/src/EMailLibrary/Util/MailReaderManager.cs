@@ -85,13 +85,7 @@ namespace EMailLibrary.Util
             }
             finally
             {
-                // Null when GetReader threw; otherwise the last of this thread's nested uses to end
-                // resets the flags, even if the reader call throws.
-                if ((readerWithUsage != null) && (--readerWithUsage.UseCount == 0))
-                {
-                    readerWithUsage.InUseByThreadWithAnId = 0;
-                    readerWithUsage.InUse = false;
-                }
+                ReleaseReader(readerWithUsage);
             }
         }
 
@@ -108,11 +102,7 @@ namespace EMailLibrary.Util
             }
             finally
             {
-                if ((readerWithUsage != null) && (--readerWithUsage.UseCount == 0))
-                {
-                    readerWithUsage.InUseByThreadWithAnId = 0;
-                    readerWithUsage.InUse = false;
-                }
+                ReleaseReader(readerWithUsage);
             }
         }
 
@@ -133,11 +123,7 @@ namespace EMailLibrary.Util
             }
             finally
             {
-                if ((readerWithUsage != null) && (--readerWithUsage.UseCount == 0))
-                {
-                    readerWithUsage.InUseByThreadWithAnId = 0;
-                    readerWithUsage.InUse = false;
-                }
+                ReleaseReader(readerWithUsage);
             }
         }
 
@@ -159,11 +145,7 @@ namespace EMailLibrary.Util
             }
             finally
             {
-                if ((wuReader != null) && (--wuReader.UseCount == 0))
-                {
-                    wuReader.InUseByThreadWithAnId = 0;
-                    wuReader.InUse = false;
-                }
+                ReleaseReader(wuReader);
             }
         }
 
@@ -181,11 +163,7 @@ namespace EMailLibrary.Util
             }
             finally
             {
-                if ((readerWithUsage != null) && (--readerWithUsage.UseCount == 0))
-                {
-                    readerWithUsage.InUseByThreadWithAnId = 0;
-                    readerWithUsage.InUse = false;
-                }
+                ReleaseReader(readerWithUsage);
             }
         }
 
@@ -202,11 +180,7 @@ namespace EMailLibrary.Util
             }
             finally
             {
-                if ((readerWithUsage != null) && (--readerWithUsage.UseCount == 0))
-                {
-                    readerWithUsage.InUseByThreadWithAnId = 0;
-                    readerWithUsage.InUse = false;
-                }
+                ReleaseReader(readerWithUsage);
             }
         }
 
@@ -241,6 +215,19 @@ namespace EMailLibrary.Util
                 reader.InUseByThreadWithAnId = Thread.CurrentThread.ManagedThreadId;
                 reader.InUse = true;
                 return reader;
+            }
+        }
+
+        /// <summary>
+        /// Ends one use claimed by GetReader, null when GetReader threw; the last of this thread's
+        /// nested uses to end resets the flags, even if the reader call threw.
+        /// </summary>
+        protected void ReleaseReader(ReaderWithUsage readerWithUsage)
+        {
+            if ((readerWithUsage != null) && (--readerWithUsage.UseCount == 0))
+            {
+                readerWithUsage.InUseByThreadWithAnId = 0;
+                readerWithUsage.InUse = false;
             }
         }
 

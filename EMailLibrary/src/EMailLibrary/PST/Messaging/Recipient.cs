@@ -98,6 +98,11 @@ namespace EMailLibrary.PST.Messaging
         /// </summary>
         [PropertyID(PropertyID.PidTagSmtpAddress, PropertyLocation.ANY)]
         public string SmtpAddress { get; set; }
+        /// <summary>
+        /// The address to write or show: an SMTP recipient keeps it in EmailAddress; others use
+        /// their SMTP address when present, else the stored address.
+        /// </summary>
+        public string Address => AddressType == "SMTP" ? EmailAddress : SmtpAddress ?? EmailAddress;
 
         /// <summary>
         /// Copies each recognised property from the table row onto this recipient after the base

@@ -40,15 +40,13 @@ namespace EMailLibrary.PST.Readers
                 if (msg.Recipients != null)
                     foreach (var rec in msg.Recipients)
                     {
-                        // Recipients of any other type are not written. SMTP recipients keep their
-                        // address in EmailAddress; others use their SMTP address when present.
-                        string address = rec.AddressType == "SMTP" ? rec.EmailAddress : rec.SmtpAddress ?? rec.EmailAddress;
+                        // Recipients of any other type are not written.
                         if (rec.RecipientType == Messaging.RecipientType.PrimaryRecipient)
-                            email.Recipients.AddTo(address, rec.DisplayName, AddressType.Smtp, MapiObjectType.MAPI_MAILUSER, RecipientRowDisplayType.MessagingUser);
+                            email.Recipients.AddTo(rec.Address, rec.DisplayName, AddressType.Smtp, MapiObjectType.MAPI_MAILUSER, RecipientRowDisplayType.MessagingUser);
                         else if (rec.RecipientType == Messaging.RecipientType.Cc)
-                            email.Recipients.AddCc(address, rec.DisplayName, AddressType.Smtp, MapiObjectType.MAPI_MAILUSER, RecipientRowDisplayType.MessagingUser);
+                            email.Recipients.AddCc(rec.Address, rec.DisplayName, AddressType.Smtp, MapiObjectType.MAPI_MAILUSER, RecipientRowDisplayType.MessagingUser);
                         else if (rec.RecipientType == Messaging.RecipientType.Bcc)
-                            email.Recipients.AddBcc(address, rec.DisplayName, AddressType.Smtp, MapiObjectType.MAPI_MAILUSER, RecipientRowDisplayType.MessagingUser);
+                            email.Recipients.AddBcc(rec.Address, rec.DisplayName, AddressType.Smtp, MapiObjectType.MAPI_MAILUSER, RecipientRowDisplayType.MessagingUser);
                     }
                 #endregion
                 email.Subject = msg.Subject;

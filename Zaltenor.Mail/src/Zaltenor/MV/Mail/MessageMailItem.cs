@@ -422,9 +422,7 @@ namespace Zaltenor.MV.Mail
         {
             foreach (Recipient recip in recips)
             {
-                // Non-SMTP recipients use their SMTP address when present, else the stored
-                // address.
-                string emailaddress = recip.AddressType == "SMTP" ? recip.EmailAddress : recip.SmtpAddress ?? recip.EmailAddress;
+                string emailaddress = recip.Address;
                 emailaddress = emailaddress ?? string.Empty;
                 MimeKit.MailboxAddress addr = null;
                 try

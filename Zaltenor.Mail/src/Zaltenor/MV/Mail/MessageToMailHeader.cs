@@ -34,9 +34,8 @@ namespace Zaltenor.MV.Mail
                 MailAddresses to = new MailAddresses();
                 foreach (Recipient tr in msg.To)
                 {
-                    // SMTP recipients keep their address in EmailAddress; others use their SMTP
-                    // address when present, else the stored address, with type OTHER.
-                    to.Add(new MailAddress(tr.DisplayName, tr.AddressType == "SMTP" ? tr.EmailAddress : tr.SmtpAddress ?? tr.EmailAddress, tr.AddressType == "SMTP" ? MailAddressType.SMTP : MailAddressType.OTHER));
+                    // Recipients other than SMTP ones get type OTHER.
+                    to.Add(new MailAddress(tr.DisplayName, tr.Address, tr.AddressType == "SMTP" ? MailAddressType.SMTP : MailAddressType.OTHER));
                 }
                 hdr.To = to;
             }
@@ -46,7 +45,7 @@ namespace Zaltenor.MV.Mail
                 MailAddresses to = new MailAddresses();
                 foreach (Recipient tr in msg.CC)
                 {
-                    to.Add(new MailAddress(tr.DisplayName, tr.AddressType == "SMTP" ? tr.EmailAddress : tr.SmtpAddress ?? tr.EmailAddress, tr.AddressType == "SMTP" ? MailAddressType.SMTP : MailAddressType.OTHER));
+                    to.Add(new MailAddress(tr.DisplayName, tr.Address, tr.AddressType == "SMTP" ? MailAddressType.SMTP : MailAddressType.OTHER));
                 }
                 hdr.CC = to;
             }
@@ -56,7 +55,7 @@ namespace Zaltenor.MV.Mail
                 MailAddresses to = new MailAddresses();
                 foreach (Recipient tr in msg.BCC)
                 {
-                    to.Add(new MailAddress(tr.DisplayName, tr.AddressType == "SMTP" ? tr.EmailAddress : tr.SmtpAddress ?? tr.EmailAddress, tr.AddressType == "SMTP" ? MailAddressType.SMTP : MailAddressType.OTHER));
+                    to.Add(new MailAddress(tr.DisplayName, tr.Address, tr.AddressType == "SMTP" ? MailAddressType.SMTP : MailAddressType.OTHER));
                 }
                 hdr.BCC = to;
             }
